@@ -1,0 +1,479 @@
+using UnityEngine;
+
+
+public class Level : MonoBehaviour {
+	
+	/// <summary>
+	/// Area IDs; each main area is followed by its two sub-boss IDs, while LAKE's sub-boss IDs come
+	/// after CASTLE.
+	/// </summary>
+	public const int
+	FOREST2 = 1,
+	FOREST_SUBBOSS = 2,
+	FOREST_SUBBOSS_2 = 3,
+	GRAVEYARD = 4,
+	GRAVEYARD_SUBBOSS = 5,
+	GRAVEYARD_SUBBOSS_2= 6,
+	FACTORY = 7,
+	FACTORY_SUBBOSS = 8,
+	FACTORY_SUBBOSS_2 = 9,
+	MUSHROOM = 10,
+	MUSHROOM_SUBBOSS = 11,
+	MUSHROOM_SUBBOSS_2 = 12,
+	VOLCANO = 13,
+	VOLCANO_SUBBOSS = 14,
+	VOLCANO_SUBBOSS_2 = 15,
+	DRAGON = 16,
+	ENDLESSDUNGEON = 17,
+	LAKE = 18,
+	SPACE = 19,
+	CASTLE = 20,
+	LAKE_SUBBOSS = 21,
+	LAKE_SUBBOSS_2 = 22,
+	DW_BOSS = 23;
+	
+	public static int sublevelsPerLevel = 10;
+	public static int totalLevels = 10;
+	public static int level; 
+	public static int currentHighest = 1;
+	
+	/// <summary>
+	/// Lake and DW_BOSS fights are not counted as mini-bosses here.
+	/// </summary>
+	public static bool isMiniBoss(){
+		return (level == FOREST_SUBBOSS || level == FOREST_SUBBOSS_2 || level == GRAVEYARD_SUBBOSS ||
+		level == GRAVEYARD_SUBBOSS_2 || level == MUSHROOM_SUBBOSS || level == MUSHROOM_SUBBOSS_2 || 
+		level == FACTORY_SUBBOSS || level == FACTORY_SUBBOSS_2 || level == VOLCANO_SUBBOSS ||
+		level == VOLCANO_SUBBOSS_2);
+	}
+	
+	//this is for one large continous game, adding x free levels depending on how many times you have dimension warped.
+	private static int DimensionAddition(){
+		// Each dimension warp adds 100 levels to an area's level bonus; the cast truncates
+		// fractional warp counts.
+		return (int)(100d*PrimaryData.timesDimensionWarped);
+	}
+	
+	/// <summary>
+	/// Each dimension warp adds 3 levels to an area's level count.
+	/// </summary>
+	public static int DimensionLevelCountAddition(){
+		return (int)(3d*PrimaryData.timesDimensionWarped);
+	}
+	
+	/// <summary>
+	/// Also writes the static totalLevels as a side effect; unlisted IDs such as sub-bosses return
+	/// 1 without touching it.
+	/// </summary>
+	public static int TotalLevels(int lvl){
+		switch(lvl){
+			case 1:
+				// MUSHROOM and the other constants are used here as plain counts: 10 levels for
+				// Forest and Graveyard, 15 for Factory, 20 for Magic Realm.
+				return totalLevels = MUSHROOM + DimensionLevelCountAddition();
+			case 4:
+				return totalLevels = MUSHROOM + DimensionLevelCountAddition();
+			case 7:
+				return totalLevels = VOLCANO_SUBBOSS_2 + DimensionLevelCountAddition();
+			case 10:
+				return totalLevels = CASTLE + DimensionLevelCountAddition();
+			case 13:
+				return totalLevels = 25 + DimensionLevelCountAddition();
+			case 16:
+				return totalLevels = 50 + DimensionLevelCountAddition();
+			case LAKE:
+				return totalLevels = 25 + DimensionLevelCountAddition();
+			case SPACE:
+				return totalLevels = 50 + DimensionLevelCountAddition();
+			case CASTLE:
+				return totalLevels = 30 + DimensionLevelCountAddition();
+			default:
+				return 1;
+		}
+	}
+	
+	public static int LevelAddition(){
+		return LevelAddition(level);
+	}
+	
+	/// <summary>
+	/// Bonus added to an area's enemy level; later areas scale the per-warp count by a larger
+	/// factor.
+	/// </summary>
+	public static int LevelAddition(int lvl){
+		switch(lvl){
+			case 1:
+			int lvlAdd = DimensionAddition();
+				// Before level 10 of the first areas, the warp bonus is scaled by currentLevel/10;
+				// with one warp, level 5 gives 100/(10/5) = 50.
+				if(lvlAdd > 0 && PrimaryData.currentLevel <= MUSHROOM){
+					lvlAdd = (int)(DimensionAddition()/(10f/PrimaryData.currentLevel));
+				}
+				return lvlAdd;
+			case 2:
+				return DimensionAddition();
+			case 3:
+				return DimensionAddition();
+			case 4:
+				int lvlAdd2 = DimensionAddition();
+				if(lvlAdd2 > 0 && PrimaryData.currentLevel <= MUSHROOM){
+					lvlAdd2 = (int)(DimensionAddition()/(10f/PrimaryData.currentLevel));
+				}
+				return lvlAdd2;
+			case 5:
+				return DimensionLevelCountAddition()+DimensionAddition();
+			case 6:
+				return DimensionLevelCountAddition()+DimensionAddition();
+			case 7:
+				return 50 + DimensionLevelCountAddition()*2+DimensionAddition();
+			case 8:
+				return 50 + DimensionLevelCountAddition()*2+DimensionAddition();
+			case 9:
+				return 50 + DimensionLevelCountAddition()*2+DimensionAddition();
+			case 10:
+				return 50 + DimensionLevelCountAddition()*3+DimensionAddition();
+			case 11:
+				return 50 + DimensionLevelCountAddition()*3+DimensionAddition();
+			case 12:
+				return 50 + DimensionLevelCountAddition()*3+DimensionAddition();
+			case 13:
+				return 100 + DimensionLevelCountAddition()*4+DimensionAddition();
+			case 14:
+				return 100 + DimensionLevelCountAddition()*4+DimensionAddition();
+			case 15:
+				return 100 + DimensionLevelCountAddition()*4+DimensionAddition();
+			case LAKE:
+				// Only the main lake area also adds currentLevel on top of the warp bonus.
+				return 100 + DimensionLevelCountAddition()*5+DimensionAddition() + PrimaryData.currentLevel;
+			case LAKE_SUBBOSS:
+				return 100 + DimensionLevelCountAddition()*5+DimensionAddition();
+			case LAKE_SUBBOSS_2:
+				return 100 + DimensionLevelCountAddition()*5+DimensionAddition();
+			case DRAGON:
+				return 150 + DimensionLevelCountAddition()*9+DimensionAddition();
+			case SPACE:
+				return 175 + DimensionLevelCountAddition()*10+DimensionAddition();
+			case CASTLE:
+				return 130 + DimensionLevelCountAddition()*7+DimensionAddition();
+			case DW_BOSS:
+				return 175 + DimensionLevelCountAddition()*10+DimensionAddition();
+			default:
+				return 0;			
+		}
+	}
+	
+	public static string LevelName(int lvl){
+		switch(lvl){
+			case 1:
+				return "Figaro Forest";
+			case 2:
+				return "Figaro Forest";
+			case 3:
+				return "Figaro Forest";
+			case 4:
+				return "Graveyards";
+			case 5:
+				return "Graveyards";
+			case 6:
+				return "Graveyards";
+			case 7:
+				return "Caves to the Factory";
+			case 8:
+				return "Caves to the Factory";
+			case 9:
+				return "Caves to the Factory";
+			case 10:
+				return "Magic Realm";
+			case 11:
+				return "Magic Realm";
+			case 12:
+				return "Magic Realm";
+			case 13:
+				return "Mount Firax";
+			case 14:
+				return "Mount Firax";
+			case 15:
+				return "Mount Firax";
+			case 16:
+				return "Dragon's Pike";
+			case 17:
+				return "I.D. Dungeon";
+			case LAKE:
+				return "The Depths";
+			case LAKE_SUBBOSS:
+				return "The Depths";
+			case LAKE_SUBBOSS_2:
+				return "The Depths";
+			case SPACE:
+				return "The Outer Worlds";
+			case CASTLE:
+				return "The Castle";
+			case DW_BOSS:
+				return "Between Space and Time";
+			default:
+				return "Figaro Forest";			
+		}
+	}
+	
+	public static string LevelName(){
+		switch(level){
+			case 1:
+				return "Figaro Forest";
+			case 2:
+				return "Figaro Forest";
+			case 3:
+				return "Figaro Forest";
+			case 4:
+				return "Graveyards";
+			case 5:
+				return "Graveyards";
+			case 6:
+				return "Graveyards";
+			case 7:
+				return "Caves to the Factory";
+			case 8:
+				return "Caves to the Factory";
+			case 9:
+				return "Caves to the Factory";
+			case 10:
+				return "Magic Realm";
+			case 11:
+				return "Magic Realm";
+			case 12:
+				return "Magic Realm";
+			case 13:
+				return "Mount Firax";
+			case 14:
+				return "Mount Firax";
+			case 15:
+				return "Mount Firax";
+			case 16:
+				return "Dragon's Pike";
+			case 17:
+				return "I.D. Dungeon";
+			case LAKE:
+				return "The Depths";
+			case LAKE_SUBBOSS:
+				return "The Depths";
+			case LAKE_SUBBOSS_2:
+				return "The Depths";
+			case SPACE:
+				return "The Outer Worlds";
+			case CASTLE:
+				return "The Castle";
+			case DW_BOSS:
+				return "Between Space and Time";
+			default:
+				return "Figaro Forest";			
+		}
+	}
+	
+	public void SetLevel(int lvl){
+		level = lvl;
+		SetLevel();
+	}
+	
+	/// <summary>
+	/// Branches on the static level, not on lvl, so callers must set level first.
+	/// </summary>
+	public static void SetLevelData(int lvl){	
+		if(level == 1){
+			totalLevels = MUSHROOM + DimensionLevelCountAddition();
+			// MUSHROOM is used here as 10 sublevels per level.
+			sublevelsPerLevel = MUSHROOM;
+			if(PrimaryData.highestForestLevel > totalLevels){ //DONE WITH ALL LEVELS, NO MORE ACCESSIBLE
+				// 10000 effectively removes the level cap once the area's highest level passes its
+				// normal count.
+				totalLevels = 10000;
+			}
+		}else if(level == 2){
+			totalLevels = 1;
+			sublevelsPerLevel = 1;
+		}else if(level == 3){
+			totalLevels = 1;
+			sublevelsPerLevel = 1;
+		}else if(level == 4){
+			totalLevels = MUSHROOM + DimensionLevelCountAddition();
+			sublevelsPerLevel = MUSHROOM;
+			if(PrimaryData.highestGraveyardLevel > totalLevels){ //DONE WITH ALL LEVELS, NO MORE ACCESSIBLE
+				totalLevels = 10000;
+			}
+		}else if(level == 5){
+			totalLevels = 1;
+			sublevelsPerLevel = 1;
+		}else if(level == 6){
+			totalLevels = 1;
+			sublevelsPerLevel = 1;
+		}else if(level == 7){ 
+			totalLevels = VOLCANO_SUBBOSS_2 + DimensionLevelCountAddition();
+			sublevelsPerLevel = MUSHROOM;
+			if(PrimaryData.highestFactoryLevel > totalLevels){ //DONE WITH ALL LEVELS, NO MORE ACCESSIBLE
+				totalLevels = 10000;
+			}
+		}else if(level == 8){ 
+			totalLevels = 1;
+			sublevelsPerLevel = 1;
+		}else if(level == 9){ 
+			totalLevels = 1;
+			sublevelsPerLevel = 1;
+		}else if(level == 10){ 
+			totalLevels = CASTLE + DimensionLevelCountAddition();
+			sublevelsPerLevel = MUSHROOM;
+			if(PrimaryData.highestMushroomLevel > totalLevels){ //DONE WITH ALL LEVELS, NO MORE ACCESSIBLE
+				totalLevels = 10000;
+			}
+		}else if(level == 11){ 
+			totalLevels = 1;
+			sublevelsPerLevel = 1;
+		}else if(level == 12){ 
+			totalLevels = 1;
+			sublevelsPerLevel = 1;
+		}else if(level == 13){
+			totalLevels = 25 + DimensionLevelCountAddition();
+			sublevelsPerLevel = MUSHROOM;
+			if(PrimaryData.highestVolcanoLevel > totalLevels){ //DONE WITH ALL LEVELS, NO MORE ACCESSIBLE
+				totalLevels = 10000;
+			}
+		}else if(level == 14){ 
+			totalLevels = 1;
+			sublevelsPerLevel = 1;
+		}else if(level == 15){ 
+			totalLevels = 1;
+			sublevelsPerLevel = 1;
+		}else if(level == 16){ //dragon
+			totalLevels = 50 + DimensionLevelCountAddition();
+			sublevelsPerLevel = MUSHROOM;
+			if(PrimaryData.highestDragonLevel > totalLevels){ 
+				totalLevels = 10000; 
+			}
+		}else if(level == SPACE){ //space
+			totalLevels = 50 + DimensionLevelCountAddition();
+			sublevelsPerLevel = MUSHROOM;
+			if(PrimaryData.highestSpaceLevel > totalLevels){ 
+				totalLevels = 10000;
+			}
+		}else if(level == LAKE){ //lake
+			totalLevels = 25 + DimensionLevelCountAddition();
+			sublevelsPerLevel = MUSHROOM;
+			if(PrimaryData.highestLakeLevel > totalLevels){ 
+				totalLevels = 10000;
+			}
+		}else if(level == LAKE_SUBBOSS){ 
+			totalLevels = 1;
+			sublevelsPerLevel = 1;
+		}else if(level == LAKE_SUBBOSS_2){ 
+			totalLevels = 1;
+			sublevelsPerLevel = 1;
+		}else if(level == DW_BOSS){ 
+			totalLevels = 1;
+			sublevelsPerLevel = 1;
+		}else if(level == CASTLE){ //castle
+			totalLevels = 30 + DimensionLevelCountAddition();
+			sublevelsPerLevel = MUSHROOM;
+			if(PrimaryData.highestCastleLevel > totalLevels){ 
+				totalLevels = 10000;
+			}
+		}else if(level == ENDLESSDUNGEON){
+			// The endless dungeon has no real end, so the count is set to one million.
+			sublevelsPerLevel = MUSHROOM;
+			totalLevels = 1000000;
+		}
+	}
+	
+	/// <summary>
+	/// Each check is one past the area's level count from TotalLevels; with no warps Forest needs
+	/// highest level 11, which is the MUSHROOM_SUBBOSS constant used as a number.
+	/// </summary>
+	public static bool BossBeaten(int areanum){		
+		switch(areanum){
+			case 1:
+				return PrimaryData.highestForestLevel >= MUSHROOM_SUBBOSS+DimensionLevelCountAddition();
+			case 4:
+				return PrimaryData.highestGraveyardLevel >= MUSHROOM_SUBBOSS+DimensionLevelCountAddition();
+			case 7:
+				return PrimaryData.highestFactoryLevel >= DRAGON+DimensionLevelCountAddition();
+			case 10:
+				return PrimaryData.highestMushroomLevel >= LAKE_SUBBOSS+DimensionLevelCountAddition();
+			case 13:
+				return PrimaryData.highestVolcanoLevel >= 26+DimensionLevelCountAddition();
+			case LAKE:
+				return PrimaryData.highestLakeLevel >= 26+DimensionLevelCountAddition();
+			case SPACE:
+				return PrimaryData.highestSpaceLevel >= 51+DimensionLevelCountAddition();
+			case CASTLE:
+				return PrimaryData.highestCastleLevel >= 31+DimensionLevelCountAddition(); 
+			default:
+				return false;
+		}	
+	}
+	
+	/// <summary>
+	/// Resets currentHighest, picks the background, then fills level data; SetLevelData reads
+	/// level, so it must come last.
+	/// </summary>
+	private void SetLevel(){
+		currentHighest = 1;
+		//set level data backgrounds here
+		if(level == 1){
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Forest2");
+		}else if(level == 2){ 
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Forest2");
+		}else if(level == 3){ 
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Forest2");
+		}else if(level == 4){
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Graveyard");
+		}else if(level == 5){ 
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Graveyard");
+		}else if(level == 6){ 
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Graveyard");
+		}else if(level == 7){
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Cave2");
+		}else if(level == 8){ 
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Cave2");
+		}else if(level == 9){ 
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Cave2");
+		}else if(level == 10){
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/MushroomBG");
+		}else if(level == 11){ 
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/MushroomBG");
+		}else if(level == 12){ 
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/MushroomBG");
+		}else if(level == 13){
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/volcano");
+		}else if(level == 14){ 
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/volcano");
+		}else if(level == 15){ 
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/volcano");
+		}else if(level == DRAGON){
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/dragon");
+		}else if(level == LAKE || level == LAKE_SUBBOSS || level == LAKE_SUBBOSS_2){ 
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/lake");
+		}else if(level == CASTLE){ 
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Dungeon");
+		}else if(level == SPACE || level == DW_BOSS){
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/SpaceBG");
+		}else if(level == ENDLESSDUNGEON){ 
+			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/EDBackground");
+		}
+		
+		// With timeline 2001 active, the early areas and the castle reuse the dragon background
+		// instead.
+		if(AlternateTimeline.HasTimeline(2001)){
+			if(level == 1 || level == 2 || level == 3 || level == 4 || level == 5 || level == 6 || level == 7 || level == 8 || level == 9 ||
+			level == MUSHROOM || level == MUSHROOM_SUBBOSS || level == MUSHROOM_SUBBOSS_2 || level == CASTLE){
+				gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/dragon");
+			}
+		}
+		
+		SetLevelData(level);
+	}
+		
+	void Start () {
+		
+	}
+	
+	
+	void Update () {
+		
+	}
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Serializable so Unity or JsonUtility can save and load it.
+/// </summary>
+[System.Serializable]
+public class Preferences {
+	public bool GoogleSignInOff;
+}
