@@ -50,6 +50,12 @@ public class AlternateTimeline
     public const int TIMELINE_EASTER = 1002;
     public const int TIMELINE_OMNI = 2000;
     public const int TIMELINE_DRAGONS = 2001;
+    /// <summary>
+    /// The loot code's names for the timelines whose items they unlock; the values are the ids above.
+    /// </summary>
+    public enum TIMELINE { GIANTS = TIMELINE_GIANTS, LICH = TIMELINE_ZOMBIES, SLOTH = TIMELINE_SLOTHS, SERPENT = TIMELINE_POISON,
+        HEROES = TIMELINE_HEROES_DESTINY, TIGERS = TIMELINE_KUNG_FU, AVARICE = TIMELINE_GOLDEN, COG = TIMELINE_FASTER_STRONGER,
+        DM = TIMELINE_DIAMOND, SHADOW = TIMELINE_ANIMAL_KINGDOM, PC98 = TIMELINE_STAGNATION, SAC_ENTR = TIMELINE_BEE }
 
     public static int nextTimelineA = -1;
     public static int nextTimelineB = -1;

@@ -27,6 +27,9 @@ public class Battle
     public const int BATTLE_OVER = 6;
     public const int HEROES_DEAD = 7;
     public const int RUN_COMPLETE = 8;
+    /// <summary>The same states under the names the enemy's click handler uses.</summary>
+    public static class BattleState { public const int PlayerStartTurn = WAITING_FOR_ATTACK_TARGET, PlayerAttacked = HERO_ACTING,
+        PlayerUsingItem = WAITING_FOR_CONSUMABLE_TARGET, PlayerHasActed = HERO_ACTING, PlayerInitialChoice = WAITING_FOR_CHOICE, PostBattle = BATTLE_OVER; }
     public static bool usingSkill = false;
     public static bool usingItem = false;
     public static Item consumableItem;

@@ -1899,7 +1899,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         return false;
     }
 
-    public void DamageEnemy(IdleNumber dmg, ElementalTrait e, HeroScript source)
+    public void DamageEnemy(IdleNumber dmg, ElementalTrait e, HeroScript source = null)
     {
         // Immunities scale damage to 5 percent rather than zero; resistances scale to 20 percent.
         // Checks are sequential, so a matching immunity and resistance multiply, e.g. 100 physical

@@ -89,7 +89,7 @@ public partial class HeroData{
 				gearMultiplier *= 1.2f;
 			}
 		}
-		if(this.ClassType(classNum)==3)
+		if(ClassType(classNum)==3)
 		{
 			// Unlike Ancient Knowledge, this hero's own passive counts too.
 			foreach(HeroData subHero in PrimaryData.HeroList())
@@ -101,7 +101,7 @@ public partial class HeroData{
 			}
 		}
 
-		if(this.ClassType(classNum)==4 || GemSkillName().Contains("Machine"))
+		if(ClassType(classNum)==4 || GemSkillName().Contains("Machine"))
 		{
 			foreach(HeroData subHero in PrimaryData.HeroList())
 			{

@@ -37,6 +37,58 @@ public partial class HeroData {
 		intRate *= 1.25f;
 		lucRate *= 1.25f;
 	}
+
+	/// <summary>
+	/// Makes this a level 1 hero of class classNumber: base stats with the class's three bonus
+	/// stats, growth rates, tier, sprites, skills and a new AI. keepName keeps the hero's name (a
+	/// hero rebuilt in its own class); otherwise a name fitting the class is drawn.
+	/// </summary>
+	public void SetClass(int classNumber, bool keepName) {
+		classNum = classNumber;
+		characterClass = BaseClassName(classNumber);
+		init();
+		// Each bonus stat adds 2, so a stat named in two tables gets 4.
+		foreach (string stat in new string[] { BonusStat1(classNumber), BonusStat2(classNumber), BonusStat3(classNumber) }) {
+			switch (stat) {
+			case "Strength": baseStrength.AddNumber(2); break;
+			case "Agility": baseAgility.AddNumber(2); break;
+			case "Intelligence": baseIntelligence.AddNumber(2); break;
+			case "Vitality": baseVitality.AddNumber(2); break;
+			case "Charm": baseCharm.AddNumber(2); break;
+			case "Spirit": baseSpirit.AddNumber(2); break;
+			case "Luck": baseLuck.AddNumber(2); break;
+			}
+		}
+		SetDefaultStatRates();
+		if (isBeast()) {
+			ApplyBeastStatModifiers();
+			// Beasts fight with claws and wear only collars and talons.
+			canEquipClaws = true;
+			canEquipShortSwords = canEquipLongSwords = canEquipAxes = canEquipSpears = canEquipStaves = canEquipWands = canEquipMaces = canEquipBows = false;
+			canEquipLightArmour = canEquipMediumArmour = canEquipHeavyArmour = canEquipLightHelmets = canEquipHeavyHelmets = false;
+			canEquipLightBoots = canEquipHeavyBoots = canEquipLightShields = canEquipHeavyShields = false;
+		}
+		// The tier is the first building level whose visitors include the class.
+		for (heroTier = 1; heroTier < 8 && !ClassesAtTier(ClassType(classNumber), heroTier).Contains(classNumber); heroTier++) { }
+		sprites = GetSprites(classNumber);
+		if (!keepName) {
+			characterName = RandomName(classNumber);
+		}
+		SetActiveSkill(SkillScript.ClassSkill(classNumber, true));
+		SetPassiveSkill(SkillScript.ClassSkill(classNumber, false));
+		ai = new HeroAI();
+	}
+
+	static System.Collections.Generic.List<int> ClassesAtTier(int family, int tier) {
+		switch (family) {
+		case NATURE: return beastsAtOrBelowTier(tier);
+		case UNDEAD: return undeadAtOrBelowTier(tier);
+		case MACHINE: return machinesAtOrBelowTier(tier);
+		case DRAGON: return dragonsAtOrBelow(tier);
+		case MAGIC: return magicAtOrBelow(tier);
+		default: return classesAtOrBelowTier(tier);
+		}
+	}
 	
 	public static string GetBlurb(int classNumber) {
 		switch (classNumber) {

@@ -46,7 +46,7 @@ public class IdleTime
 	{
 		try
 		{
-			var myHttpWebRequest = (HttpWebRequest)WebRequest.Create("http://www.microsoft.com");
+			var myHttpWebRequest = (HttpWebRequest)WebRequest.Create(Environment.GetEnvironmentVariable("TIME_SERVER_URL") ?? "http://www.microsoft.com");
 			myHttpWebRequest.Timeout = 3333;
 			ServicePointManager.ServerCertificateValidationCallback = MyRemoteCertificateValidationCallback;
 			WebResponse response = myHttpWebRequest.GetResponse ();

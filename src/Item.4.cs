@@ -708,7 +708,7 @@ public partial class Item
 	/// Passing a modValueMultiplier of 0 or less makes the multiplier be computed from the item.
 	/// Skill gems are worth 0, and the Diamond Ring has its own linear price.
 	/// </summary>
-	public double ValueAtBonus (double bonus, double modValueMultiplier)
+	public double ValueAtBonus (double bonus, double modValueMultiplier = 0)
 	{
 		if (type == Item.SKILL_GEM) {
 			return 0;

@@ -38,7 +38,7 @@ public class ItemListScript : MonoBehaviour {
         _equippedItem = equippedItem;
         SetInventory(items, location, eqTarget);
     }
-    public void SetInventory(List<Item> items,int location, HeroPanelScript eqTarget)
+    public void SetInventory(List<Item> items,int location, HeroPanelScript eqTarget = null)
     {
         Location = location;
         inventory = items;

@@ -4,7 +4,7 @@ using TMPro;
 using UnityEngine.UI;
 using System.Linq;
 using UnityEngine.Advertisements;
-using Tapjoy;
+using TapjoyUnity;
 using System;
 
 public class StorageScript : MonoBehaviour {

@@ -481,7 +481,7 @@ public class TextScript : MonoBehaviour
         }
     }
 
-    public static void ShowExclamText(string text, Color color, Transform parent, HeroScript hero, EnemyScript enemy)
+    public static void ShowExclamText(string text, Color color, Transform parent, HeroScript hero, EnemyScript enemy = null)
     {
         if (hero != null)
         {

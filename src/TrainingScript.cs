@@ -5,7 +5,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.Purchasing;
-using Tapjoy;
+using TapjoyUnity;
 
 public class TrainingScript : MonoBehaviour {
     private bool clicked;

@@ -4,7 +4,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using TMPro;
 using UnityEngine.Purchasing;
-using Tapjoy;
+using TapjoyUnity;
 
 public class TravelScript : MonoBehaviour {
     public static bool clicked = false;

@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// The engine's part: builds scenes and prefabs from Tables, runs the frames and carries out the
+/// typed commands (click, type, key, wait, show, quit). Tests drive it through Boot and Run.
+/// </summary>
+public static class Host
+{
+	/// <summary>Points GAME_DATA_DIR at dataDir (a fresh folder when null), builds scene 0 and runs its first frame.</summary>
+	public static void Boot(string dataDir = null)
+	{
+		dataDir ??= Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dataDir);
+		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+		Engine.Reset();
+		Engine.SceneBuilder = BuildScene;
+		Engine.PrefabBuilder = BuildPrefab;
+		Engine.LoadSceneNow(0);
+		Engine.Frame();
+	}
+
+	/// <summary>Runs one command line, then a frame; returns what the command printed.</summary>
+	public static string Run(string line)
+	{
+		var old = Console.Out;
+		var sw = new StringWriter();
+		Console.SetOut(sw);
+		try { Execute(line); }
+		finally { Console.SetOut(old); }
+		return sw.ToString();
+	}
+
+	static void Execute(string line)
+	{
+		var parts = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+		if (parts.Length == 0) return;
+		var rest = parts.Length > 1 ? parts[1].Trim() : "";
+		switch (parts[0])
+		{
+			case "click": Click(rest); break;
+			case "type": TypeInto(rest); break;
+			case "key":
+				if (Enum.TryParse<KeyCode>(rest, true, out var k)) Engine.PressKey(k);
+				else Console.WriteLine("no key " + rest);
+				break;
+			case "wait":
+				int frames = (int)Math.Round(double.Parse(rest, CultureInfo.InvariantCulture) / Time.deltaTime);
+				for (int i = 1; i < frames; i++) Engine.Frame();
+				break;
+			case "show": Show(rest); return;
+			case "quit": Engine.QuitRequested = true; return;
+			default: Console.WriteLine("commands: click PATH METHOD [ARG] | type PATH TEXT | key NAME | wait SECONDS | show [PATH] | quit"); return;
+		}
+		Engine.Frame();
+	}
+
+	/// <summary>The object at PATH: the first name found as GameObject.Find does, the rest as Transform.Find.</summary>
+	public static GameObject Find(string path)
+	{
+		var names = path.Split('/', 2);
+		var root = GameObject.Find(names[0]);
+		if (root == null || names.Length == 1) return root;
+		return root.transform.Find(names[1]).gameObject;
+	}
+
+	static void Click(string args)
+	{
+		var a = args.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+		if (a.Length < 2) { Console.WriteLine("click PATH METHOD [ARG]"); return; }
+		var go = Find(a[0]);
+		if (go == null) { Console.WriteLine("no object " + a[0]); return; }
+		int argc = a.Length > 2 ? 1 : 0;
+		foreach (var c in Engine.Attached(go).OfType<MonoBehaviour>().ToList())
+		{
+			var m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+				.FirstOrDefault(x => x.Name == a[1] && (x.GetParameters().Length == argc
+					|| (argc == 0 && x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType == typeof(PointerEventData))));
+			if (m == null) continue;
+			var p = m.GetParameters();
+			object[] values = p.Length == 0 ? new object[0]
+				: p[0].ParameterType == typeof(PointerEventData) ? new object[] { new PointerEventData() }
+				: new[] { Convert(a[2], p[0].ParameterType) };
+			try { m.Invoke(c, values); }
+			catch (Exception e) { Engine.Report(e); }
+			return;
+		}
+		Console.WriteLine("no public method " + a[1] + " on " + a[0]);
+	}
+
+	static object Convert(string s, Type t)
+	{
+		if (t.IsEnum) return Enum.Parse(t, s, true);
+		return System.Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+	}
+
+	// Text into an InputField, an index into a Dropdown, true/false into a Toggle.
+	static void TypeInto(string args)
+	{
+		var a = args.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+		if (a.Length < 2) { Console.WriteLine("type PATH TEXT"); return; }
+		var go = Find(a[0]);
+		if (go == null) { Console.WriteLine("no object " + a[0]); return; }
+		var have = Engine.Attached(go);
+		bool isBool = bool.TryParse(a[1], out var on);
+		if (have.OfType<Dropdown>().Any() || (!have.OfType<InputField>().Any() && !have.OfType<Toggle>().Any() && go.name.Contains("Dropdown")))
+			go.GetComponent<Dropdown>().value = int.Parse(a[1]);
+		else if (have.OfType<Toggle>().Any() || (!have.OfType<InputField>().Any() && (go.name.Contains("Toggle") || isBool)))
+			go.GetComponent<Toggle>().isOn = on;
+		else
+			go.GetComponent<InputField>().text = a[1];
+	}
+
+	// The active hierarchy below PATH, indented, with each text shown.
+	static void Show(string path)
+	{
+		var sb = new StringBuilder();
+		if (path == "")
+			foreach (var r in Engine.Roots.ToList()) Print(r, 0, sb);
+		else
+		{
+			var go = Find(path);
+			if (go == null) { Console.WriteLine("no object " + path); return; }
+			Print(go, 0, sb);
+		}
+		Console.Write(sb.ToString());
+	}
+
+	static void Print(GameObject go, int depth, StringBuilder sb)
+	{
+		if (!go.activeSelf) return;
+		sb.Append(new string(' ', depth * 2)).Append(go.name);
+		var text = Engine.Attached(go).OfType<Text>().Select(t => t.text)
+			.Concat(Engine.Attached(go).OfType<TextMeshProUGUI>().Select(t => t.text))
+			.Concat(Engine.Attached(go).OfType<InputField>().Select(t => t.text))
+			.FirstOrDefault(t => !string.IsNullOrEmpty(t));
+		if (text != null) sb.Append(": ").Append(text.Replace("\n", "\\n"));
+		sb.Append('\n');
+		foreach (Transform child in go.transform) Print(child.gameObject, depth + 1, sb);
+	}
+
+	static void BuildScene(int index)
+	{
+		if (!Tables.Scenes.TryGetValue(index, out var objects)) return;
+		var roots = new Dictionary<string, GameObject>();
+		foreach (var (path, scripts) in objects)
+		{
+			var names = path.Split('/', 2);
+			if (!roots.TryGetValue(names[0], out var root)) roots[names[0]] = root = new GameObject(names[0]);
+			var go = names.Length == 1 ? root : root.transform.Find(names[1]).gameObject;
+			Attach(go, scripts);
+		}
+	}
+
+	static void BuildPrefab(string name, GameObject prefab)
+	{
+		if (!Tables.Prefabs.TryGetValue(name, out var objects)) return;
+		foreach (var (path, scripts) in objects)
+			Attach(path == "" ? prefab : prefab.transform.Find(path).gameObject, scripts);
+	}
+
+	static void Attach(GameObject go, string[] scripts)
+	{
+		foreach (var s in scripts)
+		{
+			var t = typeof(MonoBehaviour).Assembly.GetType(s);
+			if (t != null && typeof(MonoBehaviour).IsAssignableFrom(t)) go.AddComponent(t);
+		}
+	}
+}

@@ -1,0 +1,48 @@
+// Stand-in for the Tapjoy offerwall plugin (class TapjoyUnity.Tapjoy): a virtual currency
+// balance that offers add to and the game spends. No offer server is reachable here, so the
+// balance starts at 0 and only AwardCurrency (an offer completed) raises it. Each request answers
+// at once through its event, as the plugin's callbacks would.
+using System;
+
+namespace TapjoyUnity
+{
+	public static class Tapjoy
+	{
+		public const string CurrencyName = "Gems";
+
+		public static int balance;
+		public static bool connected;
+		public static string sdkKey;
+
+		public static event Action OnConnectFailure;
+		public static event Action<string, int> OnGetCurrencyBalanceResponse;
+		public static event Action<string, int> OnSpendCurrencyResponse;
+
+		public static void Connect()
+		{
+			connected = true;
+		}
+
+		public static void Connect(string key)
+		{
+			sdkKey = key;
+			Connect();
+		}
+
+		public static void GetCurrencyBalance()
+		{
+			OnGetCurrencyBalanceResponse?.Invoke(CurrencyName, balance);
+		}
+
+		public static void SpendCurrency(int amount)
+		{
+			balance -= amount;
+			OnSpendCurrencyResponse?.Invoke(CurrencyName, balance);
+		}
+
+		public static void AwardCurrency(int amount)
+		{
+			balance += amount;
+		}
+	}
+}
