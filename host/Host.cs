@@ -22,11 +22,34 @@ public static class Host
 		dataDir ??= Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dataDir);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+		ResetStatics();
 		Engine.Reset();
 		Engine.SceneBuilder = BuildScene;
 		Engine.PrefabBuilder = BuildPrefab;
 		Engine.LoadSceneNow(0);
 		Engine.Frame();
+	}
+
+	/// <summary>
+	/// A new start in the same process (tests): the game's and the services' static state goes back
+	/// to its initial values, as a new run of the program would have it. The engine resets itself.
+	/// </summary>
+	static void ResetStatics()
+	{
+		foreach (var t in typeof(MonoBehaviour).Assembly.GetTypes())
+		{
+			if (t.ContainsGenericParameters || t.Name.Contains('<') || t.Namespace == "UnityEngine" || t.Namespace == "TMPro"
+				|| t.Namespace == "UnityEngine.UI" || t.Namespace == "UnityEngine.SceneManagement" || t.Namespace == "UnityEngine.EventSystems") continue;
+			foreach (var f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+			if (t.TypeInitializer == null) continue;
+			// Reflection runs a type initializer only once; a call from IL runs it again.
+			var rerun = new System.Reflection.Emit.DynamicMethod("rerun", null, Type.EmptyTypes, t.Module, true);
+			var il = rerun.GetILGenerator();
+			il.Emit(System.Reflection.Emit.OpCodes.Call, t.TypeInitializer);
+			il.Emit(System.Reflection.Emit.OpCodes.Ret);
+			((Action)rerun.CreateDelegate(typeof(Action)))();
+		}
 	}
 
 	/// <summary>Runs one command line, then a frame; returns what the command printed.</summary>
@@ -75,7 +98,10 @@ public static class Host
 
 	static void Click(string args)
 	{
-		var a = args.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+		// A path holding spaces is written in quotes: click "Panel/Scroll View/Grid/Row" Click
+		int q = args.StartsWith("\"") ? args.IndexOf('"', 1) : -1;
+		var a = q > 0 ? new[] { args.Substring(1, q - 1) }.Concat(args.Substring(q + 1).Split(' ', 2, StringSplitOptions.RemoveEmptyEntries)).ToArray()
+			: args.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 		if (a.Length < 2) { Console.WriteLine("click PATH METHOD [ARG]"); return; }
 		var go = Find(a[0]);
 		if (go == null) { Console.WriteLine("no object " + a[0]); return; }

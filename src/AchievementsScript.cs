@@ -75,7 +75,6 @@ public class AchievementsScript : MonoBehaviour
     /// </summary>
     void Start()
     {
-        SetMultipliers();
         for (int i = 0; i < PrimaryData.unlockedHeroClasses.Count; i++)
         {
             int level = PrimaryData.unlockedHeroLevels[i];

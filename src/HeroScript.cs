@@ -151,7 +151,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler
             if (wp.powerType == WizardPower.TYPE_DIVINE_SHIELD && wp.secondsActiveRemaining > 0) amount *= 1 - wp.PowerPercent();
         }
         if (amount < 1) amount = 1;
-        heroData.currentHealth.SubtractNumber(new IdleNumber(amount));
+        heroData.currentHealth.SubtractNumber(amount);
         if (!Settings.HideDamage && !PrimaryData.dataMode) TextScript.ShowDamage(new IdleNumber(amount).StringVersionC(), Color.red, transform);
         if (!heroData.IsAlive())
         {

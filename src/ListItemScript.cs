@@ -1,6 +1,6 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using TMPro;
 
 /// <summary>
 /// One row of an item list. What a click on the row does depends on the list it was set into.
@@ -36,6 +36,11 @@ public class ListItemScript : MonoBehaviour {
         // A storage row chosen for a multi-select action is marked.
         bool selected = loc == (int)Status.STORAGE && StorageScript.multiSellItems != null && StorageScript.multiSellItems.Contains(i);
         transform.Find("Selected").gameObject.SetActive(selected);
+        // In the alchemist's picker, items that cannot yet make a known kind of recipe with the
+        // slots already filled are greyed.
+        if (loc == (int)Status.ALCHEMIST && !AlchemistScript.Prefab.transform.GetComponent<AlchemistScript>().ResultPossible(i)) {
+            transform.Find("Text").GetComponent<TextMeshProUGUI>().color = Color.gray;
+        }
     }
 
     public void Click() {
@@ -157,18 +162,10 @@ public class ListItemScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Puts the item into the alchemist's slot being picked, if it can still make a recipe with
-    /// the other slots.
+    /// Puts the item into the alchemist's slot being picked.
     /// </summary>
     void SetAlchemyItem() {
         AlchemistScript a = AlchemistScript.Prefab.transform.GetComponent<AlchemistScript>();
-        if (AlchemistScript.CurrentIndex == 1) a.i1 = null;
-        if (AlchemistScript.CurrentIndex == 2) a.i2 = null;
-        if (AlchemistScript.CurrentIndex == 3) a.i3 = null;
-        if (!a.ResultPossible(item)) {
-            TextScript.ShowTempLabel("That combination does not yield any new item!", 1f);
-            return;
-        }
         if (AlchemistScript.CurrentIndex == 1) a.i1 = item;
         if (AlchemistScript.CurrentIndex == 2) a.i2 = item;
         if (AlchemistScript.CurrentIndex == 3) a.i3 = item;

@@ -7,12 +7,14 @@ using UnityEngine;
 /// <summary>
 /// Gives the text of the chosen language. Each language is a plain file Languages/NAME.txt of
 /// "KEY=text" lines, read when the language is chosen; a key it lacks gives the key itself, so
-/// English needs no file. The choice is kept in language.binary, which the title screen reads.
+/// English needs no file. The chosen language is kept in language.binary, which the title screen
+/// reads.
 /// </summary>
 public class LocalizationManager : MonoBehaviour
 {
     public static LocalizationManager instance;
     public int currentLanguageID;
+    private int savedLanguageID;
     private static readonly string[] languages = { "English", "Spanish", "French", "German" };
     private Dictionary<string, string> localizedText = new Dictionary<string, string>();
 
@@ -48,11 +50,23 @@ public class LocalizationManager : MonoBehaviour
                 }
             }
         }
-        LanguageSave save = new LanguageSave();
-        save.Language = Array.IndexOf(languages, languageName);
-        using (FileStream file = File.Create(Application.persistentDataPath + "/language.binary"))
+    }
+
+    /// <summary>
+    /// A new choice is written on the next frame: the title screen holds language.binary open
+    /// while it applies the saved one.
+    /// </summary>
+    private void Update()
+    {
+        if (currentLanguageID != savedLanguageID)
         {
-            new BinaryFormatter().Serialize(file, save);
+            LanguageSave save = new LanguageSave();
+            save.Language = currentLanguageID;
+            using (FileStream file = File.Create(Application.persistentDataPath + "/language.binary"))
+            {
+                new BinaryFormatter().Serialize(file, save);
+            }
+            savedLanguageID = currentLanguageID;
         }
     }
 

@@ -274,7 +274,6 @@ public class PrimaryData : MonoBehaviour
     /// </summary>
     public static void ShowRunEnd(bool partyDefeated)
     {
-        SpeedMultiplier = 1f;
         GameObject obj = Instantiate(Resources.Load("CompleteRunPrefab")) as GameObject;
         obj.transform.SetParent(GameObject.Find("Canvas").transform, false);
         obj.GetComponent<CompleteRunScript>().SetNextAreaButton(Level.level, partyDefeated);
@@ -448,20 +447,24 @@ public class PrimaryData : MonoBehaviour
     void StartBattle()
     {
         transform.GetComponent<Level>().SetLevel(AreaNumber(MapScript.target));
-        currentLevel = Math.Max(1, MapScript.targetLevel);
-        subLevel = Math.Min(Level.sublevelsPerLevel, 1 + TempleTimeScript.StageSkipNumber());
         inBattle = true;
-        beatAtLeastOneEnemyGroup = false;
-        _currentRunGold = new IdleNumber(0);
-        _currentRunGems = new IdleNumber(0);
-        _currentRunTimeMana = new IdleNumber(0);
-        _currentRunSeasonal = new IdleNumber(0);
-        _currentRunAscensionTokens = new IdleNumber(0);
-        currentRunWizardPowerXP = 0;
-        currentRunCommon = new List<Item>();
-        currentRunRare = new List<Item>();
-        CurrentRunLegendary = new List<Item>();
-        CurrentRunEpic = new List<Item>();
+        // A run saved in battle goes on from its stage with what it had earned.
+        if (!loadedInBattle)
+        {
+            currentLevel = Math.Max(1, MapScript.targetLevel);
+            subLevel = Math.Min(Level.sublevelsPerLevel, 1 + TempleTimeScript.StageSkipNumber());
+            beatAtLeastOneEnemyGroup = false;
+            _currentRunGold = new IdleNumber(0);
+            _currentRunGems = new IdleNumber(0);
+            _currentRunTimeMana = new IdleNumber(0);
+            _currentRunSeasonal = new IdleNumber(0);
+            _currentRunAscensionTokens = new IdleNumber(0);
+            currentRunWizardPowerXP = 0;
+            currentRunCommon = new List<Item>();
+            currentRunRare = new List<Item>();
+            CurrentRunLegendary = new List<Item>();
+            CurrentRunEpic = new List<Item>();
+        }
         List<HeroScript> heroes = new List<HeroScript>();
         HeroData[] party = { hero1, hero2, hero3, hero4 };
         for (int i = 0; i < 4; i++)
@@ -476,6 +479,23 @@ public class PrimaryData : MonoBehaviour
         Battle.heroes = heroes;
         Battle.fightIsOver = false;
         NewEnemyGroup();
+        // The time away since that save is paid at the run's rates, as the town does for its own.
+        if (loadedInBattle)
+        {
+            loadedInBattle = false;
+            if (IdleTime.SetTime())
+            {
+                dateTimeAtSceneLoad = IdleTime.GetTime();
+                if (TownScript.LoadTimeSynced)
+                {
+                    ProcessAwayTime(true, TownScript.LoadTime, gameObject);
+                }
+            }
+            else
+            {
+                TextScript.ShowTimeSyncPrefab(TownScript.LoadTime, true, false, gameObject);
+            }
+        }
     }
 
     /// <summary>

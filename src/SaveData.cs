@@ -24,7 +24,7 @@ public class SaveData
         "AccoladesScript", "AchievementsScript", "CollectionData", "PromoCode", "WhatsNew", "MapScript", "Level" };
 
     /// <summary>Fields that belong to one session: open panels, dev switches, the store's purchases.</summary>
-    private static readonly string[] SessionFields = { "PrimaryData.instance", "PrimaryData.Rand", "PrimaryData.dataMode",
+    private static readonly string[] SessionFields = { "PrimaryData.Rand", "PrimaryData.dataMode",
         "PrimaryData.ANALYSIS_MODE", "PrimaryData.BACKGROUND_MODE", "PrimaryData.CHEAT_RESOURCES", "PrimaryData.LOOT_MODE",
         "PrimaryData.BalanceVersion", "PrimaryData.inBattle", "PrimaryData.loadedInBattle", "PrimaryData.dateTimeAtSceneLoad",
         "Settings.AdRemoverPurchased", "Settings.GoldBoostPurchased", "Settings.PlayGamesOff", "InventoryScript.Open",

@@ -16,7 +16,7 @@ public class ShopScript : MonoBehaviour {
 
     const float SecondsPerUpdate = 3600f;
     const int StockSize = 6;
-    static List<Item>[] stock = new List<Item>[5];
+    public static List<Item>[] stock = new List<Item>[5];
 
     int shop;
     bool clicked = false;

@@ -190,7 +190,9 @@ public class TownScript : MonoBehaviour
         objectClicked = true;
         if (text == "Storage")
         {
+            objectClicked = false;
             ClickInventory(true);
+            return;
         }
         // The four shop buttons share one prefab. Which shop it shows is set by init(1..4) below,
         // based on the original prefabName.

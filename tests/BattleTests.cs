@@ -1,0 +1,99 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BattleTests
+{
+	/// <summary>A new game's party of one travels to the forest (the map's target, then the battle scene).</summary>
+	static HeroScript ToForest()
+	{
+		Environment.SetEnvironmentVariable("TIME_SERVER_URL", "http://127.0.0.1:9/");
+		Host.Boot();
+		Host.Run("click Canvas ClickPlay");
+		PrimaryData.hero1 = new HeroData();
+		PrimaryData.hero1.SetClass(HeroData.CLASS_SOLDIER, false);
+		PrimaryData.hero1.LevelToLevel(10);
+		PrimaryData.hero1.Refresh();
+		PrimaryData.Rand = new System.Random(7);
+		PrimaryData.hero2 = PrimaryData.hero3 = PrimaryData.hero4 = null;
+		PrimaryData._gold = new IdleNumber(0);
+		InventoryScript.inventory = new System.Collections.Generic.List<Item>();
+		MapScript.target = "Forest";
+		MapScript.targetLevel = 1;
+		UnityEngine.SceneManagement.SceneManager.LoadScene(2);
+		Host.Run("wait 0.5");
+		return Host.Find("Canvas/Hero1").GetComponent<HeroScript>();
+	}
+
+	static void WaitForTurn(HeroScript hero)
+	{
+		for (int i = 0; i < 300 && !(hero.buttonsOn && Battle.CurrentState == Battle.WAITING_FOR_CHOICE); i++) Host.Run("wait 0.1");
+		Assert.True(hero.buttonsOn);
+	}
+
+	[Fact]
+	public void ForestRunAttacksUsesSkillAndItemThenBanksTheGold()
+	{
+		HeroScript hero = ToForest();
+		Assert.Equal(Level.FOREST2, Level.level);
+		WaitForTurn(hero);
+		EnemyScript enemy = Battle.livingEnemies()[0];
+		IdleNumber before = new IdleNumber(enemy.currentHealth);
+		Host.Run("click Canvas/Enemies/" + enemy.gameObject.name + " OnPointerDown");
+		Assert.True(enemy.done || !enemy.currentHealth.IsGreaterThanOrEqualTo(before) || enemy.transform.Find("ExclamText").GetComponent<UnityEngine.UI.Text>().text == "Dodged!");
+
+		WaitForTurn(hero);
+		Host.Run("click Canvas/Hero1 ClickSkill");
+		if (Battle.usingSkill) Host.Run("click Canvas/Enemies/" + Battle.livingEnemies()[0].gameObject.name + " OnPointerDown");
+		Assert.True(hero.heroData.Skill.turnsToCooldown > 0);
+
+		InventoryScript.inventory.Add(new Item("Small Health Potion", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1));
+		WaitForTurn(hero);
+		hero.heroData.currentHealth = new IdleNumber(1);
+		Host.Run("click Canvas/Hero1 ClickItem");
+		Host.Run("click Canvas/Hero1/ItemPanel/Item0 Click");
+		Host.Run("click Canvas/Hero1 OnPointerDown");
+		Assert.True(hero.heroData.currentHealth.IsGreaterThanOrEqualTo(Math.Min(21, hero.heroData.MaxHealth().toDouble())));
+		Assert.DoesNotContain(InventoryScript.inventory, i => i._name == "Small Health Potion");
+
+		// The party falls: the run ends once, and its gold goes to the town.
+		hero.DamageHero(new IdleNumber(1e9), new ElementalTrait(1), false);
+		Host.Run("wait 1");
+		Assert.Equal(Battle.RUN_COMPLETE, Battle.CurrentState);
+		Assert.Single(GameObject.Find("Canvas").transform.Cast<Transform>(), t => t.name == "CompleteRunPrefab(Clone)");
+		double runGold = PrimaryData._currentRunGold.toDouble();
+		Assert.True(PrimaryData.RunStagesCompleted >= 1 && runGold > 0);
+		Host.Run("click CompleteRunPrefab(Clone) CompleteRun");
+		Host.Run("click CompleteRunPrefab(Clone) CompleteRun");
+		Assert.NotNull(GameObject.Find("Canvas").GetComponent<TownScript>());
+		Assert.True(PrimaryData._gold.toDouble() >= runGold);
+	}
+
+	[Fact]
+	public void TheLevelsLastGroupLeadsToTheNextLevelAndRaisesTheAreasHighest()
+	{
+		int highest = PrimaryData.highestForestLevel;
+		Level.level = Level.FOREST2;
+		Level.sublevelsPerLevel = 10;
+		PrimaryData.currentLevel = highest;
+		PrimaryData.subLevel = 10;
+		PrimaryData.BeatEnemy();
+		Assert.Equal(highest + 1, PrimaryData.currentLevel);
+		Assert.Equal(highest + 1, PrimaryData.highestForestLevel);
+		Assert.True(PrimaryData.secondsToSetNew > 0);
+		PrimaryData.highestForestLevel = highest;
+		PrimaryData.secondsToSetNew = 0;
+	}
+
+	[Fact]
+	public void AilmentsWearOffButRunLongBuffsStay()
+	{
+		StatusEffect stun = new StatusEffect(1), xpUp = new StatusEffect(10);
+		for (int i = 0; i < 3; i++) { stun.AddTurn(); xpUp.AddTurn(); }
+		Assert.True(stun.RemovalChance() >= 1);
+		Assert.Equal(0, xpUp.RemovalChance());
+		Assert.Equal(1.5, new ElementalTrait(2).AttackModifierAgainst(new ElementalTrait((int)ELEMENTAL_TRAITS.NATURE)));
+		Assert.Equal(0.75, new ElementalTrait((int)ELEMENTAL_TRAITS.NATURE).AttackModifierAgainst(new ElementalTrait(2)));
+	}
+}

@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using System.Net;
+using System.Threading.Tasks;
+using UnityEngine;
+using Xunit;
+
+public class StateTests
+{
+	static readonly string Dir = Path.Combine(Path.GetTempPath(), "state-" + Guid.NewGuid().ToString("N"));
+	static readonly string TimeServer;
+
+	// A time server on this machine: it answers every request with its Date header.
+	static StateTests()
+	{
+		var listener = new HttpListener();
+		int port = 20000 + new System.Random().Next(20000);
+		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		listener.Start();
+		Task.Run(() => { while (true) listener.GetContext().Response.Close(); });
+		TimeServer = "http://127.0.0.1:" + port + "/";
+	}
+
+	// A later start of the program: the process's statics are dropped where the save must restore them.
+	static void Restart(string dir)
+	{
+		PrimaryData._gold = null;
+		PrimaryData.hero1 = null;
+		RecruitmentBuildingScript.TavernHeroes = null;
+		RecruitmentBuildingScript.visitingTavernHeroes = null;
+		InventoryScript.inventory = null;
+		Settings.AutoSell = false;
+		TownScript.firstLoad = true;
+		TownScript.objectClicked = TownScript.mapClicked = TownScript.invClicked = TownScript.clickBlocked = false;
+		AlternateTimeline.currentTimelineA = AlternateTimeline.currentTimelineB = -1;
+		Environment.SetEnvironmentVariable("TIME_SERVER_URL", TimeServer);
+		Host.Boot(dir);
+		Host.Run("click Canvas ClickPlay");
+	}
+
+	[Fact]
+	public void LanguageAndPreferencesAreReadBackOnTheTitle()
+	{
+		string dir = Dir + "-title";
+		Host.Boot(dir);
+		Host.Run("type Canvas/Image/LanguageDropdown 1");
+		Host.Run("click Canvas SetLanguage");
+		Settings.PlayGamesOff = true;
+		Settings.SaveGlobalPreferences();
+		Settings.PlayGamesOff = false;
+
+		Host.Boot(dir);
+		Assert.Contains("TitleTranslated: ¡Bienvenido", Host.Run("show Canvas/Image"));
+		Assert.True(Settings.PlayGamesOff);
+		Host.Run("type Canvas/Image/LanguageDropdown 0");
+		Host.Run("click Canvas SetLanguage");
+		Settings.PlayGamesOff = false;
+	}
+
+	[Fact]
+	public void NewGameIsSavedAndLoadedOnTheNextStart()
+	{
+		string dir = Dir + "-save";
+		Restart(dir);
+		Assert.Contains("Text: 500", Host.Run("show Canvas/Gold"));
+		Host.Run("click Canvas ClickBuilding TavernPrefab");
+		Host.Run("click Canvas/TavernPrefab(Clone) ClickHire 1");
+		HeroData hero = PrimaryData.hero1;
+		Item sword = new Item("Shortsword", string.Empty, string.Empty, Color.white, Item.WEAPON, 0, 1);
+		InventoryScript.AddItem(sword);
+		EquipPopupScript.Equip(hero, sword);
+		Settings.AutoSell = true;
+		new SaveData().Save();
+
+		Restart(dir);
+		Assert.Contains("Text: 0", Host.Run("show Canvas/Gold"));
+		Assert.Equal(hero.characterName, PrimaryData.hero1.characterName);
+		Assert.Same(PrimaryData.hero1, RecruitmentBuildingScript.TavernHeroes[0]);
+		Assert.Equal("Shortsword", PrimaryData.hero1.weapon._name);
+		Assert.True(Settings.AutoSell);
+	}
+
+	[Fact]
+	public void AwayTimeIsCreditedFromTheSavedTime()
+	{
+		string dir = Dir + "-away";
+		Restart(dir);
+		RecruitmentBuildingScript.secondsToNewTavernHeroes = 7200f;
+		IdleTime.SetTime();
+		PrimaryData.dateTimeAtSceneLoad = IdleTime.GetTime().AddMinutes(-65);
+		new SaveData().Save();
+
+		Restart(dir);
+		Assert.Contains("You were away for 1h", Host.Run("show Canvas/IdleTextPrefab(Clone)"));
+		Assert.InRange(RecruitmentBuildingScript.secondsToNewTavernHeroes, 3280f, 3310f);
+	}
+
+	[Fact]
+	public void ARunSavedInBattleGoesOnWithItsRateForTheTimeAway()
+	{
+		string dir = Dir + "-battle";
+		Restart(dir);
+		Host.Run("click Canvas ClickBuilding TavernPrefab");
+		Host.Run("click Canvas/TavernPrefab(Clone) ClickHire 1");
+		Host.Run("click Canvas/TavernPrefab(Clone) ClickClose");
+		Host.Run("wait 2");
+		Host.Run("click Canvas ClickLeaveTown");
+		Host.Run("click Canvas/MapPrefab(Clone) ClickArea Forest");
+		Host.Run("wait 9");
+		PrimaryData.RunGPGained = 100;
+		PrimaryData.totalRunTime = 10;
+		PrimaryData._currentRunGold = new IdleNumber(50);
+		PrimaryData.dateTimeAtSceneLoad = IdleTime.GetTime().AddSeconds(-60 - Time.timeSinceLevelLoad);
+		new SaveData().Save();
+
+		PrimaryData.inBattle = false;
+		Restart(dir);
+		Host.Run("wait 1");
+		Assert.NotNull(GameObject.Find("Canvas").GetComponent<Level>());
+		Assert.InRange(PrimaryData._currentRunGold.toDouble(), 640, 670);
+		// A clock behind the saved time credits nothing.
+		PrimaryData.ProcessAwayTime(true, DateTime.UtcNow.AddHours(1), null);
+		Assert.InRange(PrimaryData._currentRunGold.toDouble(), 640, 670);
+	}
+
+	[Fact]
+	public void MegaBoostIsRefusedWhileRunningAndStagnationHalvesSpeed()
+	{
+		var data = new GameObject("Boost").AddComponent<PrimaryData>();
+		PrimaryData.boostSecondsRemaining = PrimaryData.WheelBoost = 0f;
+		Assert.True(data.StartMegaBoost(false));
+		Assert.Equal(5f, PrimaryData.SpeedMultiplier);
+		Assert.False(data.StartMegaBoost(true));
+		AlternateTimeline.currentTimelineA = AlternateTimeline.TIMELINE_STAGNATION;
+		data.SetBoost();
+		Assert.Equal(0.5f, PrimaryData.SpeedMultiplier);
+		AlternateTimeline.currentTimelineA = -1;
+		PrimaryData.megaBoostSecondsRemaining = 0f;
+		data.SetBoost();
+	}
+}

@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class TownTests : IDisposable
+{
+	// The town of a new game with this much gold, empty buildings and no tutorial block.
+	static void Town(double gold)
+	{
+		Environment.SetEnvironmentVariable("TIME_SERVER_URL", "http://127.0.0.1:9/");
+		Host.Boot();
+		Host.Run("click Canvas ClickPlay");
+		PrimaryData._gold = new IdleNumber(gold);
+		Empty();
+	}
+
+	// Leaves no recruits, party or trainees behind for the tests that follow.
+	static void Empty()
+	{
+		Settings.SkipBuild = false;
+		PrimaryData.hero1 = PrimaryData.hero2 = PrimaryData.hero3 = PrimaryData.hero4 = null;
+		TrainingScript.hero1 = TrainingScript.hero2 = null;
+		RecruitmentBuildingScript.TavernHeroes = new List<HeroData>();
+		RecruitmentBuildingScript.visitingTavernHeroes = null;
+		RecruitmentBuildingScript.TavernBedQuantityLevel = RecruitmentBuildingScript.ForestStoolLevel = RecruitmentBuildingScript.ForestFoodLevel = 1;
+		RecruitmentBuildingScript.ForestBedQuantityLevel = RecruitmentBuildingScript.ForestDrinkLevel = 1;
+		RecruitmentBuildingScript.SetTavernLevels();
+		TownScript.clickBlocked = TownScript.objectClicked = TownScript.heroClicked = false;
+	}
+
+	public void Dispose() => Empty();
+
+	static string Tavern(string command) => Host.Run("click Canvas/TavernPrefab(Clone) " + command);
+
+	[Fact]
+	public void HiringFillsThePartyAndIsRefusedWithoutGold()
+	{
+		Town(500);
+		Host.Run("click Canvas ClickBuilding TavernPrefab");
+		Tavern("ClickHire 1");
+		Tavern("ClickHire 2");
+		Assert.Contains("Not enough gold!", Host.Run("show Canvas"));
+		Assert.Null(PrimaryData.hero2);
+		PrimaryData._gold = new IdleNumber(500);
+		Tavern("ClickHire 2");
+		Assert.Equal(RecruitmentBuildingScript.TavernHeroes, new[] { PrimaryData.hero1, PrimaryData.hero2 });
+		Assert.Contains("Recruits: 2/4", Host.Run("show Canvas/TavernPrefab(Clone)"));
+		Assert.Equal(0, PrimaryData._gold.toDouble());
+	}
+
+	[Fact]
+	public void UpgradedBedsHouseMoreAndAFullBuildingRefuses()
+	{
+		Town(1000);
+		for (int i = 0; i < 4; i++) RecruitmentBuildingScript.TavernHeroes.Add(HeroData.RandomHero(1, false));
+		Host.Run("click Canvas ClickBuilding TavernPrefab");
+		Tavern("ClickHire 1");
+		Assert.Contains("No room left!", Host.Run("show Canvas"));
+		Assert.Equal(4, RecruitmentBuildingScript.TavernHeroes.Count);
+		Tavern("ClickUpgrade");
+		Host.Run("click Canvas/TavernUpgradePrefab(Clone) UpgradeBeds");
+		Host.Run("click Canvas/TavernUpgradePrefab(Clone) ClickClose");
+		Assert.Contains("Recruits: 4/6", Host.Run("show Canvas/TavernPrefab(Clone)"));
+		Tavern("ClickHire 1");
+		Assert.Equal(5, RecruitmentBuildingScript.TavernHeroes.Count);
+	}
+
+	[Fact]
+	public void AHiredSeatGetsANewVisitorAfterTheRefreshTime()
+	{
+		Town(500);
+		Host.Run("click Canvas ClickBuilding TavernPrefab");
+		Tavern("ClickHire 1");
+		Assert.Null(RecruitmentBuildingScript.visitingTavernHeroes[0]);
+		Host.Run("wait " + (RecruitmentBuildingScript.SecondsPerNewHeroUpdate(1) + 1));
+		Assert.NotNull(RecruitmentBuildingScript.visitingTavernHeroes[0]);
+		Assert.True(Host.Find("Canvas/TavernPrefab(Clone)/Frame/Visitors/Visitor1").activeSelf);
+	}
+
+	[Fact]
+	public void TheBuilderBuildsOneThenAll()
+	{
+		Town(1e9);
+		Settings.SkipBuild = true;
+		int training = BuilderScript.TrainingLevel;
+		Host.Run("click Canvas ClickBuilding BuilderPrefab");
+		Host.Run("click Canvas/BuilderPrefab(Clone) ClickBuild Training");
+		Assert.Equal(training + 1, BuilderScript.TrainingLevel);
+		Host.Run("click Canvas/BuilderPrefab(Clone) ClickBuildAll");
+		Assert.True(BuilderScript.WeaponShopLevel >= 1 && BuilderScript.ArmorShopLevel >= 1);
+		Assert.True(PrimaryData._gold.toDouble() < 1e9);
+	}
+
+	[Fact]
+	public void TwoSparringHeroesGainTPAndStats()
+	{
+		Town(1000);
+		BuilderScript.TrainingLevel = 1;
+		Host.Run("click Canvas ClickBuilding TavernPrefab");
+		Tavern("ClickHire 1");
+		Tavern("ClickHire 2");
+		Tavern("ClickClose");
+		HeroData hero = PrimaryData.hero1;
+		double strength = hero.Strength().toDouble();
+		for (int slot = 1; slot <= 2; slot++)
+		{
+			Host.Run("click Canvas ClickHero " + slot);
+			Host.Run("click Canvas/CharacterPanelPrefab(Clone) ClickTrain");
+			Host.Run("click Canvas/CharacterPanelPrefab(Clone) ClickClose");
+			Host.Run("wait 1");
+		}
+		Assert.True(hero.training && TrainingScript.hero2 != null && PrimaryData.hero1 == null);
+		Host.Run("wait 36000");
+		Assert.True(hero.TP >= 100);
+		Assert.True(hero.Strength().toDouble() > strength);
+	}
+
+	[Fact]
+	public void TheTempleSellsAStatueAndTimeWarps()
+	{
+		Town(1000);
+		PrimaryData._timeMana = new IdleNumber(1000);
+		PrimaryData._timeManaWaiting = new IdleNumber(100);
+		double rebirths = PrimaryData.timesRebirthed;
+		int statue = PrimaryData.StatueLevelXP;
+		Host.Run("click Canvas ClickBuilding RebirthPrefab");
+		Host.Run("click Canvas/RebirthPrefab(Clone) ClickBuy XPStatue");
+		Assert.Equal(statue + 1, PrimaryData.StatueLevelXP);
+		Host.Run("click Canvas/RebirthPrefab(Clone) ClickTimeWarp");
+		Host.Run("click Canvas/RebirthConfirmPrefab(Clone) ClickYes");
+		Host.Run("wait 1");
+		Assert.Equal(rebirths + 1, PrimaryData.timesRebirthed);
+		Assert.Empty(RecruitmentBuildingScript.TavernHeroes);
+	}
+
+	[Fact]
+	public void TheGateSellsTheWizardIntoATavernBed()
+	{
+		Town(0);
+		PrimaryData._ascensionTokens = 10;
+		PrimaryData.unlockedHeroClasses.Remove(HeroData.CLASS_DIMENSION_WIZARD);
+		Host.Run("click Canvas ClickBuilding DimensionPrefab");
+		Host.Run("click Canvas/DimensionPrefab(Clone) ClickBuyWizard");
+		HeroData wizard = RecruitmentBuildingScript.TavernHeroes[0];
+		Assert.Equal("Wizard of Dimension", wizard.characterClass);
+		Assert.Equal("Barrier", wizard.Skill.skillname);
+		Assert.Equal(0, PrimaryData._ascensionTokens);
+	}
+
+	[Fact]
+	public void SetClassBuildsTheClassAndKeepsTheNameOnlyWhenAsked()
+	{
+		HeroData wolf = new HeroData();
+		wolf.SetClass(HeroData.CLASS_NATURE_WOLF, false);
+		Assert.True(wolf.canEquipClaws && !wolf.canEquipShortSwords && !wolf.canEquipHeavyArmour);
+		Assert.Equal("Pack Animal", wolf.SkillB.skillname);
+		HeroData lieutenant = new HeroData { characterName = "Kept" };
+		lieutenant.SetClass(HeroData.CLASS_LIEUTENANT, true);
+		Assert.Equal("Kept", lieutenant.characterName);
+		Assert.Equal(2, lieutenant.heroTier);
+		Assert.True(lieutenant.canEquipLongSwords && lieutenant.ai.isGuest);
+	}
+
+	[Fact]
+	public void ABuildingsLevelIsItsLowestUpgrade()
+	{
+		RecruitmentBuildingScript.ForestBedQuantityLevel = RecruitmentBuildingScript.ForestFoodLevel = RecruitmentBuildingScript.ForestDrinkLevel = 3;
+		RecruitmentBuildingScript.ForestStoolLevel = 2;
+		RecruitmentBuildingScript.SetTavernLevels();
+		Assert.Equal(2, RecruitmentBuildingScript.maxForestLevel);
+		RecruitmentBuildingScript.ForestStoolLevel = 3;
+		RecruitmentBuildingScript.SetTavernLevels();
+		Assert.Equal(3, RecruitmentBuildingScript.maxForestLevel);
+	}
+}
