@@ -28,10 +28,11 @@ public static class Tables
 			("Canvas/Pet", new string[0]),
 			("Canvas/SnowflakePanel", new string[0]),
 			("Canvas/ScrollRect/Background/TowerIsland", new string[0]),
+			("Canvas/Hero1", new string[0]), ("Canvas/Hero2", new string[0]), ("Canvas/Hero3", new string[0]), ("Canvas/Hero4", new string[0]),
 		},
 		[2] = new[]
 		{
-			("Canvas", new[] { "PrimaryData", "Level" }),
+			("Canvas", new[] { "PrimaryData", "Level", "AdScript" }),
 			("Canvas/ImageLevelPanel", new string[0]),
 			("Canvas/Enemies", new string[0]),
 			("Canvas/Hero1", new[] { "HeroScript" }), ("Canvas/Hero2", new[] { "HeroScript" }),
@@ -42,10 +43,10 @@ public static class Tables
 	/// <summary>Prefab name as given to Resources.Load -> object paths in it -> script type names.</summary>
 	public static readonly Dictionary<string, (string path, string[] scripts)[]> Prefabs = new Dictionary<string, (string, string[])[]>
 	{
-		["TavernPrefab"] = new[] { ("", new[] { "RecruitmentBuildingScript" }) },
+		["TavernPrefab"] = new[] { ("", new[] { "RecruitmentBuildingScript", "AdScript" }) },
 		["TavernUpgradePrefab"] = new[] { ("", new[] { "TavernUpgradeScript" }) },
 		["BuildingAnimationPrefab"] = new[] { ("", new[] { "BuildingSkipScript" }) },
-		["ShopPrefab"] = new[] { ("", new[] { "ShopScript" }) },
+		["ShopPrefab"] = new[] { ("", new[] { "ShopScript", "AdScript" }) },
 		["BlacksmithPrefab"] = new[] { ("", new[] { "BlacksmithScript", "CloseButtonScript" }) },
 		["JewelerPrefab"] = new[] { ("", new[] { "JewelerScript", "CloseButtonScript" }) },
 		["EnchanterPrefab"] = new[] { ("", new[] { "EnchanterScript", "CloseButtonScript" }) },

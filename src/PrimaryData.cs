@@ -281,6 +281,12 @@ public class PrimaryData : MonoBehaviour
         TextScript.ShowTempLabel(partyDefeated ? "Your party has fallen!" : "Area cleared!", 2f);
     }
 
+    // The battle screen's boost button: an ad for ten minutes of boost.
+    public void ClickBoost()
+    {
+        transform.GetComponent<AdScript>().ShowAd("BattleBoost", this.gameObject);
+    }
+
     /// <summary>
     /// Ten minutes of 1.5x speed (the ad reward).
     /// </summary>

@@ -169,6 +169,7 @@ public class RecruitmentBuildingScript : MonoBehaviour
 		return timers[b - 1];
 	}
 
+	private static string[] AdNames = { "Tavern", "Forest", "Graveyard", "Factory", "Nest", "Magic" };
 	private static string[] Titles = { "Figaro's Tavern", "Forest", "Graveyard", "Factory", "Dragon Nest", "Mushroom Portal" };
 
 	public void SetData(int b)
@@ -359,6 +360,17 @@ public class RecruitmentBuildingScript : MonoBehaviour
 		panel.GetComponent<TavernUpgradeScript>().SetData(types[building - 1]);
 		clicked = true;
 		Destroy(gameObject);
+	}
+
+	// The panel's ad buttons: new visitors, or every hero recovered.
+	public void ClickAdVisitors()
+	{
+		transform.GetComponent<AdScript>().ShowAd(AdNames[building - 1] + "VisitingHeroes", this.gameObject);
+	}
+
+	public void ClickAdRecover()
+	{
+		transform.GetComponent<AdScript>().ShowAd(AdNames[building - 1] + "Heroes", this.gameObject);
 	}
 
 	public void ClickClose()

@@ -84,6 +84,11 @@ public class ShopScript : MonoBehaviour {
     /// Buys the item at that place in the stock for its value, if the gold and a free inventory
     /// slot are there.
     /// </summary>
+    // The panel's ad button: new stock for this shop.
+    public void ClickAd() {
+        transform.GetComponent<AdScript>().ShowAd(new[] { "", "WeaponShop", "ArmorShop", "PotionShop", "AccessoryShop" }[shop], this.gameObject);
+    }
+
     public void ClickBuy(int index) {
         if (index >= stock[shop].Count) {
             return;
