@@ -21,18 +21,9 @@ public class StateTests
 		TimeServer = "http://127.0.0.1:" + port + "/";
 	}
 
-	// A later start of the program: the process's statics are dropped where the save must restore them.
+	// A later start of the program (Host.Boot sets the statics back as a new process has them), on to the town.
 	static void Restart(string dir)
 	{
-		PrimaryData._gold = null;
-		PrimaryData.hero1 = null;
-		RecruitmentBuildingScript.TavernHeroes = null;
-		RecruitmentBuildingScript.visitingTavernHeroes = null;
-		InventoryScript.inventory = null;
-		Settings.AutoSell = false;
-		TownScript.firstLoad = true;
-		TownScript.objectClicked = TownScript.mapClicked = TownScript.invClicked = TownScript.clickBlocked = false;
-		AlternateTimeline.currentTimelineA = AlternateTimeline.currentTimelineB = -1;
 		Environment.SetEnvironmentVariable("TIME_SERVER_URL", TimeServer);
 		Host.Boot(dir);
 		Host.Run("click Canvas ClickPlay");
@@ -113,7 +104,6 @@ public class StateTests
 		PrimaryData.dateTimeAtSceneLoad = IdleTime.GetTime().AddSeconds(-60 - Time.timeSinceLevelLoad);
 		new SaveData().Save();
 
-		PrimaryData.inBattle = false;
 		Restart(dir);
 		Host.Run("wait 1");
 		Assert.NotNull(GameObject.Find("Canvas").GetComponent<Level>());
