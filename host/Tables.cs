@@ -103,6 +103,7 @@ public static class Tables
 		["SkillGemCharacterPrefab"] = new[] { ("", new[] { "SkillGemCharacterPrefabScript" }) },
 		["AchievementsPrefab"] = new[] { ("", new[] { "AchievementsScript" }) },
 		["NewAchievementsPrefab"] = new[] { ("", new[] { "AccoladesScript" }) },
+		["SettingsPrefab"] = new[] { ("", new[] { "Settings" }) },
 		["AdConfirmPrefab"] = new[] { ("", new[] { "AdScript", "AdConfirmScript" }) },
 	};
 }

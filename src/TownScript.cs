@@ -422,12 +422,6 @@ public class TownScript : MonoBehaviour
         gameObject.transform.SetParent(GameObject.Find("Canvas").transform, false);
     }
 
-    // The settings panel's Redeem button: tries the code typed into its field.
-    public void ClickRedeemCode()
-    {
-        PromoCode.TryCode(transform.Find("SettingsPrefab(Clone)/PromoCodeField").GetComponent<InputField>().text);
-    }
-
     public void ClickAchievements()
     {
         SoundEffectScript.PlayOpen();

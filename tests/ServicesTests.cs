@@ -57,13 +57,13 @@ public class ServicesTests
 		NewTown();
 		Host.Run("click Canvas ClickSettings");
 		Host.Run("type Canvas/SettingsPrefab(Clone)/PromoCodeField Tis the Season");
-		Host.Run("click Canvas ClickRedeemCode");
+		Host.Run("click Canvas/SettingsPrefab(Clone) ClickRedeemCode");
 		Assert.Equal(50, PrimaryData._gems.toDouble());
 		Host.Run("type Canvas/SettingsPrefab(Clone)/PromoCodeField a color wheel");
-		Host.Run("click Canvas ClickRedeemCode");
+		Host.Run("click Canvas/SettingsPrefab(Clone) ClickRedeemCode");
 		Assert.Equal(8, InventoryScript.inventory.FindAll(i => i._name == "Gem Stone").Count);
 		Host.Run("type Canvas/SettingsPrefab(Clone)/PromoCodeField tis the season");
-		Host.Run("click Canvas ClickRedeemCode");
+		Host.Run("click Canvas/SettingsPrefab(Clone) ClickRedeemCode");
 		Assert.Contains("That code has been redeemed, already!", Host.Run("show Canvas"));
 		Assert.Equal(50, PrimaryData._gems.toDouble());
 	}
@@ -116,7 +116,9 @@ public class ServicesTests
 	{
 		NewTown();
 		StoryScript.TutorialsShown[4] = true;
-		Settings.AutoCloudSave = true;
+		Host.Run("click Canvas ClickSettings");
+		Host.Run("type Canvas/SettingsPrefab(Clone)/AutoCloudSaveToggle true");
+		Host.Run("click Canvas/SettingsPrefab(Clone) ClickClose");
 		string cloud = SavedGameStore.PathOf(CloudSave.SavedGameName);
 
 		PlayGamesPlatform.Instance.SignOut();
@@ -133,6 +135,5 @@ public class ServicesTests
 		PrimaryData._gold = null;
 		new SaveData().LoadData(PlayGamesPlatform.Instance.SavedGame.Read(CloudSave.SavedGameName), 1);
 		Assert.Equal(1234, PrimaryData._gold.toDouble());
-		Settings.AutoCloudSave = false;
 	}
 }

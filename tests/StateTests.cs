@@ -36,16 +36,15 @@ public class StateTests
 		Host.Boot(dir);
 		Host.Run("type Canvas/Image/LanguageDropdown 1");
 		Host.Run("click Canvas SetLanguage");
-		Settings.PlayGamesOff = true;
-		Settings.SaveGlobalPreferences();
-		Settings.PlayGamesOff = false;
+		Host.Run("click Canvas ClickPlay");
+		Host.Run("click Canvas ClickSettings");
+		Host.Run("type Canvas/SettingsPrefab(Clone)/PlayGamesOffToggle true");
+		Host.Run("click Canvas/SettingsPrefab(Clone) ClickClose");
 
 		Host.Boot(dir);
 		Assert.Contains("TitleTranslated: ¡Bienvenido", Host.Run("show Canvas/Image"));
 		Assert.True(Settings.PlayGamesOff);
-		Host.Run("type Canvas/Image/LanguageDropdown 0");
-		Host.Run("click Canvas SetLanguage");
-		Settings.PlayGamesOff = false;
+		Assert.DoesNotContain("Signed in as", Host.Run("show Canvas"));
 	}
 
 	[Fact]
