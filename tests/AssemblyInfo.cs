@@ -1,10 +1,22 @@
 // The game keeps its state in static fields, so tests run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
-static class NoOutsideAddress
+static class TimeServer
 {
-	// No test reaches the address the code names: without a time server of its own, a test's clock
-	// lookup goes to a closed port on this machine.
+	/// <summary>A time server on this machine: it answers every request with its Date header.</summary>
+	public static readonly string Url;
+
+	// No test reaches the address the code names: the clock is asked of this machine's server.
 	[System.Runtime.CompilerServices.ModuleInitializer]
-	internal static void Init() => System.Environment.SetEnvironmentVariable("TIME_SERVER_URL", "http://127.0.0.1:9/");
+	internal static void Init() => System.Environment.SetEnvironmentVariable("TIME_SERVER_URL", Url);
+
+	static TimeServer()
+	{
+		var listener = new System.Net.HttpListener();
+		int port = 20000 + new System.Random().Next(20000);
+		Url = "http://127.0.0.1:" + port + "/";
+		listener.Prefixes.Add(Url);
+		listener.Start();
+		System.Threading.Tasks.Task.Run(() => { while (true) listener.GetContext().Response.Close(); });
+	}
 }

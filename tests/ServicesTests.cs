@@ -10,20 +10,10 @@ using Xunit;
 
 public class ServicesTests
 {
-	// A time server on this machine (promo codes check the date): it answers with its Date header.
-	static ServicesTests()
-	{
-		var listener = new HttpListener();
-		int port = 20000 + new System.Random().Next(20000);
-		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		listener.Start();
-		Task.Run(() => { while (true) listener.GetContext().Response.Close(); });
-		Environment.SetEnvironmentVariable("TIME_SERVER_URL", "http://127.0.0.1:" + port + "/");
-	}
-
-	// A new game in the town, in a fresh data dir.
+	// A new game in the town, in a fresh data dir; promo codes check the date with the time server.
 	static void NewTown(Action beforeTown = null)
 	{
+		Environment.SetEnvironmentVariable("TIME_SERVER_URL", TimeServer.Url);
 		Host.Boot();
 		beforeTown?.Invoke();
 		Host.Run("click Canvas ClickPlay");

@@ -8,23 +8,11 @@ using Xunit;
 public class StateTests
 {
 	static readonly string Dir = Path.Combine(Path.GetTempPath(), "state-" + Guid.NewGuid().ToString("N"));
-	static readonly string TimeServer;
-
-	// A time server on this machine: it answers every request with its Date header.
-	static StateTests()
-	{
-		var listener = new HttpListener();
-		int port = 20000 + new System.Random().Next(20000);
-		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		listener.Start();
-		Task.Run(() => { while (true) listener.GetContext().Response.Close(); });
-		TimeServer = "http://127.0.0.1:" + port + "/";
-	}
 
 	// A later start of the program (Host.Boot sets the statics back as a new process has them), on to the town.
 	static void Restart(string dir)
 	{
-		Environment.SetEnvironmentVariable("TIME_SERVER_URL", TimeServer);
+		Environment.SetEnvironmentVariable("TIME_SERVER_URL", TimeServer.Url);
 		Host.Boot(dir);
 		Host.Run("click Canvas ClickPlay");
 	}
