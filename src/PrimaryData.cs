@@ -466,6 +466,7 @@ public class PrimaryData : MonoBehaviour
             _currentRunSeasonal = new IdleNumber(0);
             _currentRunAscensionTokens = new IdleNumber(0);
             currentRunWizardPowerXP = 0;
+            if (Level.level == Level.ENDLESSDUNGEON) EndlessDungeonScript.TimeLastAttemptStarted = dateTimeAtSceneLoad;
             currentRunCommon = new List<Item>();
             currentRunRare = new List<Item>();
             CurrentRunLegendary = new List<Item>();

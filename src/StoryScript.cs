@@ -415,6 +415,13 @@ public class StoryScript : MonoBehaviour {
 						}
 					}
 				}
+				// The first rebirth rolls the queue that the second one offers and refreshes from.
+				else {
+					AlternateTimeline.nextTimelineA = RandomTimelineNumber();
+					AlternateTimeline.nextTimelineA2 = RandomTimelineNumber();
+					AlternateTimeline.nextTimelineA3 = RandomTimelineNumber();
+					new SaveData().Save();
+				}
 				break;
 
 			case RANDOM_DIMENSION:

@@ -6,7 +6,7 @@ using Xunit;
 public class BattleTests
 {
 	/// <summary>A new game's party of one travels to the forest (the map's target, then the battle scene).</summary>
-	static HeroScript ToForest()
+	static HeroScript ToForest(Action seed = null)
 	{
 		Environment.SetEnvironmentVariable("TIME_SERVER_URL", "http://127.0.0.1:9/");
 		Host.Boot();
@@ -21,6 +21,7 @@ public class BattleTests
 		InventoryScript.inventory = new System.Collections.Generic.List<Item>();
 		MapScript.target = "Forest";
 		MapScript.targetLevel = 1;
+		seed?.Invoke();
 		UnityEngine.SceneManagement.SceneManager.LoadScene(2);
 		Host.Run("wait 0.5");
 		return Host.Find("Canvas/Hero1").GetComponent<HeroScript>();
@@ -95,5 +96,60 @@ public class BattleTests
 		Assert.Equal(0, xpUp.RemovalChance());
 		Assert.Equal(1.5, new ElementalTrait(2).AttackModifierAgainst(new ElementalTrait((int)ELEMENTAL_TRAITS.NATURE)));
 		Assert.Equal(0.75, new ElementalTrait((int)ELEMENTAL_TRAITS.NATURE).AttackModifierAgainst(new ElementalTrait(2)));
+	}
+
+	/// <summary>The forest's last level with the Statue of Preemption at 9 starts at its boss.</summary>
+	static void ToForestBoss(Action seed)
+	{
+		ToForest(() => { MapScript.targetLevel = 10; PrimaryData.StatueLevelSkip = 9; seed(); });
+		Assert.True(Battle.enemies[0].isMajorBoss);
+		for (int i = 0; i < 300 && Battle.CurrentState != Battle.RUN_COMPLETE; i++) Host.Run("wait 1");
+	}
+
+	[Fact]
+	public void TheForestBossEndsTheRunOpensItsRecruitsAndPaysGemsAndTimeMana()
+	{
+		ToForestBoss(() => PrimaryData.hero1.LevelToLevel(300));
+		Assert.True(RecruitmentBuildingScript.ForestUnlocked && Level.BossBeaten(1));
+		Assert.Equal(11, PrimaryData.highestForestLevel);
+		Assert.True(PrimaryData._gems.toDouble() >= 1 && PrimaryData._timeManaWaiting.toDouble() >= 100);
+		Assert.Equal("Sub-Boss", Host.Find("CompleteRunPrefab(Clone)/NextAreaButton/Text").GetComponent<UnityEngine.UI.Text>().text);
+	}
+
+	[Fact]
+	public void AutoPrestigeRestartsAMaxedHeroAndAutoNextAreaTravelsToTheSubBoss()
+	{
+		ToForestBoss(() =>
+		{
+			PrimaryData.hero1.LevelToLevel(HeroData.MAX_LEVEL - 1);
+			PrimaryData.hero1.currentXP = new IdleNumber(1e30);
+			Settings.AutoPrestige = Settings.AutoNextArea = true;
+		});
+		Assert.Equal(1, PrimaryData.hero1.Level);
+		Assert.Equal("PRESTIGE UP!", Host.Find("CompleteRunPrefab(Clone)/PRH1/TextLvlUp").GetComponent<UnityEngine.UI.Text>().text);
+		Host.Run("wait 17");
+		Assert.Equal(Level.FOREST_SUBBOSS, Level.level);
+		Assert.Equal("Bear", Battle.enemies[0].name);
+	}
+
+	[Fact]
+	public void AnEndlessAttemptClosesTheFreeGateForHalfAnHour()
+	{
+		Environment.SetEnvironmentVariable("TIME_SERVER_URL", TimeServer.Url);
+		Host.Boot();
+		foreach (string c in new[] { "Canvas ClickPlay", "Canvas ClickBuilding TavernPrefab", "Canvas/TavernPrefab(Clone) ClickHire 1",
+			"Canvas/TavernPrefab(Clone) ClickClose", "Canvas ClickEndless", "Canvas/EndlessPrefab(Clone) ClickEnter" }) Host.Run("click " + c);
+		Host.Run("wait 7");
+		Assert.Equal(Level.ENDLESSDUNGEON, Level.level);
+		Battle.heroes[0].DamageHero(new IdleNumber(1e9), new ElementalTrait(1), false);
+		Host.Run("wait 1");
+		Host.Run("click CompleteRunPrefab(Clone) CompleteRun");
+		Host.Run("click CompleteRunPrefab(Clone) CompleteRun");
+		PrimaryData._gems = new IdleNumber(10);
+		Host.Run("click Canvas ClickEndless");
+		Host.Run("wait 1");
+		Assert.Equal("Enter:10     ", Host.Find("Canvas/EndlessPrefab(Clone)/EnterButton/Text").GetComponent<UnityEngine.UI.Text>().text);
+		Host.Run("click Canvas/EndlessPrefab(Clone) ClickEnter");
+		Assert.Equal(0, PrimaryData._gems.toDouble());
 	}
 }
