@@ -9,6 +9,7 @@ public class EndlessDungeonScript : MonoBehaviour
 	public static int DailyHighLevel;
 	public static int WeeklyHighLevel;
 	public static int LastHighDaily;
+	public static int LastHighWeekly;
 
 	public static List<string> DailyDungeonItems;
 
@@ -73,6 +74,8 @@ public class EndlessDungeonScript : MonoBehaviour
 
 			transform.Find("FrameDaily").transform.Find("Text").transform.GetComponent<Text>().text = DailyPrizeText();
 		}
+
+		SetWeekly();
 
 		if (!dailyPrizeReady)
 		{
@@ -266,6 +269,7 @@ public class EndlessDungeonScript : MonoBehaviour
 				transform.Find("EnterButton").transform.GetComponent<Image>().color = Color.red;
 			}
 			dailyTimeRemainingText.text = IdleNumber.FormatTime((timeDailyClosed() - CurrentDateTime).TotalSeconds);
+			weeklyTimeRemainingText.text = IdleNumber.FormatTime((timeWeeklyClosed() - CurrentDateTime).TotalSeconds);
 		}
 	}
 
@@ -402,6 +406,12 @@ public class EndlessDungeonScript : MonoBehaviour
 		return (new DateTime(CurrentDateTime.Year, CurrentDateTime.Month, CurrentDateTime.Day, 0, 0, 0)).AddDays(1);
 	}
 
+	private DateTime timeWeeklyClosed()
+	{
+		// The weekly period ends at the midnight that starts the next Monday.
+		return CurrentDateTime.Date.AddDays(7 - ((int)CurrentDateTime.DayOfWeek + 6) % 7);
+	}
+
 	public static void SetNextDaily()
 	{
 		// This always rolls 20 entries. Each one has a 25% chance to be a Mega-Boost Jewel and is
@@ -494,16 +504,49 @@ public class EndlessDungeonScript : MonoBehaviour
 		(new SaveData()).Save();
 	}
 
+	/// <summary>
+	/// Last week's high pays the daily prize's tokens, Time Mana and gems for that level.
+	/// </summary>
 	public void ClickWeeklyPrize()
 	{
+		double tokens = DailyPrizeTokens(LastHighWeekly);
+		double timeMana = DailyPrizeTimeMana(LastHighWeekly);
+		double gems = DailyPrizeGems(LastHighWeekly);
+
+		PrimaryData._ascensionTokens += tokens;
+		PrimaryData._timeMana.AddNumber(timeMana);
+		PrimaryData._gems.AddNumber(gems);
+
+		TextScript.ShowText("Weekly Dungeon Prize!", "High Level: " + new IdleNumber(LastHighWeekly).StringVersionC() + "\nTime Mana Gained: " + new IdleNumber(timeMana).StringVersionC()
+			+ "\nAscension Tokens Gained: " + new IdleNumber(tokens).StringVersionC() + "\nGems Gained: " + new IdleNumber(gems).StringVersionC());
+		transform.Find("ClaimWeeklyButton").gameObject.SetActive(false);
+		LastHighWeekly = 0;
+		weeklyPrizeReady = false;
+
+		TownScript.SetResourceTextGlobal();
+		(new SaveData()).Save();
 	}
 
 	private void SetDaily()
 	{
 	}
 
+	/// <summary>
+	/// As with the day: once a new week has begun, last week's high waits as a prize to claim, and
+	/// the week's high starts again from 0.
+	/// </summary>
 	private void SetWeekly()
 	{
+		if (LastHighWeekly > 0 || TimeLastAttemptFinished < timeWeeklyClosed().AddDays(-7))
+		{
+			if (LastHighWeekly == 0)
+			{
+				LastHighWeekly = WeeklyHighLevel;
+			}
+			weeklyPrizeReady = LastHighWeekly > 0;
+			WeeklyHighLevel = 0;
+		}
+		transform.Find("FrameWeekly").transform.Find("Text").transform.GetComponent<Text>().text = "High Lvl: " + WeeklyHighLevel + "\n\nCurrent Prize:\n" + DailyPrizeString(WeeklyHighLevel);
 	}
 
 	public void ClickEnter()

@@ -132,13 +132,21 @@ public class BattleTests
 		Assert.Equal("Bear", Battle.enemies[0].name);
 	}
 
-	[Fact]
-	public void AnEndlessAttemptClosesTheFreeGateForHalfAnHour()
+	// A new game with the time server, a hero hired at the tavern, back in the town.
+	static void TownWithAHero()
 	{
 		Environment.SetEnvironmentVariable("TIME_SERVER_URL", TimeServer.Url);
 		Host.Boot();
 		foreach (string c in new[] { "Canvas ClickPlay", "Canvas ClickBuilding TavernPrefab", "Canvas/TavernPrefab(Clone) ClickHire 1",
-			"Canvas/TavernPrefab(Clone) ClickClose", "Canvas ClickEndless", "Canvas/EndlessPrefab(Clone) ClickEnter" }) Host.Run("click " + c);
+			"Canvas/TavernPrefab(Clone) ClickClose" }) Host.Run("click " + c);
+	}
+
+	[Fact]
+	public void AnEndlessAttemptClosesTheFreeGateForHalfAnHour()
+	{
+		TownWithAHero();
+		Host.Run("click Canvas ClickEndless");
+		Host.Run("click Canvas/EndlessPrefab(Clone) ClickEnter");
 		Host.Run("wait 7");
 		Assert.Equal(Level.ENDLESSDUNGEON, Level.level);
 		Battle.heroes[0].DamageHero(new IdleNumber(1e9), new ElementalTrait(1), false);
@@ -151,5 +159,20 @@ public class BattleTests
 		Assert.Equal("Enter:10     ", Host.Find("Canvas/EndlessPrefab(Clone)/EnterButton/Text").GetComponent<UnityEngine.UI.Text>().text);
 		Host.Run("click Canvas/EndlessPrefab(Clone) ClickEnter");
 		Assert.Equal(0, PrimaryData._gems.toDouble());
+	}
+
+	[Fact]
+	public void LastWeeksEndlessHighIsClaimedOnceInANewWeek()
+	{
+		TownWithAHero();
+		EndlessDungeonScript.WeeklyHighLevel = 30;
+		EndlessDungeonScript.TimeLastAttemptFinished = DateTime.UtcNow.AddDays(-8);
+		Host.Run("click Canvas ClickEndless");
+		Assert.True(Host.Find("Canvas/EndlessPrefab(Clone)/ClaimWeeklyButton").activeSelf);
+		double gems = PrimaryData._gems.toDouble();
+		Host.Run("click Canvas/EndlessPrefab(Clone) ClickWeeklyPrize");
+		Assert.Equal(gems + 4, PrimaryData._gems.toDouble());
+		Assert.False(Host.Find("Canvas/EndlessPrefab(Clone)/ClaimWeeklyButton").activeSelf);
+		Assert.Equal(0, EndlessDungeonScript.LastHighWeekly + EndlessDungeonScript.WeeklyHighLevel);
 	}
 }
