@@ -144,6 +144,7 @@ public class EndlessDungeonScript : MonoBehaviour
 		{
 			WeeklyHighLevel = PrimaryData.currentLevel;
 		}
+		AllTimeHighLevel = Math.Max(AllTimeHighLevel, WeeklyHighLevel);
 		TimeLastAttemptFinished = PrimaryData.dateTimeAtSceneLoad;
 		// An attempt that ends after midnight is dated back to its start, so it counts toward the
 		// day it began.

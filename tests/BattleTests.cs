@@ -153,6 +153,7 @@ public class BattleTests
 		Host.Run("wait 1");
 		Host.Run("click CompleteRunPrefab(Clone) CompleteRun");
 		Host.Run("click CompleteRunPrefab(Clone) CompleteRun");
+		Assert.Equal(PrimaryData.currentLevel, EndlessDungeonScript.AllTimeHighLevel);
 		PrimaryData._gems = new IdleNumber(10);
 		Host.Run("click Canvas ClickEndless");
 		Host.Run("wait 1");
