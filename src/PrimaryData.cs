@@ -532,15 +532,13 @@ public class PrimaryData : MonoBehaviour
             e.isMajorBoss = majorBoss;
             e.isMiniBoss = miniBoss;
             e.enemyLevel = enemyLevel;
-            double grow = Math.Pow(1.3, enemyLevel - 1) * (1 + 0.05 * subLevel) * (majorBoss ? 8 : miniBoss ? 3 : 1);
-            if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_GIANTS)) grow *= 1.5;
-            if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_OMNI)) grow *= 10;
-            e.SetMaxHealth(currentLevel, subLevel, new IdleNumber(8 * grow));
-            e.minAttack = new IdleNumber(Math.Pow(1.25, enemyLevel - 1) * (majorBoss ? 2 : miniBoss ? 1.5 : 1));
-            e.maxAttack = new IdleNumber(e.minAttack.toDouble() * 1.6);
-            e.Agility = new IdleNumber(4 * Math.Pow(1.2, enemyLevel - 1));
-            e.gold = new IdleNumber(12 * grow * (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_GOLDEN) ? 2 : 1));
-            e.xpReward = 3 * grow;
+            var stats = EnemyStats(enemyLevel, subLevel, majorBoss, miniBoss);
+            e.SetMaxHealth(currentLevel, subLevel, new IdleNumber(stats.health));
+            e.minAttack = new IdleNumber(stats.minAttack);
+            e.maxAttack = new IdleNumber(stats.maxAttack);
+            e.Agility = new IdleNumber(stats.agility);
+            e.gold = new IdleNumber(stats.gold);
+            e.xpReward = stats.xp;
             e.timeMana = new IdleNumber(majorBoss ? 10 * enemyLevel : miniBoss ? enemyLevel : 0);
             e.gems = new IdleNumber(majorBoss ? 1 + Math.Floor(enemyLevel / 25) : 0);
             e.ascensionTokens = new IdleNumber(majorBoss && Level.level == Level.CASTLE ? 1 + timesDimensionWarped : 0);
@@ -567,6 +565,20 @@ public class PrimaryData : MonoBehaviour
         }
         Battle.init(enemies, Battle.heroes);
         SetResourceText();
+    }
+
+    /// <summary>
+    /// An enemy's numbers at its level, group and rank, as the battle makes them (StatAnalysis
+    /// reads them too): health, gold and XP grow together, and some timelines raise them.
+    /// </summary>
+    public static (double health, double minAttack, double maxAttack, double agility, double gold, double xp) EnemyStats(double enemyLevel, int group, bool majorBoss, bool miniBoss)
+    {
+        double grow = Math.Pow(1.3, enemyLevel - 1) * (1 + 0.05 * group) * (majorBoss ? 8 : miniBoss ? 3 : 1);
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_GIANTS)) grow *= 1.5;
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_OMNI)) grow *= 10;
+        double minAttack = Math.Pow(1.25, enemyLevel - 1) * (majorBoss ? 2 : miniBoss ? 1.5 : 1);
+        return (8 * grow, minAttack, minAttack * 1.6, 4 * Math.Pow(1.2, enemyLevel - 1),
+            12 * grow * (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_GOLDEN) ? 2 : 1), 3 * grow);
     }
 
     /// <summary>

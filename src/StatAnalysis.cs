@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// A developer's check of the game's balance, run from the town while PrimaryData.ANALYSIS_MODE
 /// is set: logs how one enemy grows over a range of levels, by the same growth the battle gives
-/// its enemies (PrimaryData.NewEnemyGroup).
+/// its enemies (PrimaryData.EnemyStats).
 /// </summary>
 public class StatAnalysis {
 
@@ -21,12 +21,11 @@ public class StatAnalysis {
 	/// </summary>
 	public void GetEnemyStats(int fromLevel, int toLevel, int step) {
 		for (int level = fromLevel; level <= toLevel; level += step) {
-			double grow = Math.Pow(1.3, level - 1) * (boss ? 8 : 1);
-			double minAttack = 1.5 * Math.Pow(1.25, level - 1) * (boss ? 2 : 1);
-			Debug.Log(enemyName + " Lv. " + level + ": HP " + new IdleNumber(8 * grow).StringVersionC()
-				+ ", Attack " + new IdleNumber(minAttack).StringVersionC() + "-" + new IdleNumber(minAttack * 1.6).StringVersionC()
-				+ ", Agility " + new IdleNumber(4 * Math.Pow(1.2, level - 1)).StringVersionC()
-				+ ", Gold " + new IdleNumber(2 * grow).StringVersionC() + ", XP " + new IdleNumber(3 * grow).StringVersionC());
+			var stats = PrimaryData.EnemyStats(level, 1, boss, false);
+			Debug.Log(enemyName + " Lv. " + level + ": HP " + new IdleNumber(stats.health).StringVersionC()
+				+ ", Attack " + new IdleNumber(stats.minAttack).StringVersionC() + "-" + new IdleNumber(stats.maxAttack).StringVersionC()
+				+ ", Agility " + new IdleNumber(stats.agility).StringVersionC()
+				+ ", Gold " + new IdleNumber(stats.gold).StringVersionC() + ", XP " + new IdleNumber(stats.xp).StringVersionC());
 		}
 	}
 }
