@@ -45,16 +45,15 @@ public class AccoladesScript : MonoBehaviour
             case 0:
                 return Stats.totalGPEarned;
             case 10:
-                return PrimaryData.unlockedHeroClasses == null ? 0 : PrimaryData.unlockedHeroClasses.Count;
+                return PrimaryData.unlockedHeroClasses.Count;
             case 20:
                 return Stats.TotalKills;
             case 30:
                 return Stats.TotalSecondsPlayed / 3600.0;
             case 40:
                 int highest = 0;
-                if (PrimaryData.unlockedHeroLevels != null)
-                    foreach (int level in PrimaryData.unlockedHeroLevels)
-                        highest = Mathf.Max(highest, level);
+                foreach (int level in PrimaryData.unlockedHeroLevels)
+                    highest = Mathf.Max(highest, level);
                 return highest;
             case 50:
                 return Stats.WizardTaps;

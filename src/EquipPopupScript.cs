@@ -13,8 +13,7 @@ public class EquipPopupScript : MonoBehaviour {
     bool clicked = false;
 
     public static void Show(Item item, int location) {
-        GameObject obj = (GameObject)Instantiate(Resources.Load("EquipPopupPrefab"));
-        obj.transform.SetParent(GameObject.Find("Canvas").transform, false);
+        GameObject obj = BasicFunctions.MakePrefab("EquipPopupPrefab", GameObject.Find("Canvas").transform);
         obj.transform.GetComponent<EquipPopupScript>().SetItem(item, location);
     }
 
@@ -91,8 +90,7 @@ public class EquipPopupScript : MonoBehaviour {
         }
         IdleNumber price = location == (int)ListItemScript.Status.CHEST ? item.Value() : item.Value().GetDividedBy(2);
         ClickClose();
-        GameObject sellConfirm = (GameObject)Instantiate(Resources.Load("SellConfirmPrefab"));
-        sellConfirm.transform.SetParent(GameObject.Find("Canvas").transform, false);
+        GameObject sellConfirm = BasicFunctions.MakePrefab("SellConfirmPrefab", GameObject.Find("Canvas").transform);
         sellConfirm.transform.Find("Frame").transform.Find("TextBody").transform.GetComponent<Text>().text = "Really sell " + item.Name() + " for " + price.StringVersionC() + " GP?";
         SellConfirmScript sc = sellConfirm.transform.GetComponent<SellConfirmScript>();
         sc.item = item;

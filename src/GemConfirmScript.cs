@@ -13,8 +13,7 @@ public class GemConfirmScript : MonoBehaviour
 
     public static void ShowConfirm(string action, GameObject source)
     {
-        GameObject obj = (GameObject)Instantiate(Resources.Load("GemConfirmPrefab"));
-        obj.transform.SetParent(GameObject.Find("Canvas").transform, false);
+        GameObject obj = BasicFunctions.MakePrefab("GemConfirmPrefab", GameObject.Find("Canvas").transform);
         GemConfirmScript sc = obj.transform.GetComponent<GemConfirmScript>();
         sc.action = action;
         sc.source = source;

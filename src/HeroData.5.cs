@@ -62,12 +62,13 @@ public partial class HeroData {
 		SetDefaultStatRates();
 		if (isBeast()) {
 			ApplyBeastStatModifiers();
-			// Beasts fight with claws and wear only collars and talons.
-			canEquipClaws = true;
-			canEquipShortSwords = canEquipLongSwords = canEquipAxes = canEquipSpears = canEquipStaves = canEquipWands = canEquipMaces = canEquipBows = false;
-			canEquipLightArmour = canEquipMediumArmour = canEquipHeavyArmour = canEquipLightHelmets = canEquipHeavyHelmets = false;
-			canEquipLightBoots = canEquipHeavyBoots = canEquipLightShields = canEquipHeavyShields = false;
 		}
+		// Beasts fight with claws and wear only collars and talons; the others use all but claws
+		// (set both ways, as a hero may change class).
+		canEquipClaws = isBeast();
+		canEquipShortSwords = canEquipLongSwords = canEquipAxes = canEquipSpears = canEquipStaves = canEquipWands = canEquipMaces = canEquipBows = !canEquipClaws;
+		canEquipLightArmour = canEquipMediumArmour = canEquipHeavyArmour = canEquipLightHelmets = canEquipHeavyHelmets = !canEquipClaws;
+		canEquipLightBoots = canEquipHeavyBoots = canEquipLightShields = canEquipHeavyShields = !canEquipClaws;
 		// The tier is the first building level whose visitors include the class.
 		for (heroTier = 1; heroTier < 8 && !ClassesAtTier(ClassType(classNumber), heroTier).Contains(classNumber); heroTier++) { }
 		sprites = GetSprites(classNumber);

@@ -17,14 +17,16 @@ public class HeroPanelScript : MonoBehaviour {
 	public static bool SourceIsTavern = false;
 
 	public HeroData hero;
-	private int partyIndex;
 	private List<Item> drawnEquipment;
 	private bool clicked = false;
 
 	public void SetData(HeroData h, int index) {
 		Open = true;
 		hero = h;
-		partyIndex = index;
+		Draw();
+	}
+
+	private void Draw() {
 		hero.CalculateStats();
 		drawnEquipment = hero.AllEquipment();
 		transform.Find("Frame/TitleText/Text").GetComponent<Text>().text = hero.characterName;
@@ -77,7 +79,7 @@ public class HeroPanelScript : MonoBehaviour {
 			TextScript.ShowTempLabel("Your party is full!", 1.5f);
 			return;
 		}
-		SetData(hero, partyIndex);
+		Draw();
 	}
 
 	/// <summary>
@@ -96,7 +98,7 @@ public class HeroPanelScript : MonoBehaviour {
 			}
 			TrainingScript.SetHero(hero, TrainingScript.hero1 == null ? 1 : 2);
 		}
-		SetData(hero, partyIndex);
+		Draw();
 	}
 
 	public void ClickClose() {
@@ -114,7 +116,7 @@ public class HeroPanelScript : MonoBehaviour {
 	void Update() {
 		// A row of the item list equips straight onto the hero: redraw when the gear changed.
 		if (!hero.AllEquipment().SequenceEqual(drawnEquipment)) {
-			SetData(hero, partyIndex);
+			Draw();
 		}
 		if (Input.GetKeyDown(KeyCode.Escape)) {
 			ClickClose();

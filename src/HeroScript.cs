@@ -26,7 +26,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler
     public bool hasSpores = false;
     public int hydraHeads = 1;
 
-    // A morphed hero keeps its own sprite and skills here until turnsmorphed runs out.
+    // A morphed hero's own sprite and skills, given back at the run's end (CompleteRunScript).
     public int turnsmorphed = -1;
     public Sprite originalSprite;
     public SkillScript morphSkillA;
@@ -146,10 +146,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler
             amount *= Math.Min(1.0, heroData.DefensePercentage(defense)) / heroData.DefenseModifier(e);
             if (heroData.HasPassive("Thick Coat")) amount *= 0.85;
         }
-        foreach (WizardPower wp in WizardPower.EquippedPowers())
-        {
-            if (wp.powerType == WizardPower.TYPE_DIVINE_SHIELD && wp.secondsActiveRemaining > 0) amount *= 1 - wp.PowerPercent();
-        }
+        amount *= 1 - WizardPower.PowerPercent(WizardPower.TYPE_DIVINE_SHIELD);
         if (amount < 1) amount = 1;
         heroData.currentHealth.SubtractNumber(amount);
         if (!Settings.HideDamage && !PrimaryData.dataMode) TextScript.ShowDamage(new IdleNumber(amount).StringVersionC(), Color.red, transform);
@@ -188,9 +185,11 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler
     public void Attack(EnemyScript e)
     {
         if (!PrimaryData.dataMode) transform.GetComponent<Animator>().SetTrigger("Attack");
-        if ((hasStatusEffect(12) && PrimaryData.Rand.NextDouble() < 0.5) || e.Dodged(heroData.Agility(), 1f))
+        // A blinded hero misses half of its attacks.
+        bool missed = hasStatusEffect(12) && PrimaryData.Rand.NextDouble() < 0.5;
+        if (missed || e.Dodged(heroData.Agility(), 1f))
         {
-            TextScript.ShowExclamText(hasStatusEffect(12) ? "Missed!" : "Dodged!", Color.cyan, e.transform, null, e);
+            TextScript.ShowExclamText(missed ? "Missed!" : "Dodged!", Color.cyan, e.transform, null, e);
         }
         else
         {
@@ -256,13 +255,6 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler
         int cooldown = 1 + (heroData.HasPassive("Ghostly Energy") || heroData.HasPassive("Dimensional Manipulation") ? 1 : 0)
             + (heroData.HasPassive("Dimensional Manipulation II") ? 2 : 0) + (heroData.HasPassive("Dimensional Manipulation III") ? 3 : 0);
         CooldownSkills(1f, cooldown);
-        if (turnsmorphed > 0 && --turnsmorphed == 0)
-        {
-            turnsmorphed = -1;
-            SetSprite(originalSprite);
-            heroData.Skill = morphSkillA;
-            heroData.SkillB = morphSkillB;
-        }
         if (!heroData.IsAlive() && Battle.CurrentState == Battle.HEROES_DEAD) return;
         if (stunned || !heroData.IsAlive())
         {
@@ -359,9 +351,8 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler
         List<Item> items = Consumables();
         for (int i = 0; i < items.Count; i++)
         {
-            GameObject button = (GameObject)Instantiate(Resources.Load("ConsumableItemPrefab"));
+            GameObject button = BasicFunctions.MakePrefab("ConsumableItemPrefab", panel);
             button.name = "Item" + i;
-            button.transform.SetParent(panel, false);
             button.transform.Find("Text").GetComponent<Text>().text = items[i].Name();
             button.GetComponent<ConsumableItemScript>().SetItem(items[i], this);
         }

@@ -15,7 +15,8 @@ public class InventoryScript : MonoBehaviour {
     private bool clicked;
 
     /// <summary>
-    /// The item kinds the enchanter cannot work on, by the Item type each stands for.
+    /// The enchanter's names for item kinds, by the Item type each stands for: WEAPON tells its
+    /// weapons from its armour; the other kinds it leaves out.
     /// </summary>
     public enum Type {
         WEAPON = Item.WEAPON,

@@ -132,11 +132,12 @@ public class ListItemScript : MonoBehaviour {
             }
             PrimaryData._gems.SubtractNumber(gems);
         } else {
-            if (!PrimaryData._gold.IsGreaterThanOrEqualTo(EnchanterScript.enchantCost(item))) {
+            IdleNumber gold = EnchanterScript.enchantCost(item);
+            if (!PrimaryData._gold.IsGreaterThanOrEqualTo(gold)) {
                 TextScript.ShowTempLabel("Not enough gold!", 1.5f);
                 return;
             }
-            PrimaryData._gold.SubtractNumber(EnchanterScript.enchantCost(item));
+            PrimaryData._gold.SubtractNumber(gold);
         }
         EnchanterScript.Enchant(item);
         item.SetEquipmentValues();

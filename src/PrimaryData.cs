@@ -116,15 +116,14 @@ public class PrimaryData : MonoBehaviour
         }
         secondsInRun += Time.deltaTime;
         totalRunTime += Time.deltaTime;
-        // A boost that runs out sets the speed back.
+        // A boost that runs out sets the speed back, each on its own.
         if (boostSecondsRemaining > 0f || megaBoostSecondsRemaining > 0f)
         {
-            boostSecondsRemaining -= Time.deltaTime;
-            megaBoostSecondsRemaining -= Time.deltaTime;
-            if (boostSecondsRemaining <= 0f && megaBoostSecondsRemaining <= 0f)
+            bool boosted = boostSecondsRemaining > 0f, megaBoosted = megaBoostSecondsRemaining > 0f;
+            boostSecondsRemaining = Math.Max(0f, boostSecondsRemaining - Time.deltaTime);
+            megaBoostSecondsRemaining = Math.Max(0f, megaBoostSecondsRemaining - Time.deltaTime);
+            if (boosted != boostSecondsRemaining > 0f || megaBoosted != megaBoostSecondsRemaining > 0f)
             {
-                boostSecondsRemaining = 0f;
-                megaBoostSecondsRemaining = 0f;
                 SetBoost();
             }
         }
@@ -145,9 +144,9 @@ public class PrimaryData : MonoBehaviour
     public static List<HeroData> AllHeroesList()
     {
         List<HeroData> list = HeroList();
-        foreach (List<HeroData> building in new List<HeroData>[] { RecruitmentBuildingScript.TavernHeroes, RecruitmentBuildingScript.ForestHeroes,
-            RecruitmentBuildingScript.GraveyardHeroes, RecruitmentBuildingScript.FactoryHeroes, RecruitmentBuildingScript.NestHeroes, RecruitmentBuildingScript.MagicHeroes })
+        for (int b = 1; b <= 6; b++)
         {
+            List<HeroData> building = RecruitmentBuildingScript.Heroes(b);
             if (building != null)
             {
                 list.AddRange(building.Where(h => h != null && !list.Contains(h)));
@@ -274,8 +273,7 @@ public class PrimaryData : MonoBehaviour
     /// </summary>
     public static void ShowRunEnd(bool partyDefeated)
     {
-        GameObject obj = Instantiate(Resources.Load("CompleteRunPrefab")) as GameObject;
-        obj.transform.SetParent(GameObject.Find("Canvas").transform, false);
+        GameObject obj = BasicFunctions.MakePrefab("CompleteRunPrefab", GameObject.Find("Canvas").transform);
         obj.GetComponent<CompleteRunScript>().SetNextAreaButton(Level.level, partyDefeated);
         Battle.fightIsOver = true;
         TextScript.ShowTempLabel(partyDefeated ? "Your party has fallen!" : "Area cleared!", 2f);
@@ -416,34 +414,18 @@ public class PrimaryData : MonoBehaviour
         [Level.DW_BOSS] = new[] { "Dimensional Wizard" },
     };
 
+    /// <summary>
+    /// The area a map target names, by the stable's names for the areas (which leave out Space);
+    /// anything else is the forest.
+    /// </summary>
     static int AreaNumber(string mapTarget)
     {
-        switch (mapTarget)
+        if (mapTarget == "Space") return Level.SPACE;
+        for (int area = Level.FOREST2; area <= Level.DW_BOSS; area++)
         {
-            case "ForestSubboss": return Level.FOREST_SUBBOSS;
-            case "ForestSubboss2": return Level.FOREST_SUBBOSS_2;
-            case "Graveyard": return Level.GRAVEYARD;
-            case "GraveyardSubboss": return Level.GRAVEYARD_SUBBOSS;
-            case "GraveyardSubboss2": return Level.GRAVEYARD_SUBBOSS_2;
-            case "Factory": return Level.FACTORY;
-            case "FactorySubboss": return Level.FACTORY_SUBBOSS;
-            case "FactorySubboss2": return Level.FACTORY_SUBBOSS_2;
-            case "Mushroom": return Level.MUSHROOM;
-            case "MushroomSubboss": return Level.MUSHROOM_SUBBOSS;
-            case "MushroomSubboss2": return Level.MUSHROOM_SUBBOSS_2;
-            case "Volcano": return Level.VOLCANO;
-            case "VolcanoSubboss": return Level.VOLCANO_SUBBOSS;
-            case "VolcanoSubboss2": return Level.VOLCANO_SUBBOSS_2;
-            case "Dragon": return Level.DRAGON;
-            case "Endless": return Level.ENDLESSDUNGEON;
-            case "Lake": return Level.LAKE;
-            case "LakeSubboss": return Level.LAKE_SUBBOSS;
-            case "LakeSubboss2": return Level.LAKE_SUBBOSS_2;
-            case "Space": return Level.SPACE;
-            case "Castle": return Level.CASTLE;
-            case "DWBoss": return Level.DW_BOSS;
-            default: return Level.FOREST2;
+            if (area != Level.SPACE && StableScript.AreaMapName(area) == mapTarget) return area;
         }
+        return Level.FOREST2;
     }
 
     /// <summary>
@@ -524,11 +506,10 @@ public class PrimaryData : MonoBehaviour
         List<EnemyScript> enemies = new List<EnemyScript>();
         for (int i = 0; i < count; i++)
         {
-            GameObject go = (GameObject)Instantiate(Resources.Load("EnemyPrefab"));
-            go.transform.SetParent(field, false);
+            GameObject go = BasicFunctions.MakePrefab("EnemyPrefab", field);
             go.name = "Enemy" + (i + 1);
             EnemyScript e = go.GetComponent<EnemyScript>();
-            e.name = majorBoss ? names[names.Length - 1] : names[Rand.Next(bossArea ? 1 : names.Length - 1)];
+            e.name = majorBoss ? names[names.Length - 1] : names[Rand.Next(Level.level == Level.ENDLESSDUNGEON ? names.Length : names.Length - 1)];
             e.isMajorBoss = majorBoss;
             e.isMiniBoss = miniBoss;
             e.enemyLevel = enemyLevel;
@@ -617,8 +598,7 @@ public class PrimaryData : MonoBehaviour
         if (DWPrefabScript.SecondsSinceDW > 60 && !dataMode)
         {
             DWPrefabScript.SecondsSinceDW = 0;
-            GameObject dw = (GameObject)Instantiate(Resources.Load("DWPrefab"));
-            dw.transform.SetParent(transform, false);
+            BasicFunctions.MakePrefab("DWPrefab", transform);
         }
         if (secondsToSetNew > 0)
         {

@@ -169,7 +169,8 @@ public class RecruitmentBuildingScript : MonoBehaviour
 		return timers[b - 1];
 	}
 
-	private static string[] AdNames = { "Tavern", "Forest", "Graveyard", "Factory", "Nest", "Magic" };
+	// The building's name in its ad rewards and in TavernUpgradeScript.SetData.
+	private static string[] Kinds = { "Tavern", "Forest", "Graveyard", "Factory", "Nest", "Magic" };
 	private static string[] Titles = { "Figaro's Tavern", "Forest", "Graveyard", "Factory", "Dragon Nest", "Mushroom Portal" };
 
 	public void SetData(int b)
@@ -342,8 +343,7 @@ public class RecruitmentBuildingScript : MonoBehaviour
 			return;
 		}
 		TownScript.heroClicked = true;
-		GameObject panel = (GameObject)Instantiate(Resources.Load("Characters/CharacterPanelPrefab"));
-		panel.transform.SetParent(GameObject.Find("Canvas").transform, false);
+		GameObject panel = BasicFunctions.MakePrefab("Characters/CharacterPanelPrefab", GameObject.Find("Canvas").transform);
 		panel.transform.GetComponent<HeroPanelScript>().SetData(Heroes(building)[index - 1], -1);
 		HeroPanelScript.SourceIsTavern = true;
 		ClickClose();
@@ -354,10 +354,8 @@ public class RecruitmentBuildingScript : MonoBehaviour
 	/// </summary>
 	public void ClickUpgrade()
 	{
-		GameObject panel = (GameObject)Instantiate(Resources.Load("TavernUpgradePrefab"));
-		panel.transform.SetParent(GameObject.Find("Canvas").transform, false);
-		string[] types = { "Tavern", "Forest", "Graveyard", "Factory", "Nest", "Magic" };
-		panel.GetComponent<TavernUpgradeScript>().SetData(types[building - 1]);
+		GameObject panel = BasicFunctions.MakePrefab("TavernUpgradePrefab", GameObject.Find("Canvas").transform);
+		panel.GetComponent<TavernUpgradeScript>().SetData(Kinds[building - 1]);
 		clicked = true;
 		Destroy(gameObject);
 	}
@@ -365,12 +363,12 @@ public class RecruitmentBuildingScript : MonoBehaviour
 	// The panel's ad buttons: new visitors, or every hero recovered.
 	public void ClickAdVisitors()
 	{
-		transform.GetComponent<AdScript>().ShowAd(AdNames[building - 1] + "VisitingHeroes", this.gameObject);
+		transform.GetComponent<AdScript>().ShowAd(Kinds[building - 1] + "VisitingHeroes", this.gameObject);
 	}
 
 	public void ClickAdRecover()
 	{
-		transform.GetComponent<AdScript>().ShowAd(AdNames[building - 1] + "Heroes", this.gameObject);
+		transform.GetComponent<AdScript>().ShowAd(Kinds[building - 1] + "Heroes", this.gameObject);
 	}
 
 	public void ClickClose()

@@ -88,10 +88,6 @@ public class SaveData
         foreach (string className in SavedClasses)
         {
             Type type = Type.GetType(className);
-            if (type == null)
-            {
-                continue;
-            }
             foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Static | BindingFlags.DeclaredOnly))
             {
                 if (!f.IsLiteral && !f.IsInitOnly && Array.IndexOf(SessionFields, className + "." + f.Name) < 0

@@ -78,8 +78,9 @@ public class Settings : MonoBehaviour
     void Sync(string option, ref int value, bool read)
     {
         InputField field = transform.Find(option + "Field").GetComponent<InputField>();
+        // A field that holds no number reads as 0.
         if (!read) field.text = value.ToString();
-        else if (!int.TryParse(field.text, out value)) value = 0;
+        else int.TryParse(field.text, out value);
     }
 
     // The Redeem button: tries the code typed into the panel's field.

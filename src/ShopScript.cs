@@ -80,15 +80,15 @@ public class ShopScript : MonoBehaviour {
         }
     }
 
-    /// <summary>
-    /// Buys the item at that place in the stock for its value, if the gold and a free inventory
-    /// slot are there.
-    /// </summary>
     // The panel's ad button: new stock for this shop.
     public void ClickAd() {
         transform.GetComponent<AdScript>().ShowAd(new[] { "", "WeaponShop", "ArmorShop", "PotionShop", "AccessoryShop" }[shop], this.gameObject);
     }
 
+    /// <summary>
+    /// Buys the item at that place in the stock for its value, if the gold and a free inventory
+    /// slot are there.
+    /// </summary>
     public void ClickBuy(int index) {
         if (index >= stock[shop].Count) {
             return;

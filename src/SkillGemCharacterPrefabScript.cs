@@ -7,26 +7,27 @@ using UnityEngine.UI;
 /// </summary>
 public class SkillGemCharacterPrefabScript : MonoBehaviour
 {
-    HeroData hero;
+    string activeSkill;
+    string passiveSkill;
 
     public void SetCharacter(int classNum)
     {
-        hero = new HeroData();
-        hero.SetClass(classNum, false);
+        activeSkill = SkillScript.ClassSkill(classNum, true);
+        passiveSkill = SkillScript.ClassSkill(classNum, false);
         transform.Find("Image").GetComponent<Image>().sprite = HeroData.GetSprites(classNum)[(int)Sprites.Icon];
         transform.Find("Text").GetComponent<Text>().text = HeroData.ClassName(classNum);
-        transform.Find("ActiveButton/Text").GetComponent<Text>().text = hero.Skill.skillname;
-        transform.Find("PassiveButton/Text").GetComponent<Text>().text = hero.SkillB.skillname;
+        transform.Find("ActiveButton/Text").GetComponent<Text>().text = activeSkill;
+        transform.Find("PassiveButton/Text").GetComponent<Text>().text = passiveSkill;
     }
 
     public void ClickActive()
     {
-        MakeGem("Active Skill Gem", hero.Skill.skillname);
+        MakeGem("Active Skill Gem", activeSkill);
     }
 
     public void ClickPassive()
     {
-        MakeGem("Passive Skill Gem", hero.SkillB.skillname);
+        MakeGem("Passive Skill Gem", passiveSkill);
     }
 
     void MakeGem(string gemName, string skillname)

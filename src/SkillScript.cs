@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 
@@ -234,12 +233,6 @@ public class SkillScript
         return s == null ? string.Empty : s.name;
     }
 
-    public int MaxCooldown()
-    {
-        Skill s = Find(skillname);
-        return s == null ? 0 : s.cooldown;
-    }
-
     /// <summary>
     /// Skills that strike must be given an enemy; the others work on the party at once.
     /// </summary>
@@ -257,6 +250,7 @@ public class SkillScript
         Skill s = Find(skillname);
         HeroScript h = heroObject != null ? heroObject : hero.heroScript;
         if (s == null || s.kind == PASSIVE) return;
+        turnsToCooldown = s.cooldown;
         TextScript.ShowTempLabel(skillname + "!", 1f);
         IdleNumber dmg = new IdleNumber(hero.TotalCurrentAttack().toDouble() * s.power);
         ElementalTrait element = new ElementalTrait(s.arg);
@@ -313,12 +307,10 @@ public class SkillScript
                         target.GetLoot();
                     }
                     h.Attack(target);
-                    turnsToCooldown = s.cooldown;
                     return;
                 }
                 break;
         }
-        turnsToCooldown = s.cooldown;
         h.transform.GetComponent<Animator>().SetTrigger("Spell1");
         h.StartCoroutine(Battle.NextTurnAfterTime(1f / PrimaryData.SpeedMultiplier));
     }

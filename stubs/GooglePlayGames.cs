@@ -1,9 +1,9 @@
 // Stand-in for the Google Play Games plugin (GooglePlayGames, GooglePlayGames.BasicApi) and the
 // UnityEngine.Social front it plugs into: sign-in, leaderboards and saved games.
 // No Play services are reachable here: Authenticate always succeeds and marks the local user
-// signed in, SignOut clears it, the leaderboard UI only logs, achievements reported while signed
-// in are kept in a list, and saved games are kept as files in Application.persistentDataPath (one
-// "savedgame_NAME" file per saved game) while signed in.
+// signed in, SignOut clears it, the leaderboard UI only logs, an achievement report only answers
+// whether someone is signed in, and saved games are kept as files in
+// Application.persistentDataPath (one "savedgame_NAME" file per saved game) while signed in.
 using System;
 using System.IO;
 using GooglePlayGames;
@@ -32,10 +32,8 @@ namespace GooglePlayGames
 			}
 		}
 
-		public BasicApi.PlayGamesClientConfiguration configuration;
 		public readonly PlayGamesLocalUser localUser = new PlayGamesLocalUser();
 		public readonly SavedGameStore SavedGame;
-		public readonly System.Collections.Generic.List<string> unlockedAchievements = new System.Collections.Generic.List<string>();
 
 		private PlayGamesPlatform()
 		{
@@ -44,7 +42,6 @@ namespace GooglePlayGames
 
 		public static void InitializeInstance(BasicApi.PlayGamesClientConfiguration config)
 		{
-			Instance.configuration = config;
 		}
 
 		/// Makes this platform the one UnityEngine.Social answers for.
@@ -66,13 +63,10 @@ namespace GooglePlayGames
 			localUser.userName = "";
 		}
 
-		/// Unlocks the achievement (progress 100) for the signed-in user.
+		/// Answers whether the report reached the service: only for a signed-in user.
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
-			bool done = localUser.authenticated;
-			if (done && progress >= 100 && !unlockedAchievements.Contains(achievementID))
-				unlockedAchievements.Add(achievementID);
-			callback?.Invoke(done);
+			callback?.Invoke(localUser.authenticated);
 		}
 
 		public void ShowLeaderboardUI()
@@ -120,21 +114,16 @@ namespace GooglePlayGames.BasicApi
 {
 	public class PlayGamesClientConfiguration
 	{
-		public bool savedGamesEnabled;
-
 		public class Builder
 		{
-			private bool savedGames;
-
 			public Builder EnableSavedGames()
 			{
-				savedGames = true;
 				return this;
 			}
 
 			public PlayGamesClientConfiguration Build()
 			{
-				return new PlayGamesClientConfiguration { savedGamesEnabled = savedGames };
+				return new PlayGamesClientConfiguration();
 			}
 		}
 	}

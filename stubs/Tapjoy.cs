@@ -12,8 +12,6 @@ namespace TapjoyUnity
 		public const string CurrencyName = "Gems";
 
 		public static int balance;
-		public static bool connected;
-		public static string sdkKey;
 
 		public static event Action OnConnectFailure;
 		public static event Action<string, int> OnGetCurrencyBalanceResponse;
@@ -21,13 +19,10 @@ namespace TapjoyUnity
 
 		public static void Connect()
 		{
-			connected = true;
 		}
 
 		public static void Connect(string key)
 		{
-			sdkKey = key;
-			Connect();
 		}
 
 		public static void GetCurrencyBalance()

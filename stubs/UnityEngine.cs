@@ -575,7 +575,6 @@ namespace UnityEngine
 	{
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-		public static float Max(float a, float b) => a > b ? a : b;
 		public static int Max(int a, int b) => a > b ? a : b;
 	}
 

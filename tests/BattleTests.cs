@@ -16,9 +16,7 @@ public class BattleTests
 		PrimaryData.hero1.LevelToLevel(10);
 		PrimaryData.hero1.Refresh();
 		PrimaryData.Rand = new System.Random(7);
-		PrimaryData.hero2 = PrimaryData.hero3 = PrimaryData.hero4 = null;
 		PrimaryData._gold = new IdleNumber(0);
-		InventoryScript.inventory = new System.Collections.Generic.List<Item>();
 		MapScript.target = "Forest";
 		MapScript.targetLevel = 1;
 		seed?.Invoke();
@@ -83,8 +81,6 @@ public class BattleTests
 		Assert.Equal(highest + 1, PrimaryData.currentLevel);
 		Assert.Equal(highest + 1, PrimaryData.highestForestLevel);
 		Assert.True(PrimaryData.secondsToSetNew > 0);
-		PrimaryData.highestForestLevel = highest;
-		PrimaryData.secondsToSetNew = 0;
 	}
 
 	[Fact]

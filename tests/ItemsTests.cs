@@ -13,9 +13,7 @@ public class ItemsTests
 		Host.Run("click Canvas ClickPlay");
 		PrimaryData._gold = new IdleNumber(gold);
 		PrimaryData._gems = new IdleNumber(gems);
-		InventoryScript.inventory = new List<Item>();
-		StorageScript.inventory = new List<Item>();
-		TownScript.clickBlocked = TownScript.objectClicked = TownScript.invClicked = false;
+		TownScript.clickBlocked = false;
 	}
 
 	static Item Sword(string prefix = "Adaptable") => new Item("Shortsword", prefix, string.Empty, Color.white, Item.WEAPON, 0, 1);

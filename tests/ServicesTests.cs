@@ -22,8 +22,6 @@ public class ServicesTests
 	[Fact]
 	public void TitleSignsInAtStartAndOutOnClick()
 	{
-		PlayGamesPlatform.Instance.SignOut();
-		Settings.PlayGamesOff = false;
 		Host.Boot();
 		Assert.Contains("Signed in as: Player", Host.Run("show Canvas"));
 		Host.Run("wait 2");
@@ -83,7 +81,6 @@ public class ServicesTests
 		Host.Run("click Canvas ClickStats");
 		Assert.Contains("Hours Played: 1  (earned: 1)", Host.Run("show Canvas/NewAchievementsPrefab(Clone)"));
 		Assert.False(AccoladesScript.AchievementPending);
-		Stats.TotalSecondsPlayed = 0;
 	}
 
 	[Fact]

@@ -1,35 +1,17 @@
 using System;
-using System.Collections.Generic;
-using UnityEngine;
 using Xunit;
 
-public class TownTests : IDisposable
+public class TownTests
 {
-	// The town of a new game with this much gold, empty buildings and no tutorial block.
+	// The town of a new game with this much gold and no tutorial block.
 	static void Town(double gold)
 	{
 		Environment.SetEnvironmentVariable("TIME_SERVER_URL", "http://127.0.0.1:9/");
 		Host.Boot();
 		Host.Run("click Canvas ClickPlay");
 		PrimaryData._gold = new IdleNumber(gold);
-		Empty();
+		TownScript.clickBlocked = false;
 	}
-
-	// Leaves no recruits, party or trainees behind for the tests that follow.
-	static void Empty()
-	{
-		Settings.SkipBuild = false;
-		PrimaryData.hero1 = PrimaryData.hero2 = PrimaryData.hero3 = PrimaryData.hero4 = null;
-		TrainingScript.hero1 = TrainingScript.hero2 = null;
-		RecruitmentBuildingScript.TavernHeroes = new List<HeroData>();
-		RecruitmentBuildingScript.visitingTavernHeroes = null;
-		RecruitmentBuildingScript.TavernBedQuantityLevel = RecruitmentBuildingScript.ForestStoolLevel = RecruitmentBuildingScript.ForestFoodLevel = 1;
-		RecruitmentBuildingScript.ForestBedQuantityLevel = RecruitmentBuildingScript.ForestDrinkLevel = 1;
-		RecruitmentBuildingScript.SetTavernLevels();
-		TownScript.clickBlocked = TownScript.objectClicked = TownScript.heroClicked = false;
-	}
-
-	public void Dispose() => Empty();
 
 	static string Tavern(string command) => Host.Run("click Canvas/TavernPrefab(Clone) " + command);
 
