@@ -20,3 +20,15 @@ static class TimeServer
 		System.Threading.Tasks.Task.Run(() => { while (true) listener.GetContext().Response.Close(); });
 	}
 }
+
+static class Play
+{
+	/// <summary>A start (a new game, or the save in dir) with this machine's time server, on to the town.</summary>
+	public static void Town(string dir = null, System.Action beforeTown = null)
+	{
+		System.Environment.SetEnvironmentVariable("TIME_SERVER_URL", TimeServer.Url);
+		Host.Boot(dir);
+		beforeTown?.Invoke();
+		Host.Run("click Canvas ClickPlay");
+	}
+}

@@ -8,9 +8,7 @@ public class BattleTests
 	/// <summary>A new game's party of one travels to the forest (the map's target, then the battle scene).</summary>
 	static HeroScript ToForest(Action seed = null)
 	{
-		Environment.SetEnvironmentVariable("TIME_SERVER_URL", "http://127.0.0.1:9/");
-		Host.Boot();
-		Host.Run("click Canvas ClickPlay");
+		Play.Town();
 		PrimaryData.hero1 = new HeroData();
 		PrimaryData.hero1.SetClass(HeroData.CLASS_SOLDIER, false);
 		PrimaryData.hero1.LevelToLevel(10);
@@ -131,9 +129,8 @@ public class BattleTests
 	// A new game with the time server, a hero hired at the tavern, back in the town.
 	static void TownWithAHero()
 	{
-		Environment.SetEnvironmentVariable("TIME_SERVER_URL", TimeServer.Url);
-		Host.Boot();
-		foreach (string c in new[] { "Canvas ClickPlay", "Canvas ClickBuilding TavernPrefab", "Canvas/TavernPrefab(Clone) ClickHire 1",
+		Play.Town();
+		foreach (string c in new[] { "Canvas ClickBuilding TavernPrefab", "Canvas/TavernPrefab(Clone) ClickHire 1",
 			"Canvas/TavernPrefab(Clone) ClickClose" }) Host.Run("click " + c);
 	}
 

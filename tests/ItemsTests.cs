@@ -8,9 +8,7 @@ public class ItemsTests
 	// The town of a new game with this much gold and gems, an empty inventory and storage, no block.
 	static void Town(double gold, double gems = 0)
 	{
-		Environment.SetEnvironmentVariable("TIME_SERVER_URL", "http://127.0.0.1:9/");
-		Host.Boot();
-		Host.Run("click Canvas ClickPlay");
+		Play.Town();
 		PrimaryData._gold = new IdleNumber(gold);
 		PrimaryData._gems = new IdleNumber(gems);
 		TownScript.clickBlocked = false;

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Threading.Tasks;
 using GooglePlayGames;
 using TapjoyUnity;
 using UnityEngine;
@@ -10,15 +8,6 @@ using Xunit;
 
 public class ServicesTests
 {
-	// A new game in the town, in a fresh data dir; promo codes check the date with the time server.
-	static void NewTown(Action beforeTown = null)
-	{
-		Environment.SetEnvironmentVariable("TIME_SERVER_URL", TimeServer.Url);
-		Host.Boot();
-		beforeTown?.Invoke();
-		Host.Run("click Canvas ClickPlay");
-	}
-
 	[Fact]
 	public void TitleSignsInAtStartAndOutOnClick()
 	{
@@ -33,7 +22,7 @@ public class ServicesTests
 	[Fact]
 	public void OfferwallBalanceIsPaidAsGemsOnceAtTheTown()
 	{
-		NewTown(() => Tapjoy.AwardCurrency(7));
+		Play.Town(null, () => Tapjoy.AwardCurrency(7));
 		Assert.Contains("7 Gems awarded!", Host.Run("show Canvas/StaticTextPrefab(Clone)"));
 		Assert.Equal(7, PrimaryData._gems.toDouble());
 		Assert.Equal(0, Tapjoy.balance);
@@ -42,7 +31,7 @@ public class ServicesTests
 	[Fact]
 	public void TypedPromoCodesPayOnceEach()
 	{
-		NewTown();
+		Play.Town();
 		Host.Run("click Canvas ClickSettings");
 		Host.Run("type Canvas/SettingsPrefab(Clone)/PromoCodeField Tis the Season");
 		Host.Run("click Canvas/SettingsPrefab(Clone) ClickRedeemCode");
@@ -59,7 +48,7 @@ public class ServicesTests
 	[Fact]
 	public void AdOfferedByTheDimensionalWizardPaysItsGems()
 	{
-		NewTown();
+		Play.Town();
 		PrimaryData._currentRunGems = new IdleNumber(0);
 		AdConfirmScript.AddPrefab("DWGems", PrimaryData.instance.transform);
 		Host.Run("click Canvas/AdConfirmPrefab(Clone) ClickShowAd");
@@ -70,7 +59,7 @@ public class ServicesTests
 	[Fact]
 	public void AccoladeAndAchievementAreEarnedAndListed()
 	{
-		NewTown(() => Stats.TotalSecondsPlayed = 3600);
+		Play.Town(null, () => Stats.TotalSecondsPlayed = 3600);
 		Host.Run("click Canvas ClickBuilding TavernPrefab");
 		HeroData hero = new HeroData { classNum = HeroData.CLASS_THIEF, Level = 100 };
 		HeroData.HighLevelCheck(hero);
@@ -101,7 +90,7 @@ public class ServicesTests
 	[Fact]
 	public void CloudSaveIsWrittenOnlyWhenSignedInWithAutoCloudSave()
 	{
-		NewTown();
+		Play.Town();
 		StoryScript.TutorialsShown[4] = true;
 		Host.Run("click Canvas ClickSettings");
 		Host.Run("type Canvas/SettingsPrefab(Clone)/AutoCloudSaveToggle true");

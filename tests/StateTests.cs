@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -10,13 +8,6 @@ public class StateTests
 	static readonly string Dir = Path.Combine(Path.GetTempPath(), "state-" + Guid.NewGuid().ToString("N"));
 
 	// A later start of the program (Host.Boot sets the statics back as a new process has them), on to the town.
-	static void Restart(string dir)
-	{
-		Environment.SetEnvironmentVariable("TIME_SERVER_URL", TimeServer.Url);
-		Host.Boot(dir);
-		Host.Run("click Canvas ClickPlay");
-	}
-
 	[Fact]
 	public void LanguageAndPreferencesAreReadBackOnTheTitle()
 	{
@@ -39,7 +30,7 @@ public class StateTests
 	public void NewGameIsSavedAndLoadedOnTheNextStart()
 	{
 		string dir = Dir + "-save";
-		Restart(dir);
+		Play.Town(dir);
 		Assert.Contains("Text: 500", Host.Run("show Canvas/Gold"));
 		Host.Run("click Canvas ClickBuilding TavernPrefab");
 		Host.Run("click Canvas/TavernPrefab(Clone) ClickHire 1");
@@ -50,7 +41,7 @@ public class StateTests
 		Settings.AutoSell = true;
 		new SaveData().Save();
 
-		Restart(dir);
+		Play.Town(dir);
 		Assert.Contains("Text: 0", Host.Run("show Canvas/Gold"));
 		Assert.Equal(hero.characterName, PrimaryData.hero1.characterName);
 		Assert.Same(PrimaryData.hero1, RecruitmentBuildingScript.TavernHeroes[0]);
@@ -62,13 +53,13 @@ public class StateTests
 	public void AwayTimeIsCreditedFromTheSavedTime()
 	{
 		string dir = Dir + "-away";
-		Restart(dir);
+		Play.Town(dir);
 		RecruitmentBuildingScript.secondsToNewTavernHeroes = 7200f;
 		IdleTime.SetTime();
 		PrimaryData.dateTimeAtSceneLoad = IdleTime.GetTime().AddMinutes(-65);
 		new SaveData().Save();
 
-		Restart(dir);
+		Play.Town(dir);
 		Assert.Contains("You were away for 1h", Host.Run("show Canvas/IdleTextPrefab(Clone)"));
 		Assert.InRange(RecruitmentBuildingScript.secondsToNewTavernHeroes, 3280f, 3310f);
 	}
@@ -77,7 +68,7 @@ public class StateTests
 	public void ARunSavedInBattleGoesOnWithItsRateForTheTimeAway()
 	{
 		string dir = Dir + "-battle";
-		Restart(dir);
+		Play.Town(dir);
 		Host.Run("click Canvas ClickBuilding TavernPrefab");
 		Host.Run("click Canvas/TavernPrefab(Clone) ClickHire 1");
 		Host.Run("click Canvas/TavernPrefab(Clone) ClickClose");
@@ -91,7 +82,7 @@ public class StateTests
 		PrimaryData.dateTimeAtSceneLoad = IdleTime.GetTime().AddSeconds(-60 - Time.timeSinceLevelLoad);
 		new SaveData().Save();
 
-		Restart(dir);
+		Play.Town(dir);
 		Host.Run("wait 1");
 		Assert.NotNull(GameObject.Find("Canvas").GetComponent<Level>());
 		Assert.InRange(PrimaryData._currentRunGold.toDouble(), 640, 670);

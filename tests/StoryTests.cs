@@ -7,13 +7,6 @@ using Xunit;
 
 public class StoryTests
 {
-	static void Town(string dir = null)
-	{
-		Environment.SetEnvironmentVariable("TIME_SERVER_URL", TimeServer.Url);
-		Host.Boot(dir);
-		Host.Run("click Canvas ClickPlay");
-	}
-
 	static void Rebirth()
 	{
 		PrimaryData._timeManaWaiting = new IdleNumber(100);
@@ -26,7 +19,7 @@ public class StoryTests
 	[Fact]
 	public void TheSecondRebirthOffersARolledTimelineThatTheAdRefreshesAndTheTownShows()
 	{
-		Town();
+		Play.Town();
 		StoryScript.IntroStoryShown = true;
 		TownScript.clickBlocked = false;
 		Rebirth();
@@ -48,13 +41,13 @@ public class StoryTests
 	public void TheIdleBoostAdPaysHalfTheAwayGoldAgain()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "story-" + Guid.NewGuid().ToString("N"));
-		Town(dir);
+		Play.Town(dir);
 		PrimaryData.RunGPGained = 100;
 		PrimaryData.totalRunTime = 10;
 		PrimaryData.dateTimeAtSceneLoad = IdleTime.GetTime().AddSeconds(-100 - Time.timeSinceLevelLoad);
 		new SaveData().Save();
 
-		Town(dir);
+		Play.Town(dir);
 		Assert.InRange(PrimaryData._gold.toDouble(), 1490, 1530);
 		Host.Run("click Canvas/IdleTextPrefab(Clone) ClickIdleBoost");
 		Assert.InRange(PrimaryData._gold.toDouble(), 1990, 2040);
@@ -63,7 +56,7 @@ public class StoryTests
 	[Fact]
 	public void TheRatingPromptPaysOnceAndLeaderboardsNeedSignIn()
 	{
-		Town();
+		Play.Town();
 		StoryScript.TutorialsShown[4] = true;
 		Stats.TotalSecondsPlayed = 3601;
 		SceneManager.LoadScene(1);

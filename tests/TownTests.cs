@@ -6,9 +6,7 @@ public class TownTests
 	// The town of a new game with this much gold and no tutorial block.
 	static void Town(double gold)
 	{
-		Environment.SetEnvironmentVariable("TIME_SERVER_URL", "http://127.0.0.1:9/");
-		Host.Boot();
-		Host.Run("click Canvas ClickPlay");
+		Play.Town();
 		PrimaryData._gold = new IdleNumber(gold);
 		TownScript.clickBlocked = false;
 	}
