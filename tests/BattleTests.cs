@@ -135,6 +135,19 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void TheMapsForestTravelsToAForestBattle()
+	{
+		TownWithAHero();
+		Host.Run("click Canvas ClickLeaveTown");
+		Host.Run("click Canvas/MapPrefab(Clone) ClickArea Forest");
+		Assert.Equal("Forest", MapScript.target);
+		Host.Run("wait 7");
+		Assert.Equal(Level.FOREST2, Level.level);
+		Assert.NotEmpty(Battle.enemies);
+		Assert.Same(PrimaryData.hero1, Battle.heroes[0].heroData);
+	}
+
+	[Fact]
 	public void AnEndlessAttemptClosesTheFreeGateForHalfAnHour()
 	{
 		TownWithAHero();

@@ -129,6 +129,40 @@ public class TownTests
 	}
 
 	[Fact]
+	public void WizardPowerXPUnlocksLevelsAndEquipsASpellInABoughtSlot()
+	{
+		Town(0);
+		WizardPowerPanelScript.WizardPowerXP = 550;
+		Host.Run("click Canvas ClickWizardPowers");
+		foreach (string c in new[] { "ClickPowerButton Sap", "ClickLevelUp", "ClickLevelUp", "ClickBuySlot", "ClickEquip" })
+			Host.Run("click Canvas/WizardPowerPrefab(Clone) " + c);
+		WizardPower sap = PrimaryData.WizardPowers.Find(p => p.Name() == "Sap");
+		Assert.Equal(2, sap.PowerLevel);
+		Assert.Equal(50, WizardPowerPanelScript.WizardPowerXP);
+		Assert.True(sap.Equipped && WizardPowerPanelScript.WizardPowerSlots == 2);
+		Assert.Contains("Sap, Lv. 2 (ACTIVE)", Host.Run("show Canvas/WizardPowerPrefab(Clone)/Frame/InfoPanel/NameText"));
+	}
+
+	[Fact]
+	public void TheHalloweenShopSellsAPumpkinHelmForPumpkins()
+	{
+		// A save in the Halloween timeline, holding 600 pumpkins.
+		Play.Town(null, () =>
+		{
+			AlternateTimeline.currentTimelineA = AlternateTimeline.TIMELINE_HALLOWEEN;
+			AlternateTimeline.timelineA = new AlternateTimeline(AlternateTimeline.TIMELINE_HALLOWEEN);
+		});
+		PrimaryData.seasonalCurrency = new IdleNumber(600);
+		TownScript.clickBlocked = false;
+		Host.Run("click Canvas ClickBuilding SeasonalShop");
+		Host.Run("click Canvas/SeasonalShop(Clone) ClickButton 1");
+		Assert.Equal(100, PrimaryData.seasonalCurrency.toDouble());
+		Assert.Contains(InventoryScript.inventory, i => i._name == "Pumpkin Helm");
+		Assert.Contains("Text: 100", Host.Run("show Canvas/SeasonalShop(Clone)/GoldText/Text"));
+		Assert.Contains("Text: 100", Host.Run("show Canvas/Pumpkins/Text"));
+	}
+
+	[Fact]
 	public void SetClassBuildsTheClassAndKeepsTheNameOnlyWhenAsked()
 	{
 		HeroData wolf = new HeroData();
