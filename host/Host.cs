@@ -80,20 +80,31 @@ public static class Host
 				int frames = (int)Math.Round(double.Parse(rest, CultureInfo.InvariantCulture) / Time.deltaTime);
 				for (int i = 1; i < frames; i++) Engine.Frame();
 				break;
+			case "pause":
+			case "resume": Engine.Broadcast("OnApplicationPause", parts[0] == "pause"); break;
 			case "show": Show(rest); return;
 			case "quit": Engine.QuitRequested = true; return;
-			default: Console.WriteLine("commands: click PATH METHOD [ARG] | type PATH TEXT | key NAME | wait SECONDS | show [PATH] | quit"); return;
+			default: Console.WriteLine("commands: click PATH METHOD [ARG] | type PATH TEXT | key NAME | wait SECONDS | pause | resume | show [PATH] | quit"); return;
 		}
 		Engine.Frame();
 	}
 
-	/// <summary>The object at PATH: the first name found as GameObject.Find does, the rest as Transform.Find.</summary>
+	/// <summary>The object at PATH, or null: the first name found as GameObject.Find does, the rest among the children (none is created).</summary>
 	public static GameObject Find(string path)
 	{
-		var names = path.Split('/', 2);
-		var root = GameObject.Find(names[0]);
-		if (root == null || names.Length == 1) return root;
-		return root.transform.Find(names[1]).gameObject;
+		var names = path.Split('/');
+		var go = GameObject.Find(names[0]);
+		foreach (var n in names.Skip(1))
+			go = go?.transform.Cast<Transform>().FirstOrDefault(c => c && c.name == n)?.gameObject;
+		return go;
+	}
+
+	// The object at PATH if it is there and active (a hidden one can't be pressed or typed into), else says why.
+	static GameObject FindActive(string path)
+	{
+		var go = Find(path);
+		if (go == null || !go.activeInHierarchy) Console.WriteLine((go == null ? "no object " : "inactive object ") + path);
+		return go != null && go.activeInHierarchy ? go : null;
 	}
 
 	static void Click(string args)
@@ -103,10 +114,13 @@ public static class Host
 		var a = q > 0 ? new[] { args.Substring(1, q - 1) }.Concat(args.Substring(q + 1).Split(' ', 2, StringSplitOptions.RemoveEmptyEntries)).ToArray()
 			: args.Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
 		if (a.Length < 2) { Console.WriteLine("click PATH METHOD [ARG]"); return; }
-		var go = Find(a[0]);
-		if (go == null) { Console.WriteLine("no object " + a[0]); return; }
+		var go = FindActive(a[0]);
+		if (go == null) return;
 		int argc = a.Length > 2 ? 1 : 0;
-		foreach (var c in Engine.Attached(go).OfType<MonoBehaviour>().ToList())
+		// A button's press reaches a script on the button or on an object above it.
+		var scripts = new List<MonoBehaviour>();
+		for (var t = go.transform; t != null; t = t.parent) scripts.AddRange(Engine.Attached(t.gameObject).OfType<MonoBehaviour>());
+		foreach (var c in scripts)
 		{
 			var m = c.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
 				.FirstOrDefault(x => x.Name == a[1] && (x.GetParameters().Length == argc
@@ -134,8 +148,8 @@ public static class Host
 	{
 		var a = args.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
 		if (a.Length < 2) { Console.WriteLine("type PATH TEXT"); return; }
-		var go = Find(a[0]);
-		if (go == null) { Console.WriteLine("no object " + a[0]); return; }
+		var go = FindActive(a[0]);
+		if (go == null) return;
 		var have = Engine.Attached(go);
 		bool isBool = bool.TryParse(a[1], out var on);
 		if (have.OfType<Dropdown>().Any() || (!have.OfType<InputField>().Any() && !have.OfType<Toggle>().Any() && go.name.Contains("Dropdown")))
@@ -185,13 +199,19 @@ public static class Host
 			var go = names.Length == 1 ? root : root.transform.Find(names[1]).gameObject;
 			Attach(go, scripts);
 		}
+		foreach (var path in Tables.Inactive.GetValueOrDefault(index.ToString(), new string[0]))
+		{
+			var names = path.Split('/', 2);
+			roots[names[0]].transform.Find(names[1]).gameObject.SetActive(false);
+		}
 	}
 
 	static void BuildPrefab(string name, GameObject prefab)
 	{
-		if (!Tables.Prefabs.TryGetValue(name, out var objects)) return;
-		foreach (var (path, scripts) in objects)
+		foreach (var (path, scripts) in Tables.Prefabs.GetValueOrDefault(name, new (string, string[])[0]))
 			Attach(path == "" ? prefab : prefab.transform.Find(path).gameObject, scripts);
+		foreach (var path in Tables.Inactive.GetValueOrDefault(name, new string[0]))
+			prefab.transform.Find(path).gameObject.SetActive(false);
 	}
 
 	static void Attach(GameObject go, string[] scripts)

@@ -14,6 +14,7 @@ public static class Tables
 		[0] = new[]
 		{
 			("Canvas", new[] { "SceneScript", "TitleScript" }),
+			("Canvas/Image/LanguageDropdown", new string[0]),
 			("LocalizationManager", new[] { "LocalizationManager" }),
 		},
 		[1] = new[]
@@ -63,7 +64,7 @@ public static class Tables
 		["WinterShop"] = new[] { ("", new[] { "SeasonalShopScript", "CloseButtonScript" }) },
 		["EasterShop"] = new[] { ("", new[] { "SeasonalShopScript", "CloseButtonScript" }) },
 		["WizardPowerPrefab"] = new[] { ("", new[] { "WizardPowerPanelScript" }) },
-		["EndlessPrefab"] = new[] { ("", new[] { "EndlessDungeonScript" }) },
+		["EndlessPrefab"] = new[] { ("", new[] { "EndlessDungeonScript" }), ("ClaimDailyButton", new string[0]), ("ClaimWeeklyButton", new string[0]) },
 		["MapItems/MapPrefab"] = new[] { ("", new[] { "MapScript" }) },
 		["travelingPrefab"] = new[] { ("", new[] { "TravelScript" }) },
 		["EnemyPrefab"] = new[] { ("", new[] { "EnemyScript" }) },
@@ -71,7 +72,7 @@ public static class Tables
 		["DWPrefab"] = new[] { ("", new[] { "DWPrefabScript" }) },
 		["StoragePrefab"] = new[]
 		{
-			("", new[] { "StorageScript" }),
+			("", new[] { "StorageScript" }), ("InputField", new string[0]),
 			("Frame/ItemList1", new[] { "ItemListScript" }), ("Frame/ItemList2", new[] { "ItemListScript" }),
 			("Frame/ItemList3", new[] { "ItemListScript" }), ("Frame/ItemList4", new[] { "ItemListScript" }),
 			("Frame/ItemList5", new[] { "ItemListScript" }), ("Frame/ItemList6", new[] { "ItemListScript" }),
@@ -103,7 +104,27 @@ public static class Tables
 		["SkillGemCharacterPrefab"] = new[] { ("", new[] { "SkillGemCharacterPrefabScript" }) },
 		["AchievementsPrefab"] = new[] { ("", new[] { "AchievementsScript" }) },
 		["NewAchievementsPrefab"] = new[] { ("", new[] { "AccoladesScript" }) },
-		["SettingsPrefab"] = new[] { ("", new[] { "Settings" }) },
+		["SettingsPrefab"] = new[] { ("", new[] { "Settings" }), ("PromoCodeField", new string[0]) },
 		["AdConfirmPrefab"] = new[] { ("", new[] { "AdScript", "AdConfirmScript" }) },
+		["IAPStorePrefab"] = new[] { ("", new[] { "CloseButtonScript" }) },
+		["AdTextPrefab"] = new[] { ("", new[] { "TextScript" }) },
+	};
+
+	/// <summary>
+	/// Objects that the scene (its index as text) or the prefab keeps inactive until the code shows
+	/// them: those the scripts only ever show (SetActive(true) on a condition, never hidden first).
+	/// </summary>
+	public static readonly Dictionary<string, string[]> Inactive = new Dictionary<string, string[]>
+	{
+		["MapItems/MapPrefab"] = new[]
+		{
+			"FactoryButton", "MushroomButton", "VolcanoButton", "LakeButton", "DragonButton", "SpaceButton", "CastleButton",
+			"Map/Mushroom", "Map/Cave", "Map/Volcano", "Map/Dragon",
+			"ForestButton/GemBoss", "ForestButton/TimeBoss", "GraveyardButton/GemBoss", "GraveyardButton/TimeBoss",
+			"FactoryButton/GemBoss", "FactoryButton/TimeBoss", "MushroomButton/GemBoss", "MushroomButton/TimeBoss",
+			"VolcanoButton/GemBoss", "VolcanoButton/TimeBoss", "LakeButton/GemBoss", "LakeButton/TimeBoss",
+			"AreaSelector", "AreaSelector/GemButton", "AreaSelector/TimeButton",
+		},
+		["AlchemistPrefab"] = new[] { "ItemListPrefab" },
 	};
 }

@@ -58,6 +58,12 @@ namespace UnityEngine
 		/// <summary>The components attached to go (no blank one is added).</summary>
 		public static IReadOnlyList<Component> Attached(GameObject go) => go.components;
 
+		/// <summary>Sends a message (e.g. OnApplicationPause) to every live script that has it.</summary>
+		public static void Broadcast(string method, params object[] args)
+		{
+			foreach (var b in Live().ToList()) Call(b, method, args);
+		}
+
 		/// <summary>Holds a key down for the next frame (Input.GetKeyDown).</summary>
 		public static void PressKey(KeyCode k) { keys.Add(k); }
 

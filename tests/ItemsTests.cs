@@ -159,8 +159,6 @@ public class ItemsTests
 		Town(0, 10);
 		for (int i = 0; i < 3; i++) InventoryScript.AddItem(new Item("Iron Ore", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1));
 		Run("click Canvas ClickBuilding AlchemistPrefab");
-		// The picker list starts hidden in the panel.
-		Host.Find("Canvas/AlchemistPrefab(Clone)/ItemListPrefab").SetActive(false);
 		for (int slot = 1; slot <= 3; slot++)
 		{
 			Run("click Canvas/AlchemistPrefab(Clone) ClickSetItem " + slot);
