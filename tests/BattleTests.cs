@@ -139,7 +139,12 @@ public class BattleTests
 	{
 		TownWithAHero();
 		Host.Run("click Canvas ClickLeaveTown");
-		Host.Run("click Canvas/MapPrefab(Clone) ClickArea Forest");
+		// A new game's map offers the Forest and the Graveyard only: the other areas start hidden.
+		string map = Host.Run("show Canvas/MapPrefab(Clone)");
+		Assert.Contains("GraveyardButton", map);
+		Assert.DoesNotContain("FactoryButton", map);
+		Assert.Contains("inactive object", Host.Run("click Canvas/MapPrefab(Clone)/FactoryButton ClickArea Factory"));
+		Host.Run("click Canvas/MapPrefab(Clone)/ForestButton ClickArea Forest");
 		Assert.Equal("Forest", MapScript.target);
 		Host.Run("wait 7");
 		Assert.Equal(Level.FOREST2, Level.level);

@@ -65,6 +65,16 @@ public class StateTests
 	}
 
 	[Fact]
+	public void TheTimeAwayIsCreditedOnResume()
+	{
+		Play.Town();
+		Host.Run("pause");
+		System.Threading.Thread.Sleep(3000);
+		Host.Run("resume");
+		Assert.Contains("Welcome back!", Host.Run("show Canvas/IdleTextPrefab(Clone)"));
+	}
+
+	[Fact]
 	public void ARunSavedInBattleGoesOnWithItsRateForTheTimeAway()
 	{
 		string dir = Dir + "-battle";
