@@ -125,6 +125,40 @@ public static class Tables
 			"VolcanoButton/GemBoss", "VolcanoButton/TimeBoss", "LakeButton/GemBoss", "LakeButton/TimeBoss",
 			"AreaSelector", "AreaSelector/GemButton", "AreaSelector/TimeButton",
 		},
-		["AlchemistPrefab"] = new[] { "ItemListPrefab" },
+		["AlchemistPrefab"] = new[] { "ItemListPrefab", "MixButton", "Dropdown", "TextMultiplier" },
+		["1"] = new[]
+		{
+			"Canvas/ScrollRect/Background/WeaponShopButton", "Canvas/ScrollRect/Background/ArmorShopButton",
+			"Canvas/ScrollRect/Background/ApothecaryButton", "Canvas/ScrollRect/Background/AccessoryShopButton",
+			"Canvas/ScrollRect/Background/StableButton", "Canvas/ScrollRect/Background/BlacksmithButton",
+			"Canvas/ScrollRect/Background/EnchanterButton", "Canvas/ScrollRect/Background/JewelerButton",
+			"Canvas/ScrollRect/Background/ManasmithButton", "Canvas/ScrollRect/Background/AlchemistButton",
+			"Canvas/ScrollRect/Background/TrainingGroundsButton", "Canvas/ScrollRect/Background/SeasonalShopButton",
+			"Canvas/ScrollRect/Background/DTower", "Canvas/TimelineButton/TextDimension",
+			"Canvas/AchievementsButton/Exclam", "Canvas/CollectionButton/Notice",
+		},
+		["EnchanterPrefab"] = new[] { "Picker/Dropdown", "Picker/Dropdown2", "Picker/Text", "Picker/Button", "GemText" },
+		["HatcheryPrefab"] = new[] { "ItemListPrefab" },
+		["ListItemPrefab"] = new[] { "InfoButton" },
+		["EnemyPrefab"] = new[] { "TMGlowImage", "HealthText", "ImageEnemyHealth/HealthText" },
+		["CompleteRunPrefab"] = new[]
+		{
+			"CompleteRunButton/Text", "NextAreaButton", "ChestCommon", "ChestRare", "ChestEpic", "ChestLegendary",
+			"Image (1)", "TextGems", "Image (2)", "TextTimeMana", "TextWizardPowerXP",
+			"PRH1/LevelUpImage", "PRH1/TextLvlUp", "PRH2/LevelUpImage", "PRH2/TextLvlUp",
+			"PRH3/LevelUpImage", "PRH3/TextLvlUp", "PRH4/LevelUpImage", "PRH4/TextLvlUp",
+		},
+		["PetPanelPrefab"] = new[]
+		{
+			"Frame/TraitPanel/txtTraitOne (1)", "Frame/TraitPanel/txtTraitOneDescription (1)",
+			"Frame/TraitPanel/txtTraitOneStar (1)/Text", "Frame/TraitPanel/TraitOneStar (1)",
+			"Frame/TraitPanel/txtTraitOne (2)", "Frame/TraitPanel/txtTraitOneDescription (2)",
+			"Frame/TraitPanel/txtTraitOneStar (2)/Text", "Frame/TraitPanel/TraitOneStar (2)",
+		},
+		["StoragePrefab"] = new[] { "MultiSellCancelButton", "SelectAll", "MultiInventoryButton", "SelectByRarity", "PotionImage" },
+		["StoryPrefab"] = new[]
+		{
+			"ButtonAlternateOption", "ButtonNormalOption", "ButtonAlternateOption2", "DropdownA", "DropdownB", "RefreshAd", "RefreshGem",
+		},
 	};
 }
