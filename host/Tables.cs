@@ -118,7 +118,7 @@ public static class Tables
 	{
 		["MapItems/MapPrefab"] = new[]
 		{
-			"FactoryButton", "MushroomButton", "VolcanoButton", "LakeButton", "DragonButton", "SpaceButton", "CastleButton",
+			"FactoryButton", "MushroomButton", "VolcanoButton", "LakeButton", "DragonButton", "SpaceButton",
 			"Map/Mushroom", "Map/Cave", "Map/Volcano", "Map/Dragon",
 			"ForestButton/GemBoss", "ForestButton/TimeBoss", "GraveyardButton/GemBoss", "GraveyardButton/TimeBoss",
 			"FactoryButton/GemBoss", "FactoryButton/TimeBoss", "MushroomButton/GemBoss", "MushroomButton/TimeBoss",
@@ -140,7 +140,7 @@ public static class Tables
 		["EnchanterPrefab"] = new[] { "Picker/Dropdown", "Picker/Dropdown2", "Picker/Text", "Picker/Button", "GemText" },
 		["HatcheryPrefab"] = new[] { "ItemListPrefab" },
 		["ListItemPrefab"] = new[] { "InfoButton" },
-		["EnemyPrefab"] = new[] { "TMGlowImage", "HealthText", "ImageEnemyHealth/HealthText" },
+		["EnemyPrefab"] = new[] { "TMGlowImage" },
 		["CompleteRunPrefab"] = new[]
 		{
 			"CompleteRunButton/Text", "NextAreaButton", "ChestCommon", "ChestRare", "ChestEpic", "ChestLegendary",
