@@ -31,6 +31,7 @@ public class TextScript : MonoBehaviour
         {
             ClickClose();
             ShowTempLabel("Dimensional System time successfully set!", 2f);
+            PrimaryData.dateTimeAtSceneLoad = IdleTime.GetTime().AddSeconds(-Time.timeSinceLevelLoad);
             // Away time is processed only if the load-time sync already happened or the caller
             // asked to bypass it, using the values saved by ShowTimeSyncPrefab.
             if (TownScript.LoadTimeSynced || BypassLoadTimeSync)

@@ -64,6 +64,21 @@ public class StateTests
 		Assert.InRange(RecruitmentBuildingScript.secondsToNewTavernHeroes, 3280f, 3310f);
 	}
 
+	// The start finds no time server; the player's retry, once one answers, credits the time away.
+	[Fact]
+	public void AwayTimeIsCreditedWhenTheClockIsSetByTheRetry()
+	{
+		string dir = Dir + "-retry";
+		Play.Town(dir);
+		PrimaryData.dateTimeAtSceneLoad = IdleTime.GetTime().AddMinutes(-65);
+		new SaveData().Save();
+
+		Play.Town(dir, () => Environment.SetEnvironmentVariable("TIME_SERVER_URL", "http://127.0.0.1:1/"));
+		Environment.SetEnvironmentVariable("TIME_SERVER_URL", TimeServer.Url);
+		Host.Run("click Canvas/TimeSyncPrefab(Clone) RetrySystemTime");
+		Assert.Contains("You were away for 1h", Host.Run("show Canvas/IdleTextPrefab(Clone)"));
+	}
+
 	[Fact]
 	public void ARunSavedInBattleGoesOnWithItsRateForTheTimeAway()
 	{
