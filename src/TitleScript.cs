@@ -99,10 +99,10 @@ public class TitleScript : MonoBehaviour
 
         if (System.IO.File.Exists(evnpath + langpath))
         {
+            System.IO.FileStream _langfile = null;
             try
             {
                 LanguageSave _l;
-                System.IO.FileStream _langfile = null;
                 BinaryFormatter _lbf = new BinaryFormatter();
 
                 _langfile = System.IO.File.Open(evnpath  + langpath, System.IO.FileMode.Open);
@@ -115,6 +115,8 @@ public class TitleScript : MonoBehaviour
             }
             catch (System.Exception ex)
             {
+                if (_langfile != null)
+                    _langfile.Close();
                 Debug.Log(ex.ToString());
             }
 
