@@ -102,6 +102,7 @@ public static class Tables
 		["Characters/CharacterPanelPrefab"] = new[] { ("", new[] { "HeroPanelScript" }), ("Frame/ItemList", new[] { "ItemListScript" }) },
 		["SkillGemCharacterPrefab"] = new[] { ("", new[] { "SkillGemCharacterPrefabScript" }) },
 		["AchievementsPrefab"] = new[] { ("", new[] { "AchievementsScript" }) },
+		["CollectionPrefab"] = new[] { ("", new[] { "CollectionData" }) },
 		["NewAchievementsPrefab"] = new[] { ("", new[] { "AccoladesScript" }) },
 		["SettingsPrefab"] = new[] { ("", new[] { "Settings" }) },
 		["AdConfirmPrefab"] = new[] { ("", new[] { "AdScript", "AdConfirmScript" }) },

@@ -1,11 +1,13 @@
 using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// The collection: how many of each enemy has been defeated and of each item looted, by quest.
 /// An entry's rank (0 to 5) rises with its count; a rank reached for the first time lights the
-/// town's Collection notice.
+/// town's Collection notice. On the town's CollectionPrefab it lists the collection.
 /// </summary>
-public class CollectionData
+public class CollectionData : MonoBehaviour
 {
     public enum QUEST_ID
     {
@@ -48,5 +50,46 @@ public class CollectionData
             rank++;
         }
         return rank;
+    }
+
+    /// <summary>
+    /// Lists each entry with its rank and each hero class unlocked, the new ones marked; having
+    /// been seen, they are no longer new and the town's notice stays off.
+    /// </summary>
+    void Start()
+    {
+        int i = 0;
+        foreach (string key in Counts.Keys)
+        {
+            int questID = int.Parse(key.Split('#')[0]);
+            string name = key.Split('#')[1];
+            transform.Find("Frame/Entry" + i++).GetComponent<Text>().text = (questID == (int)QUEST_ID.ENEMIES ? "Enemy: " : "Item: ") + name + "  Rank " + HeroData.intToRoman(Rank(questID, name)) + NewMark(name);
+        }
+        foreach (int classNum in PrimaryData.unlockedHeroClasses)
+        {
+            transform.Find("Frame/Entry" + i++).GetComponent<Text>().text = "Hero: " + HeroData.ClassName(classNum) + NewMark(HeroData.ClassName(classNum));
+        }
+        TownScript.NewCollectionItems = null;
+        TownScript.CollectionNoticeOn = false;
+    }
+
+    static string NewMark(string name)
+    {
+        return TownScript.NewCollectionItems != null && TownScript.NewCollectionItems.Contains(name) ? "  (new)" : "";
+    }
+
+    void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape))
+        {
+            ClickClose();
+        }
+    }
+
+    public void ClickClose()
+    {
+        SoundEffectScript.PlayClose();
+        TownScript.objectClicked = false;
+        Destroy(gameObject);
     }
 }

@@ -59,6 +59,22 @@ public class TownTests
 	}
 
 	[Fact]
+	public void TheCollectionMarksANewClassOnceAndItsCloseFreesTheTown()
+	{
+		Town(500);
+		Host.Run("click Canvas ClickBuilding TavernPrefab");
+		Tavern("ClickHire 1");
+		Tavern("ClickClose");
+		Host.Run("wait 2");
+		string name = PrimaryData.hero1.ClassName();
+		Host.Run("click Canvas ClickCollection");
+		Assert.Contains("Hero: " + name + "  (new)", Host.Run("show Canvas/CollectionPrefab(Clone)"));
+		Host.Run("key Escape");
+		Host.Run("click Canvas ClickCollection");
+		Assert.Contains("Entry0: Hero: " + name + "\n", Host.Run("show Canvas/CollectionPrefab(Clone)"));
+	}
+
+	[Fact]
 	public void TheBuilderBuildsOneThenAll()
 	{
 		Town(1e9);
