@@ -106,7 +106,7 @@ public class SellConfirmScript : MonoBehaviour {
             }
             else if(GameObject.Find("CompleteRunPrefab(Clone)") != null) {
                 Transform canvas = GameObject.Find("CompleteRunPrefab(Clone)").transform;
-                foreach (Transform child in canvas.Find("ChestCommon").transform.Find("Scroll View").transform.Find("Grid").transform)
+                foreach (Transform child in canvas.Find("ChestCommon").transform.Find("ItemListPrefab").transform.Find("List").transform.Find("Grid").transform)
                 {
                     if (child.name.Contains("ListItemPrefab") && child.GetComponent<ListItemScript>().item == item) {
                         PrimaryData.currentRunCommon.Remove(item);
@@ -119,7 +119,7 @@ public class SellConfirmScript : MonoBehaviour {
                         return;
                     }
                 }
-                foreach (Transform child in canvas.Find("ChestRare").transform.Find("Scroll View").transform.Find("Grid").transform)
+                foreach (Transform child in canvas.Find("ChestRare").transform.Find("ItemListPrefab").transform.Find("List").transform.Find("Grid").transform)
                 {
                     if (child.name.Contains("ListItemPrefab") && child.GetComponent<ListItemScript>().item == item) {
                         PrimaryData.currentRunRare.Remove(item);
@@ -130,7 +130,7 @@ public class SellConfirmScript : MonoBehaviour {
                         return;
                     }
                 }
-                foreach (Transform child in canvas.Find("ChestLegendary").transform.Find("Scroll View").transform.Find("Grid").transform)
+                foreach (Transform child in canvas.Find("ChestLegendary").transform.Find("ItemListPrefab").transform.Find("List").transform.Find("Grid").transform)
                 {
                     if (child.name.Contains("ListItemPrefab") && child.GetComponent<ListItemScript>().item == item) {
                         PrimaryData.CurrentRunLegendary.Remove(item);
