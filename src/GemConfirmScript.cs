@@ -55,6 +55,7 @@ public class GemConfirmScript : MonoBehaviour
     {
         if (clicked) return;
         clicked = true;
+        if (action == "Timeline") StoryScript.gemClicked = false;
         Destroy(gameObject);
     }
 

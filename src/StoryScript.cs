@@ -191,8 +191,8 @@ public class StoryScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The static flag stops a second confirm dialog from opening while one is already up. TryGem
-	/// and Start clear it again.
+	/// The static flag stops a second confirm dialog from opening while one is already up. TryGem,
+	/// a declined confirm and Start clear it again.
 	/// </summary>
 	public void ClickGemRefresh() {
 		if(gemClicked == false) {
