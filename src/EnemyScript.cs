@@ -502,7 +502,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
             Battle.CurrentHero.HideButtons();
             Battle.usingItem = false;
         }
-        else if(Battle.CurrentHero.buttonsOn && Battle.CurrentState == Battle.BattleState.PlayerInitialChoice)
+        else if(Battle.CurrentState == Battle.BattleState.PlayerInitialChoice && Battle.CurrentHero.buttonsOn)
         {
             Battle.CurrentHero.HideButtons();
             Battle.CurrentState = Battle.BattleState.PlayerAttacked;
