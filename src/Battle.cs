@@ -292,8 +292,9 @@ public class Battle
             }
         }
 
-        // fightIsOver makes sure the run-end screen opens only once.
-        if (CurrentState == HEROES_DEAD && !fightIsOver)
+        // fightIsOver makes sure the run-end screen opens only once. A party with no one living
+        // has fallen even when a later state (a kill by the same blow) took HEROES_DEAD's place.
+        if ((CurrentState == HEROES_DEAD || livingHeroes().Count == 0) && !fightIsOver)
         {//Is this this first time the loop has gone through in this state?
             PrimaryData.ShowRunEnd(true);
             CurrentState = RUN_COMPLETE;

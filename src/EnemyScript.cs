@@ -498,8 +498,8 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         else if(Battle.CurrentState == Battle.BattleState.PlayerUsingItem && Battle.consumableItem.itemCanTargetEnemy)
         {
             Battle.CurrentState = Battle.BattleState.PlayerHasActed;
-            Battle.consumableItem.ProcessConsumable(this);
             Battle.CurrentHero.HideButtons();
+            Battle.consumableItem.ProcessConsumable(this);
             Battle.usingItem = false;
         }
         else if(Battle.CurrentState == Battle.BattleState.PlayerInitialChoice && Battle.CurrentHero.buttonsOn)

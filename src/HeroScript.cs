@@ -381,8 +381,9 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler
         if (Battle.CurrentState == Battle.WAITING_FOR_CONSUMABLE_TARGET && heroData.IsAlive())
         {
             Battle.CurrentState = Battle.HERO_ACTING;
-            Battle.consumableItem.ProcessConsumable(this);
+            // Buttons go before the item acts: Quick Hands may start the hero's turn again.
             Battle.CurrentHero.HideButtons();
+            Battle.consumableItem.ProcessConsumable(this);
             Battle.usingItem = false;
         }
     }

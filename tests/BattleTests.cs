@@ -68,6 +68,21 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void AHeroKilledByThornsOnItsKillingBlowEndsTheRun()
+	{
+		HeroScript hero = ToForest();
+		WaitForTurn(hero);
+		EnemyScript enemy = Battle.livingEnemies().Single();
+		enemy.Thorns = true;
+		enemy.currentHealth = new IdleNumber(1);
+		hero.heroData.currentHealth = new IdleNumber(1);
+		Host.Run("click Canvas/Enemies/" + enemy.gameObject.name + " OnPointerDown");
+		Host.Run("wait 3");
+		Assert.Equal(Battle.RUN_COMPLETE, Battle.CurrentState);
+		Assert.NotNull(Host.Find("Canvas/CompleteRunPrefab(Clone)"));
+	}
+
+	[Fact]
 	public void TheLevelsLastGroupLeadsToTheNextLevelAndRaisesTheAreasHighest()
 	{
 		int highest = PrimaryData.highestForestLevel;
