@@ -279,6 +279,12 @@ public class PrimaryData : MonoBehaviour
         TextScript.ShowTempLabel(partyDefeated ? "Your party has fallen!" : "Area cleared!", 2f);
     }
 
+    // A wizard power's button in the battle (1 the first equipped power) casts it.
+    public void ClickWizardPower(int number)
+    {
+        WizardPower.EquippedPowers()[number - 1].Click(this);
+    }
+
     // The battle screen's boost button: an ad for ten minutes of boost.
     public void ClickBoost()
     {
@@ -467,6 +473,15 @@ public class PrimaryData : MonoBehaviour
         }
         Battle.heroes = heroes;
         Battle.fightIsOver = false;
+        // Each equipped wizard power gets its button in the lower right (ClickWizardPower casts it).
+        List<WizardPower> powers = WizardPower.EquippedPowers();
+        for (int i = 0; i < powers.Count; i++)
+        {
+            Transform button = transform.Find("WizardPower" + (i + 1));
+            button.GetComponent<Image>().sprite = powers[i].image;
+            powers[i].GameButton = button.GetComponent<Button>();
+            powers[i].GameButtonText = button.Find("Text").GetComponent<Text>();
+        }
         NewEnemyGroup();
         // The time away since that save is paid at the run's rates, as the town does for its own.
         if (loadedInBattle)
@@ -600,6 +615,7 @@ public class PrimaryData : MonoBehaviour
             DWPrefabScript.SecondsSinceDW = 0;
             BasicFunctions.MakePrefab("DWPrefab", transform);
         }
+        foreach (WizardPower power in WizardPower.EquippedPowers()) power.UpdateTimer(Time.deltaTime);
         if (secondsToSetNew > 0)
         {
             secondsToSetNew -= Time.deltaTime * SpeedMultiplier;

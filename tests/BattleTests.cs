@@ -68,6 +68,23 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void FireballFromItsBattleButtonHurtsTheEnemiesThenCoolsDownToTheFirstBattlesHint()
+	{
+		ToForest();
+		EnemyScript enemy = Battle.livingEnemies()[0];
+		double before = enemy.currentHealth.toDouble();
+		Host.Run("click Canvas ClickWizardPower 1");
+		Assert.True(enemy.currentHealth.toDouble() < before);
+		Host.Run("click Canvas ClickWizardPower 1");
+		Assert.Contains("Wizard Power is not yet ready!", Host.Run("show Canvas"));
+		Assert.Contains("WizardPower1\n    Text: 1m 30s", Host.Run("show Canvas"));
+		Host.Run("wait 5");
+		Assert.Contains("WizardPower1\n    Text: 1m 25s", Host.Run("show Canvas"));
+		Host.Run("wait 90");
+		Assert.Contains("Wizard Power Ready!", Host.Run("show Canvas"));
+	}
+
+	[Fact]
 	public void AHeroKilledByThornsOnItsKillingBlowEndsTheRun()
 	{
 		HeroScript hero = ToForest();
