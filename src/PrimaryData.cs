@@ -420,6 +420,14 @@ public class PrimaryData : MonoBehaviour
         [Level.DW_BOSS] = new[] { "Dimensional Wizard" },
     };
 
+    /// <summary>The seasonal timelines' stronger alternate enemies, which carry the season's currency.</summary>
+    static readonly Dictionary<int, string[]> seasonalEnemies = new Dictionary<int, string[]>
+    {
+        [AlternateTimeline.TIMELINE_HALLOWEEN] = new[] { "Pumpkin", "Squash" },
+        [AlternateTimeline.TIMELINE_WINTER] = new[] { "Santa", "Mrs. Clause" },
+        [AlternateTimeline.TIMELINE_EASTER] = new[] { "Egg Man" },
+    };
+
     /// <summary>
     /// The area a map target names, by the stable's names for the areas (which leave out Space);
     /// anything else is the forest.
@@ -518,17 +526,19 @@ public class PrimaryData : MonoBehaviour
         bool miniBoss = lastGroup && !majorBoss;
         int count = majorBoss || miniBoss ? 1 : 1 + Rand.Next(Math.Min(3, 1 + currentLevel / 2));
         double enemyLevel = currentLevel + Level.LevelAddition() + (bossArea ? 3 * Level.level : 0);
+        string[] seasonal = seasonalEnemies.Where(x => AlternateTimeline.HasTimeline(x.Key)).Select(x => x.Value).FirstOrDefault();
+        bool alternate = seasonal != null && !majorBoss && !miniBoss;
         List<EnemyScript> enemies = new List<EnemyScript>();
         for (int i = 0; i < count; i++)
         {
             GameObject go = BasicFunctions.MakePrefab("EnemyPrefab", field);
             go.name = "Enemy" + (i + 1);
             EnemyScript e = go.GetComponent<EnemyScript>();
-            e.name = majorBoss ? names[names.Length - 1] : names[Rand.Next(Level.level == Level.ENDLESSDUNGEON ? names.Length : names.Length - 1)];
+            e.name = majorBoss ? names[names.Length - 1] : alternate ? seasonal[Rand.Next(seasonal.Length)] : names[Rand.Next(Level.level == Level.ENDLESSDUNGEON ? names.Length : names.Length - 1)];
             e.isMajorBoss = majorBoss;
             e.isMiniBoss = miniBoss;
             e.enemyLevel = enemyLevel;
-            var stats = EnemyStats(enemyLevel, subLevel, majorBoss, miniBoss);
+            var stats = EnemyStats(enemyLevel, subLevel, majorBoss, miniBoss || alternate);
             e.SetMaxHealth(currentLevel, subLevel, new IdleNumber(stats.health));
             e.minAttack = new IdleNumber(stats.minAttack);
             e.maxAttack = new IdleNumber(stats.maxAttack);
@@ -539,12 +549,13 @@ public class PrimaryData : MonoBehaviour
             e.gems = new IdleNumber(majorBoss ? 1 + Math.Floor(enemyLevel / 25) : 0);
             e.ascensionTokens = new IdleNumber(majorBoss && Level.level == Level.CASTLE ? 1 + timesDimensionWarped : 0);
             e.WizardPowerXP = majorBoss ? 5 : miniBoss ? 1 : 0;
+            e.pumpkins = alternate ? enemyLevel : 0;
             e.DW = e.name == "Dimensional Wizard";
             e.Poisoner = e.name == "Cave Viper" || e.name == "Killer Bee" || e.name == "Serpent";
             e.StrongPoisoner = e.name == "Star Serpent";
             e.Regen = e.name.Contains("Troll") || e.name == "Ent" || e.name == "Plant Elemental";
-            e.HiDef = e.name.Contains("Armor") || e.name.Contains("Crab") || e.name.StartsWith("MK-") || e.name == "Drillbot";
-            e.HiMagDef = e.name == "Elf" || e.name == "Lich";
+            e.HiDef = e.name.Contains("Armor") || e.name.Contains("Crab") || e.name.StartsWith("MK-") || e.name == "Drillbot" || e.name == "Egg Man";
+            e.HiMagDef = e.name == "Elf" || e.name == "Lich" || e.name == "Egg Man";
             e.PhysImmune = e.name == "Floating Skull";
             e.HiDodge = e.name == "Cave Bat" || e.name == "Killer Bee";
             e.HiInit = e.name == "Wolf" || e.name == "Cave Bat";
