@@ -182,6 +182,7 @@ public static class Host
 		var text = Engine.Attached(go).OfType<Text>().Select(t => t.text)
 			.Concat(Engine.Attached(go).OfType<TextMeshProUGUI>().Select(t => t.text))
 			.Concat(Engine.Attached(go).OfType<InputField>().Select(t => t.text))
+			.Concat(Engine.Attached(go).OfType<Toggle>().Select(t => t.isOn ? "ticked" : "unticked"))
 			.FirstOrDefault(t => !string.IsNullOrEmpty(t));
 		if (text != null) sb.Append(": ").Append(text.Replace("\n", "\\n"));
 		sb.Append('\n');

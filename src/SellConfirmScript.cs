@@ -110,6 +110,9 @@ public class SellConfirmScript : MonoBehaviour {
                 {
                     if (child.name.Contains("ListItemPrefab") && child.GetComponent<ListItemScript>().item == item) {
                         PrimaryData.currentRunCommon.Remove(item);
+                        // The run end already put it in the inventory or storage.
+                        InventoryScript.inventory.Remove(item);
+                        StorageScript.inventory.Remove(item);
                         PrimaryData._gold.AddNumber(item.Value());
                         Destroy(child.gameObject);
                         ClickClose();
@@ -123,6 +126,8 @@ public class SellConfirmScript : MonoBehaviour {
                 {
                     if (child.name.Contains("ListItemPrefab") && child.GetComponent<ListItemScript>().item == item) {
                         PrimaryData.currentRunRare.Remove(item);
+                        InventoryScript.inventory.Remove(item);
+                        StorageScript.inventory.Remove(item);
                         PrimaryData._gold.AddNumber(item.Value());
                         Destroy(child.gameObject);
                         ClickClose();
@@ -134,6 +139,8 @@ public class SellConfirmScript : MonoBehaviour {
                 {
                     if (child.name.Contains("ListItemPrefab") && child.GetComponent<ListItemScript>().item == item) {
                         PrimaryData.CurrentRunLegendary.Remove(item);
+                        InventoryScript.inventory.Remove(item);
+                        StorageScript.inventory.Remove(item);
                         PrimaryData._gold.AddNumber(item.Value());
                         Destroy(child.gameObject);
                         ClickClose();

@@ -100,6 +100,24 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void AChestItemSoldAtTheRunEndIsPaidOnceAndKeptNowhere()
+	{
+		HeroScript hero = ToForest();
+		Item sandals = new Item("Sandals", string.Empty, string.Empty, Color.white, Item.BOOTS, 0, 1);
+		PrimaryData.currentRunCommon.Add(sandals);
+		hero.DamageHero(new IdleNumber(1e9), new ElementalTrait(1), false);
+		Host.Run("wait 1");
+		Assert.Contains(sandals, InventoryScript.inventory);
+		double gold = PrimaryData._gold.toDouble();
+		Host.Run("click CompleteRunPrefab(Clone) CompleteRun");
+		Host.Run("click CompleteRunPrefab(Clone)/ChestCommon/ItemListPrefab/List/Grid/ListItemPrefab(Clone) Click");
+		Host.Run("click Canvas/EquipPopupPrefab(Clone) ClickSell");
+		Host.Run("click Canvas/SellConfirmPrefab(Clone) ClickYes");
+		Assert.Equal(gold + sandals.Value().toDouble(), PrimaryData._gold.toDouble(), 3);
+		Assert.DoesNotContain(sandals, InventoryScript.inventory.Concat(StorageScript.inventory).Concat(PrimaryData.currentRunCommon));
+	}
+
+	[Fact]
 	public void TheLevelsLastGroupLeadsToTheNextLevelAndRaisesTheAreasHighest()
 	{
 		int highest = PrimaryData.highestForestLevel;

@@ -14,5 +14,9 @@ public class TitleTests
 		Host.Run("click Canvas ClickPlay");
 		Assert.NotNull(UnityEngine.GameObject.Find("Canvas").GetComponent<TownScript>());
 		Assert.Contains("Gold", Host.Run("show Canvas"));
+		// A new game's terms close on the first agree once their box is ticked.
+		Host.Run("type Canvas/GDPR(Clone)/Toggle true");
+		Host.Run("click Canvas/GDPR(Clone) AgreeToTerms");
+		Assert.True(PrimaryData.TermsAgreed);
 	}
 }

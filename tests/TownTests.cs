@@ -78,9 +78,10 @@ public class TownTests
 	public void TheBuilderBuildsOneThenAll()
 	{
 		Town(1e9);
-		Settings.SkipBuild = true;
 		int training = BuilderScript.TrainingLevel;
 		Host.Run("click Canvas ClickBuilding BuilderPrefab");
+		Host.Run("type Canvas/BuilderPrefab(Clone)/SkipBuildToggle true");
+		Host.Run("click Canvas/BuilderPrefab(Clone) ToggleSkipBuild");
 		Host.Run("click Canvas/BuilderPrefab(Clone) ClickBuild Training");
 		Assert.Equal(training + 1, BuilderScript.TrainingLevel);
 		Host.Run("click Canvas/BuilderPrefab(Clone) ClickBuildAll");
