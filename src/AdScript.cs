@@ -245,9 +245,9 @@ public class AdScript : MonoBehaviour
             AccoladesScript.AchievementCheck(0);
             PrimaryData._currentRunGold.MultiplyBy(1.5);
             sourceObject.transform.GetComponent<CompleteRunScript>().SetGoldText();
-            // Run gold is now 1.5 times the old value, so half of it is 0.75 times the old run
-            // gold, added to the total. With 100 gold: stats +50, run 150, total +75.
-            PrimaryData._gold.AddNumber(new IdleNumber(PrimaryData._currentRunGold.toDouble() / 2));
+            // Run gold is now 1.5 times the old value, so a third of it is 0.5 times the old run
+            // gold, added to the total. With 100 gold: stats +50, run 150, total +50.
+            PrimaryData._gold.AddNumber(new IdleNumber(PrimaryData._currentRunGold.toDouble() / 3));
         }
         if (sourceName == "BattleBoost")
         {
