@@ -198,7 +198,7 @@ public class AlchemistScript : MonoBehaviour
 		}
 		else
 		{
-			// Each bulk iteration removes one item matching each slot's name, looking in the
+			// Each bulk iteration removes one item matching each slot's kind, looking in the
 			// inventory first and then in storage. The break right after Remove is required,
 			// because changing a list while a foreach walks it throws an exception.
 			for (int i = 0; i < nummixes; i++)
@@ -208,7 +208,7 @@ public class AlchemistScript : MonoBehaviour
 				bool flag3 = false;
 				foreach (Item iter in InventoryScript.inventory)
 				{
-					if (iter.Name() == i1.Name())
+					if (SameKind(iter, i1))
 					{
 						flag1 = true;
 						InventoryScript.inventory.Remove(iter);
@@ -219,7 +219,7 @@ public class AlchemistScript : MonoBehaviour
 				{
 					foreach (Item iter in StorageScript.inventory)
 					{
-						if (iter.Name() == i1.Name())
+						if (SameKind(iter, i1))
 						{
 							flag1 = true;
 							StorageScript.inventory.Remove(iter);
@@ -229,7 +229,7 @@ public class AlchemistScript : MonoBehaviour
 				}
 				foreach (Item iter in InventoryScript.inventory)
 				{
-					if (iter.Name() == i2.Name())
+					if (SameKind(iter, i2))
 					{
 						flag2 = true;
 						InventoryScript.inventory.Remove(iter);
@@ -240,7 +240,7 @@ public class AlchemistScript : MonoBehaviour
 				{
 					foreach (Item iter in StorageScript.inventory)
 					{
-						if (iter.Name() == i2.Name())
+						if (SameKind(iter, i2))
 						{
 							flag2 = true;
 							StorageScript.inventory.Remove(iter);
@@ -250,7 +250,7 @@ public class AlchemistScript : MonoBehaviour
 				}
 				foreach (Item iter in InventoryScript.inventory)
 				{
-					if (iter.Name() == i3.Name())
+					if (SameKind(iter, i3))
 					{
 						flag3 = true;
 						InventoryScript.inventory.Remove(iter);
@@ -261,7 +261,7 @@ public class AlchemistScript : MonoBehaviour
 				{
 					foreach (Item iter in StorageScript.inventory)
 					{
-						if (iter.Name() == i3.Name())
+						if (SameKind(iter, i3))
 						{
 							flag3 = true;
 							StorageScript.inventory.Remove(iter);
@@ -319,6 +319,17 @@ public class AlchemistScript : MonoBehaviour
 	bool ItemIsEpicOrLegendary(Item i)
 	{
 		return i.rarity == 2 || i.rarity == 3;
+	}
+
+	bool SameKind(Item x, Item slot)
+	{
+		return x.Name() == slot.Name() && x.tier == slot.tier && !x.MarkedToKeep
+			&& (slot.type != 601 || x.bonusLevel == slot.bonusLevel);
+	}
+
+	int CountLike(Item slot)
+	{
+		return InventoryScript.inventory.Count(x => SameKind(x, slot)) + StorageScript.inventory.Count(x => SameKind(x, slot));
 	}
 
 	Item ResultingItem()
@@ -1112,9 +1123,9 @@ public class AlchemistScript : MonoBehaviour
 			break;
 		}
 		
-		// Only copies of slot 1's item are counted, across inventory and storage, and integer
-		// division by three gives whole mixes. For example, 8 copies allow 2 mixes.
-		int max = (InventoryScript.inventory.Where(x => x.Name() == i1.Name()).Count() + StorageScript.inventory.Where(x => x.Name() == i1.Name()).Count()) / 3;
+		// Each slot's item is counted across inventory and storage, divided by how many slots hold
+		// that kind, and the fewest whole mixes wins. For example, 8 copies of one item allow 2 mixes.
+		int max = new[] { i1, i2, i3 }.Min(s => CountLike(s) / new[] { i1, i2, i3 }.Count(t => SameKind(t, s)));
 		
 		if (multiplier == -1)
 		{
