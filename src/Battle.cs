@@ -465,11 +465,12 @@ public class Battle
                     }
                 }
 
-                // Only the first done enemy found has its death timer advanced and checked on each
-                // frame.
+                // Only one done enemy has its death timer advanced and checked on each frame: the
+                // first done boss if there is one, otherwise the first done enemy.
+                bool doneBossPresent = enemies.Any(x => x.done && (x.isMajorBoss || x.isMiniBoss));
                 foreach (EnemyScript e in enemies)
                 {
-                    if (e.done)
+                    if (e.done && (!doneBossPresent || e.isMajorBoss || e.isMiniBoss))
                     {
                         e.ticksSinceDead += deltaTime;
                         // Normal enemies finish after 0.7 seconds divided by speed; bosses were
