@@ -155,11 +155,10 @@ public class BlacksmithScript : MonoBehaviour
 			double iterate = 0;
 			double total = 0;
 			double modifierMultiplier = item.ModifierValueMultiplier();
-			// The check runs before the next level is added, so the count can end one level past
-			// what the gold covers.
-			while (item.bonusLevel + iterate <  MaxUpgradeLevel() && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(total)))
+			// The check includes the next level's cost, so the count stops at what the gold covers.
+			while (item.bonusLevel + iterate <  MaxUpgradeLevel() && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(total + item.ValueAtBonus(item.bonusLevel + iterate, modifierMultiplier))))
 			{
-				total += item.ValueAtBonus(item.bonusLevel + iterate - 1, modifierMultiplier);
+				total += item.ValueAtBonus(item.bonusLevel + iterate, modifierMultiplier);
 				iterate++;
 			}
 			return iterate;
