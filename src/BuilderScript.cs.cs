@@ -494,14 +494,17 @@ public class BuilderScript : MonoBehaviour
         if (BlacksmithLevel < 1 && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(total.toDouble() + BuildCost("Blacksmith").toDouble())))
             total.AddNumber(BuildCost("Blacksmith"));
 
+        if (TrainingLevel < 1 && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(total.toDouble() + BuildCost("Training").toDouble())))
+            total.AddNumber(BuildCost("Training"));
+
         if (EnchanterLevel < 1 && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(total.toDouble() + BuildCost("EnchanterShop").toDouble())))
             total.AddNumber(BuildCost("EnchanterShop"));
 
-        if (AlchemistLevel < 1 && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(total.toDouble() + BuildCost("Alchemist").toDouble())))
-            total.AddNumber(BuildCost("Alchemist"));
-
         if (JewelerLevel < 1 && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(total.toDouble() + BuildCost("JewelerShop").toDouble())))
             total.AddNumber(BuildCost("JewelerShop"));
+
+        if (AlchemistLevel < 1 && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(total.toDouble() + BuildCost("Alchemist").toDouble())))
+            total.AddNumber(BuildCost("Alchemist"));
 
         if (ManasmithLevel < 1 && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(total.toDouble() + BuildCost("Manasmith").toDouble())))
             total.AddNumber(BuildCost("Manasmith"));
