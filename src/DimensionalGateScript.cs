@@ -82,13 +82,14 @@ public class DimensionalGateScript : MonoBehaviour
         }
 
         // The token price grows with every respec: 100 AT the first time and 200 after one respec.
-        // Nothing shown here raises TimesRespeced.
+        // Each token respec raises TimesRespeced by one.
         if (PrimaryData._ascensionTokens < (1 + PrimaryData.TimesRespeced) * 100)
         {
             TextScript.ShowTempLabel("Not enough tokens!", 1);
             return;
         }
         PrimaryData._ascensionTokens -= (1 + PrimaryData.TimesRespeced) * 100;
+        PrimaryData.TimesRespeced++;
         ResetOrbs();
     }
 
