@@ -562,7 +562,7 @@ public class EndlessDungeonScript : MonoBehaviour
 		if (!clicked)
 		{
 			// During the cooldown, entry is only allowed by paying 10 gems.
-			if ((CurrentDateTime - TimeLastAttemptFinished).TotalSeconds < 1800)
+			if (PrimaryData.HeroList().Count >= 1 && (CurrentDateTime - TimeLastAttemptFinished).TotalSeconds < 1800)
 			{
 				if (PrimaryData._gems.IsGreaterThanOrEqualTo(10))
 				{
