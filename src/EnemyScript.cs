@@ -735,7 +735,6 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         // A stun from the tick still lets regen apply above before the turn is skipped.
         if(turnMod == "skipped")
         {
-            StartCoroutine(Battle.NextTurnAfterTime(0.25f / PrimaryData.SpeedMultiplier));
             return;
         }
 
@@ -1680,13 +1679,14 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                 return;
             }
             
-            // A boss gives a gemstone when none is held; the drop roll below can still replace it.
+            // A boss gives a gemstone when none is held; the drop roll below is then skipped.
             int numgemstones = StorageScript.inventory.Where(i => i.type == 1001).Count()
                       + InventoryScript.inventory.Where(i => i.type == 1001).Count();
             if (numgemstones < 1)
             {
                 //Guarentee every boss drops a gemstone if you don't have one in storage and aren't carrying one.
                 lootItem = Item.RandomGem(1);
+                return;
             }
         }
         
@@ -2399,10 +2399,10 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         setLoot(true);
 
         
+        if (lootItem != null)
         {
             GameObject chest = (GameObject)Instantiate(Resources.Load("ChestLootPrefab"));
-            // Assumes setLoot returned an item; a boss branch that leaves lootItem null would fail
-            // here.
+            // A branch of setLoot may leave lootItem null, in which case no chest is shown.
             if (lootItem.rarity == 1)
             {
                 chest.transform.Find("Image").transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Icons/Rare Chest Icon");
