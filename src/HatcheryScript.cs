@@ -325,6 +325,10 @@ public class HatcheryScript : MonoBehaviour {
 		}
 
 		if (breedingPetA == null) {
+			if (breedingPetB != null && breedingPetB.Gender == selectedPet.Gender) {
+				TextScript.ShowTempLabel("Monsters must be of opposite genders to breed!", 1f);
+				return;
+			}
 			breedingPetA = selectedPet;
 		} else if (breedingPetB == null) {
 			// Gender is compared only with slot A, so a same-gender pick never changes the pair.
@@ -601,9 +605,13 @@ public class HatcheryScript : MonoBehaviour {
 		bool traitWasAdded = false;
 		for (int i = 0; i < randomTraitNames.Count; i++) {
 			// The first candidate is always tried and later ones only on a 50% roll. One candidate
-			// can fill B or C and also overwrite A if its rank is higher.
+			// fills the first of A, B or C that is empty or ranked lower.
 			if (PrimaryData.Rand.NextDouble() < 0.5 || traitWasAdded == false) { // choose random selection if theyre not already representged by less
-				if (traitB == string.Empty || randomTraitRanks[i] > traitRankB) {
+				if (traitA == string.Empty || randomTraitRanks[i] > traitRankA) {
+					traitWasAdded = true;
+					traitA = randomTraitNames[i];
+					traitRankA = randomTraitRanks[i];
+				} else if (traitB == string.Empty || randomTraitRanks[i] > traitRankB) {
 					traitWasAdded = true;
 					traitB = randomTraitNames[i];
 					traitRankB = randomTraitRanks[i];
@@ -612,11 +620,6 @@ public class HatcheryScript : MonoBehaviour {
 					traitC = randomTraitNames[i];
 					traitRankC = randomTraitRanks[i];
 				}	
-				if (traitA == string.Empty || randomTraitRanks[i] > traitRankA) {
-					traitWasAdded = true;
-					traitA = randomTraitNames[i];
-					traitRankA = randomTraitRanks[i];
-				}
 			}
 		}
 		// Child aptitude is the parent average plus 0 to 0.25, rounded to 4 places; e.g. 0.8 and
