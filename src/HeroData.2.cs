@@ -18,7 +18,7 @@ public partial class HeroData
             modifier = 2;
         }
 
-        double value2 = 1f;
+        double value2 = Math.Pow((1 + (int)((Level + 1) / 100)), 1.5);
 
         double currentXP_bank = currentXP.toDouble();
         double newLevel = Level;
@@ -37,9 +37,9 @@ public partial class HeroData
         while (currentXP_bank >= baseXPForCurrentLevel && newLevel < MAX_LEVEL)
         {
             newLevel++;
-            // The cost factor steps every 100 levels and grows by the 1.5 power: levels 1 to 99
-            // use 1, levels 100 to 199 use 2^1.5, about 2.83.
-            value2 = Math.Pow((1 + (int)(newLevel / 100)), 1.5);
+            // The cost factor steps every 100 levels and grows by the 1.5 power, taken from the
+            // level after, as LevelUp charges: levels 1 to 98 use 1, levels 99 to 198 use 2^1.5.
+            value2 = Math.Pow((1 + (int)((newLevel + 1) / 100)), 1.5);
             currentXP_bank -= baseXPForCurrentLevel;
             baseXPForCurrentLevel = XPToLevel(newLevel, modifier, value2);
         }
@@ -75,8 +75,7 @@ public partial class HeroData
 
     /// <summary>
     /// Same cost formula as the private overload, but it reads Level directly and takes the
-    /// 100-level step from Level + 1, so it can disagree with NewLevelPossible one level before
-    /// each multiple of 100.
+    /// 100-level step from Level + 1, as NewLevelPossible does.
     /// </summary>
     public IdleNumber XPToLevel()
     {
