@@ -52,9 +52,8 @@ public partial class HeroData{
 		}
 		if(statusEffects.Where(x=>x.effectNumber==CLASS_TREASURE_HUNTER).Count() > 0)
 		{
-			// Both the condition and the factor count Berserker effects, not Treasure Hunter ones,
-			// so with no Berserker effect this still multiplies by 1.5.
-			gearMultiplier = gearMultiplier * (1f+(float)(statusEffects.Where(x=>x.effectNumber==CLASS_BERSERKER).Count()+.5));
+			// A Treasure Hunter effect multiplies by 1.5.
+			gearMultiplier = gearMultiplier * 1.5f;
 		}
 
 		//to see how Tp bonus is calculated, see method: "TPBonusMultiplier()"
