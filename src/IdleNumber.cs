@@ -473,7 +473,7 @@ public class IdleNumber
 	
 	public void SubtractNumber(double d)
 	{
-		setFromDouble(toDouble() - d);
+		setFromDouble(System.Math.Max(0, toDouble() - d));
 	}
 	public bool SubtractNumber(IdleNumber num)
 	{
