@@ -724,7 +724,7 @@ public partial class Item
             }
             else
             {
-                return Item.RandomArmorSuffix(MaxLevel+1f);
+                return Item.RandomAccessorySuffix(MaxLevel+1f);
             }
         }
         else if (itemNumber == 5)
@@ -761,7 +761,7 @@ public partial class Item
             }
             else
             {
-                return Item.RandomArmorSuffix(MaxLevel+1f);
+                return Item.RandomAccessorySuffix(MaxLevel+1f);
             }
         }
         else if (itemNumber == 11)
@@ -840,7 +840,7 @@ public partial class Item
                 }
                 else
                 {
-                    return Item.RandomArmorPrefix(MaxLevel+1f);
+                    return Item.RandomAccessoryPrefix(MaxLevel+1f);
                 }
                 break;
             case 1:
