@@ -1006,6 +1006,7 @@ public partial class Item {
                 // stat ends at 75.
                 this._Strength = new IdleNumber (75);
                 this._Charm = new IdleNumber (75);
+                this.equipmentFamily = ACCESSORY;
                 rarity = 3;
                 this.itemLevel = 150;
                 break;
