@@ -86,10 +86,9 @@ public class JewelerScript : MonoBehaviour {public static int interval = 1;
 		double cost = 0;
 		double mod = item.ModifierValueMultiplier();
 		
-		// The gold test runs before the next price is added, so the last counted step may be one
-		// the gold does not fully cover.
-		while(item.bonusLevel+num < MaxUpgradeLevel() && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(cost))){
-			cost += item.ValueAtBonus(item.bonusLevel+num-1, mod);
+		// The gold test includes the next price, so the count stops at what the gold covers.
+		while(item.bonusLevel+num < MaxUpgradeLevel() && PrimaryData._gold.IsGreaterThanOrEqualTo(new IdleNumber(cost + item.ValueAtBonus(item.bonusLevel+num, mod)))){
+			cost += item.ValueAtBonus(item.bonusLevel+num, mod);
 			num ++;
 		}
 		return num;
@@ -149,11 +148,11 @@ public class JewelerScript : MonoBehaviour {public static int interval = 1;
 				}
 			}
 		}
-		// Equipped items skip the interval fit check that inventory items get, so they are listed
-		// even when the interval would overshoot the cap.
+		// Equipped items get the same interval fit check as inventory items, so they are not listed
+		// when the interval would overshoot the cap.
 		foreach(HeroData hd in PrimaryData.AllHeroesList()){
 			foreach(Item item in hd.AllEquipment()){
-				if(item.type == 500 && item.bonusLevel+1 <= MaxUpgradeLevel()){
+				if(item.type == 500 && item.bonusLevel+1 <= MaxUpgradeLevel() && item.bonusLevel+interval <= MaxUpgradeLevel()){
 					hasItems = true;
 					it ++;
 					GameObject obj = Instantiate(ItemListScript.ListItemObject()) as GameObject;
