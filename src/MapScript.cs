@@ -205,6 +205,7 @@ public class MapScript : MonoBehaviour {
 			this.clicked = false;
 			this.transform.Find("AreaSelector").gameObject.SetActive(false);
 			this.AreaSelectorOpen = false;
+			return;
 		}
 
 		SoundEffectScript.PlayClose();
