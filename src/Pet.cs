@@ -102,7 +102,7 @@ public class Pet{
         double aptitude = ((.5 + (PrimaryData.Rand.NextDouble() * .5)));
         aptitude = System.Math.Round(aptitude, 4);
         bool shiny = false;
-        if (PrimaryData.Rand.NextDouble() < 500)
+        if (PrimaryData.Rand.NextDouble() < 1.0 / 500)
         {
             shiny = true;
         }
