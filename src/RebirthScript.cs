@@ -126,7 +126,8 @@ public class RebirthScript : MonoBehaviour {
 				Item item4 = new Item("Active Skill Gem", string.Empty, InventoryScript.inventory[i].AttachedSkillGem, Color.white, 1000, 0, 1.0);
 				storedItems.Add(item4);
 				InventoryScript.inventory[i].AttachedSkillGem = string.Empty;
-			} else if (InventoryScript.inventory[i].gemstone != null && InventoryScript.inventory[i].type != 1001) {
+			}
+			if (InventoryScript.inventory[i].gemstone != null && InventoryScript.inventory[i].type != 1001) {
 				Item item5 = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, InventoryScript.inventory[i].gemstone.Family, InventoryScript.inventory[i].gemstone.Quality);
 				storedItems.Add(item5);
 				InventoryScript.inventory[i].gemstone = null;
@@ -137,7 +138,8 @@ public class RebirthScript : MonoBehaviour {
 				Item item4 = new Item("Active Skill Gem", string.Empty, StorageScript.inventory[i].AttachedSkillGem, Color.white, 1000, 0, 1.0);
 				storedItems.Add(item4);
 				StorageScript.inventory[i].AttachedSkillGem = string.Empty;
-			} else if (StorageScript.inventory[i].gemstone != null && StorageScript.inventory[i].type != 1001) {
+			}
+			if (StorageScript.inventory[i].gemstone != null && StorageScript.inventory[i].type != 1001) {
 				Item item5 = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, StorageScript.inventory[i].gemstone.Family, StorageScript.inventory[i].gemstone.Quality);
 				storedItems.Add(item5);
 				StorageScript.inventory[i].gemstone = null;
