@@ -91,10 +91,10 @@ public class SeasonalShopScript : MonoBehaviour
                     break;
                 }
                 break;
-            // The check here always uses 1000, but timeline 1002 charges 2500. A balance from 1000
-            // up to 2499 passes the check while holding less than the charge.
+            // The check uses the same amount as the charge: 2500 under timeline 1002, 1000
+            // otherwise.
             case 4:
-                if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(1000))
+                if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(AlternateTimeline.HasTimeline(1002) ? 2500 : 1000))
                 {
                     if (AlternateTimeline.HasTimeline(1000))
                     {
@@ -160,8 +160,8 @@ public class SeasonalShopScript : MonoBehaviour
                     break;
                 }
             case 2:
-                // The check uses 5000, while timeline 1002 charges 15000.
-                if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(5000))
+                // The check uses 15000 under timeline 1002 and 5000 otherwise, matching the charge.
+                if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(AlternateTimeline.HasTimeline(1002) ? 15000 : 5000))
                 {
                     if (AlternateTimeline.HasTimeline(1000))
                     {
@@ -220,8 +220,8 @@ public class SeasonalShopScript : MonoBehaviour
                     break;
                 }
             case 5:
-                // The check uses 10000, while timeline 1002 charges 30000.
-                if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(10000))
+                // The check uses 30000 under timeline 1002 and 10000 otherwise, matching the charge.
+                if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(AlternateTimeline.HasTimeline(1002) ? 30000 : 10000))
                 {
                     if (AlternateTimeline.HasTimeline(1000))
                     {
