@@ -680,16 +680,16 @@ public class StorageScript : MonoBehaviour {
             for (int x = 0; x < consolidated.Count; x++) {
                 if (consolidated[x]._prefix.Split('|')[1] == material) {
                     found = true;
-                    consolidated[x].numSockets++;
+                    consolidated[x].numSockets += Math.Max(eggs[i].numSockets, 1);
                     inventory.Remove(eggs[i]);
                     break;
                 }
             }
 
             if (!found) {
-                // The kept egg's count is reset to 1 before merging, so an egg whose numSockets
-                // was raised by an earlier call is counted once and then incremented from scratch.
-                eggs[i].numSockets = 1;
+                // The kept egg's count is raised to at least 1 before merging, so a count set by an
+                // earlier call is kept and further matches add to it.
+                eggs[i].numSockets = Math.Max(eggs[i].numSockets, 1);
                 consolidated.Add(eggs[i]);
             }
         }
