@@ -631,6 +631,10 @@ public class TextScript : MonoBehaviour
         // together.
         if(Input.GetKeyDown(KeyCode.Escape))
         {
+            if (TutorialTextObject != null && gameObject == TutorialTextObject)
+            {
+                RemoveTutorialTarget();
+            }
             ClickClose();
         }
 	}
