@@ -425,9 +425,9 @@ public class WizardPower {
             case "Poison Rain":
                 // Only the wording changes, singular or plural, at level 1.
                 if (level < 2) {
-                    return "Inflicts up to " + power.Power().StringVersionC() + " level of poison affliction on all enemies for " + power.Duration() + " seconds.";
+                    return "Inflicts up to " + power.PowerLevel + " level of poison affliction on all enemies for " + power.Duration() + " seconds.";
                 }
-                return "Inflicts up to " + power.Power().StringVersionC() + " levels of poison affliction on all enemies for " + power.Duration() + " seconds.";
+                return "Inflicts up to " + power.PowerLevel + " levels of poison affliction on all enemies for " + power.Duration() + " seconds.";
             case "Divine Shield":
                 return "Reduces attack damage against Heroes by " + Math.Round(power.PowerPercent() * 100) + "% for " + power.Duration() + " seconds.";
             case "Stealth":
