@@ -61,6 +61,10 @@ public class BattleTests
 		Assert.Single(GameObject.Find("Canvas").transform.Cast<Transform>(), t => t.name == "CompleteRunPrefab(Clone)");
 		double runGold = PrimaryData._currentRunGold.toDouble();
 		Assert.True(PrimaryData.RunStagesCompleted >= 1 && runGold > 0);
+		// The gold ad pays the announced 50% of the run's gold on top of the banked gold.
+		double banked = PrimaryData._gold.toDouble();
+		Host.Run("click CompleteRunPrefab(Clone) ClickAd");
+		Assert.Equal(banked + runGold / 2, PrimaryData._gold.toDouble(), 0);
 		Host.Run("click CompleteRunPrefab(Clone) CompleteRun");
 		Host.Run("click CompleteRunPrefab(Clone) CompleteRun");
 		Assert.NotNull(GameObject.Find("Canvas").GetComponent<TownScript>());
@@ -115,6 +119,23 @@ public class BattleTests
 		Host.Run("click Canvas/SellConfirmPrefab(Clone) ClickYes");
 		Assert.Equal(gold + sandals.Value().toDouble(), PrimaryData._gold.toDouble(), 3);
 		Assert.DoesNotContain(sandals, InventoryScript.inventory.Concat(StorageScript.inventory).Concat(PrimaryData.currentRunCommon));
+	}
+
+	[Fact]
+	public void AStunnedEnemysSkippedTurnLeavesTheHeroItsWholeTurn()
+	{
+		// With this seed the stun outlasts the enemy's first status check.
+		HeroScript hero = ToForest(() => PrimaryData.Rand = new System.Random(3));
+		WaitForTurn(hero);
+		EnemyScript enemy = Battle.livingEnemies()[0];
+		enemy.currentHealth = enemy.maxHealth = new IdleNumber(1e12);
+		enemy.AddStatusEffect(1);
+		Host.Run("click Canvas/Enemies/" + enemy.gameObject.name + " OnPointerDown");
+		WaitForTurn(hero);
+		int turn = Battle.currentTurnIndex;
+		Host.Run("wait 2");
+		Assert.Equal(turn, Battle.currentTurnIndex);
+		Assert.Equal(Battle.WAITING_FOR_CHOICE, Battle.CurrentState);
 	}
 
 	[Fact]
@@ -203,6 +224,20 @@ public class BattleTests
 	}
 
 	[Fact]
+	public void ClosingTheAreaSelectorKeepsTheMapOpen()
+	{
+		TownWithAHero();
+		PrimaryData.highestForestLevel = 4;
+		Host.Run("click Canvas ClickLeaveTown");
+		Host.Run("click Canvas/MapPrefab(Clone)/ForestButton ClickArea Forest");
+		Host.Run("click Canvas/MapPrefab(Clone) clickClose");
+		Host.Run("wait 2");
+		GameObject map = Host.Find("Canvas/MapPrefab(Clone)");
+		Assert.NotNull(map);
+		Assert.False(map.transform.Find("AreaSelector").gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void AnEndlessAttemptClosesTheFreeGateForHalfAnHour()
 	{
 		TownWithAHero();
@@ -221,6 +256,18 @@ public class BattleTests
 		Assert.Equal("Enter:10     ", Host.Find("Canvas/EndlessPrefab(Clone)/EnterButton/Text").GetComponent<UnityEngine.UI.Text>().text);
 		Host.Run("click Canvas/EndlessPrefab(Clone) ClickEnter");
 		Assert.Equal(0, PrimaryData._gems.toDouble());
+	}
+
+	[Fact]
+	public void APaidEndlessEntryWithoutAHeroKeepsTheGems()
+	{
+		Play.Town();
+		TownScript.clickBlocked = false;
+		EndlessDungeonScript.TimeLastAttemptFinished = DateTime.UtcNow;
+		PrimaryData._gems = new IdleNumber(10);
+		Host.Run("click Canvas ClickEndless");
+		Host.Run("click Canvas/EndlessPrefab(Clone) ClickEnter");
+		Assert.Equal(10, PrimaryData._gems.toDouble());
 	}
 
 	[Fact]

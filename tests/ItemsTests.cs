@@ -170,6 +170,24 @@ public class ItemsTests
 	}
 
 	[Fact]
+	public void ABulkMixLeavesACopyMarkedToKeep()
+	{
+		Town(0, 10);
+		for (int i = 0; i < 15; i++) InventoryScript.AddItem(new Item("Iron Ore", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1) { MarkedToKeep = i == 0 });
+		Run("click Canvas ClickBuilding AlchemistPrefab");
+		for (int slot = 1; slot <= 3; slot++)
+		{
+			Run("click Canvas/AlchemistPrefab(Clone) ClickSetItem " + slot);
+			Run("click Canvas/AlchemistPrefab(Clone)/ItemListPrefab/List/Grid/ListItemPrefab(Clone) Click");
+		}
+		Run("type Canvas/AlchemistPrefab(Clone)/Dropdown 1");
+		Run("click Canvas/AlchemistPrefab(Clone) SetMultiplier");
+		Run("click Canvas/AlchemistPrefab(Clone) ClickMix");
+		Assert.Contains(InventoryScript.inventory, i => i.MarkedToKeep);
+		Assert.Equal(10, PrimaryData._gems.toDouble());
+	}
+
+	[Fact]
 	public void EggsHatchBreedAndAPetIsActivatedViewedAndReleased()
 	{
 		Town(0);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xunit;
 
 public class TownTests
@@ -75,6 +76,16 @@ public class TownTests
 	}
 
 	[Fact]
+	public void EscapeOnTheFirstTutorialFreesTheOtherBuildings()
+	{
+		Play.Town();
+		Host.Run("key Escape");
+		Host.Run("wait 1.5");
+		Host.Run("click Canvas ClickBuilding BuilderPrefab");
+		Assert.NotNull(Host.Find("Canvas/BuilderPrefab(Clone)"));
+	}
+
+	[Fact]
 	public void TheBuilderBuildsOneThenAll()
 	{
 		Town(1e9);
@@ -87,6 +98,18 @@ public class TownTests
 		Host.Run("click Canvas/BuilderPrefab(Clone) ClickBuildAll");
 		Assert.True(BuilderScript.WeaponShopLevel >= 1 && BuilderScript.ArmorShopLevel >= 1);
 		Assert.True(PrimaryData._gold.toDouble() < 1e9);
+	}
+
+	[Fact]
+	public void BuildAllCostsTheGoldItsButtonShows()
+	{
+		Town(1e6);
+		Host.Run("click Canvas ClickBuilding BuilderPrefab");
+		Host.Run("type Canvas/BuilderPrefab(Clone)/SkipBuildToggle true");
+		Host.Run("click Canvas/BuilderPrefab(Clone) ToggleSkipBuild");
+		string price = Host.Find("Canvas/BuilderPrefab(Clone)/SubFrame/BuildAllButton/Text").GetComponent<UnityEngine.UI.Text>().text;
+		Host.Run("click Canvas/BuilderPrefab(Clone) ClickBuildAll");
+		Assert.Equal(price, new IdleNumber(1e6 - PrimaryData._gold.toDouble()).StringVersionC() + " GP");
 	}
 
 	[Fact]
@@ -124,11 +147,14 @@ public class TownTests
 		Host.Run("click Canvas ClickBuilding RebirthPrefab");
 		Host.Run("click Canvas/RebirthPrefab(Clone) ClickBuy XPStatue");
 		Assert.Equal(statue + 1, PrimaryData.StatueLevelXP);
+		InventoryScript.AddItem(new Item("Shortsword", string.Empty, string.Empty, UnityEngine.Color.white, Item.WEAPON, 0, 1)
+			{ AttachedSkillGem = "Fireball", gemstone = new Gemstone(Gemstone.RUBY, 1) });
 		Host.Run("click Canvas/RebirthPrefab(Clone) ClickTimeWarp");
 		Host.Run("click Canvas/RebirthConfirmPrefab(Clone) ClickYes");
 		Host.Run("wait 1");
 		Assert.Equal(rebirths + 1, PrimaryData.timesRebirthed);
 		Assert.Empty(RecruitmentBuildingScript.TavernHeroes);
+		Assert.Contains(StorageScript.inventory.Concat(InventoryScript.inventory), i => i._name == "Gem Stone");
 	}
 
 	[Fact]
@@ -177,6 +203,22 @@ public class TownTests
 		Assert.Contains(InventoryScript.inventory, i => i._name == "Pumpkin Helm");
 		Assert.Contains("Text: 100", Host.Run("show Canvas/SeasonalShop(Clone)/GoldText/Text"));
 		Assert.Contains("Text: 100", Host.Run("show Canvas/Pumpkins/Text"));
+	}
+
+	[Fact]
+	public void TheEasterShopRefusesAShieldItsEggsDoNotCover()
+	{
+		Play.Town(null, () =>
+		{
+			AlternateTimeline.currentTimelineA = AlternateTimeline.TIMELINE_EASTER;
+			AlternateTimeline.timelineA = new AlternateTimeline(AlternateTimeline.TIMELINE_EASTER);
+		});
+		PrimaryData.seasonalCurrency = new IdleNumber(1000);
+		TownScript.clickBlocked = false;
+		Host.Run("click Canvas ClickBuilding SeasonalShop");
+		Host.Run("click Canvas/EasterShop(Clone) ClickButton 4");
+		Assert.Equal(1000, PrimaryData.seasonalCurrency.toDouble());
+		Assert.DoesNotContain(InventoryScript.inventory, i => i._name == "Yolken Shield");
 	}
 
 	[Fact]
