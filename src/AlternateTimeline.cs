@@ -96,9 +96,9 @@ public class AlternateTimeline
         // Training is checked before the Stagnation rule, so it still counts as active during a
         // Stagnation battle.
         if (id == TIMELINE_TRAINING) return currentTimelineA == id || currentTimelineB == id; //If this is Training, we can skip the second part.
-        // While in a battle on level 17 every other timeline reads as inactive, including the one
-        // being asked about.
-        if (Level.level == TIMELINE_STAGNATION && PrimaryData.inBattle) return false; //Stagnation should still allow the flag to be active on the map.
+        // While in a battle in the Inter-Dimensional Dungeon every other timeline reads as inactive,
+        // including the one being asked about.
+        if (Level.level == Level.ENDLESSDUNGEON && PrimaryData.inBattle) return false; //Stagnation should still allow the flag to be active on the map.
         return (currentTimelineA == id || currentTimelineB == id);
     }
 

@@ -329,16 +329,16 @@ public class Battle
 
                                 // The boss's level sets which area flags, recruit unlocks and
                                 // highest-level caps are granted. Each cap is only ever raised.
-                                if (Level.level == 2)
+                                if (Level.level == Level.FOREST_SUBBOSS)
                                 {//Forest
                                     PrimaryData.forestSubBossBeaten = true;
                                 }
-                                if (Level.level == 3)
+                                if (Level.level == Level.FOREST_SUBBOSS_2)
                                 {
                                     PrimaryData.forestSubBossBeaten2 = true;
 
                                 }
-                                if (Level.level == 1)
+                                if (Level.level == Level.FOREST2)
                                 {
                                     if (!RecruitmentBuildingScript.ForestUnlocked)
                                     {
@@ -350,98 +350,98 @@ public class Battle
                                     // warps gives 17.
                                     if (PrimaryData.highestForestLevel < 11 + 3 * PrimaryData.timesDimensionWarped) PrimaryData.highestForestLevel = 11 + (int)(3 * PrimaryData.timesDimensionWarped);
                                 }
-                                if (Level.level == 5)
+                                if (Level.level == Level.GRAVEYARD_SUBBOSS)
                                 {//Graveyard
                                     PrimaryData.graveyardSubBossBeaten = true;
                                 }
-                                if (Level.level == 6)
+                                if (Level.level == Level.GRAVEYARD_SUBBOSS_2)
                                 {
                                     PrimaryData.graveyardSubBossBeaten2 = true;
 
                                 }
-                                if (Level.level == 4)
+                                if (Level.level == Level.GRAVEYARD)
                                 {
                                     TextScript.ShowTempLabel("Graveyard Recruits Now Unlocked!!", 3f);
                                     RecruitmentBuildingScript.GraveyardUnlocked = true;
                                     TownScript.BossNumBeaten = 2;
                                     if (PrimaryData.highestGraveyardLevel < 11 + 3 * PrimaryData.timesDimensionWarped) PrimaryData.highestGraveyardLevel = 11 + (int)(3 * PrimaryData.timesDimensionWarped);
                                 }
-                                if (Level.level == 8)
+                                if (Level.level == Level.FACTORY_SUBBOSS)
                                 {//Factory
                                     PrimaryData.factorySubBossBeaten = true;
                                 }
-                                if (Level.level == 9)
+                                if (Level.level == Level.FACTORY_SUBBOSS_2)
                                 {
                                     PrimaryData.factorySubBossBeaten2 = true;
 
                                 }
-                                if (Level.level == 7)
+                                if (Level.level == Level.FACTORY)
                                 {
                                     TextScript.ShowTempLabel("Factory Recruits Now Unlocked!!", 3f);
                                     RecruitmentBuildingScript.FactoryUnlocked = true;
                                     TownScript.BossNumBeaten = 3;
                                     if (PrimaryData.highestFactoryLevel < 16 + 3 * PrimaryData.timesDimensionWarped) PrimaryData.highestFactoryLevel = 16 + (int)(3 * PrimaryData.timesDimensionWarped);
                                 }
-                                if (Level.level == 11)
+                                if (Level.level == Level.MUSHROOM_SUBBOSS)
                                 {//Mushroom
                                     PrimaryData.mushroomSubBossBeaten = true;
                                 }
-                                else if (Level.level == 12)
+                                else if (Level.level == Level.MUSHROOM_SUBBOSS_2)
                                 {
                                     PrimaryData.mushroomSubBossBeaten2 = true;
 
                                 }
-                                else if (Level.level == 10)
+                                else if (Level.level == Level.MUSHROOM)
                                 {
                                     RecruitmentBuildingScript.MagicUnlocked = true;
                                     TownScript.BossNumBeaten = 4;
                                     if (PrimaryData.highestMushroomLevel < 21 + 3 * PrimaryData.timesDimensionWarped) PrimaryData.highestMushroomLevel = 21 + (int)(3 * PrimaryData.timesDimensionWarped);
                                 }
 
-                                if (Level.level == 14)
+                                if (Level.level == Level.VOLCANO_SUBBOSS)
                                 {//Volcano
                                     PrimaryData.volcanoSubBossBeaten = true;
                                 }
-                                else if (Level.level == 15)
+                                else if (Level.level == Level.VOLCANO_SUBBOSS_2)
                                 {
                                     PrimaryData.volcanoSubBossBeaten2 = true;
 
                                 }
-                                else if (Level.level == 13)
+                                else if (Level.level == Level.VOLCANO)
                                 {
                                     TownScript.BossNumBeaten = 5;
                                     if (PrimaryData.highestVolcanoLevel < Level.totalLevels + 1) PrimaryData.highestVolcanoLevel = Level.totalLevels + 1;
                                 }
-                                if (Level.level == 21)
+                                if (Level.level == Level.LAKE_SUBBOSS)
                                 {//Lake
                                     PrimaryData.lakeSubBossBeaten = true;
                                 }
-                                else if (Level.level == 22)
+                                else if (Level.level == Level.LAKE_SUBBOSS_2)
                                 {
                                     PrimaryData.lakeSubBossBeaten2 = true;
 
                                 }
-                                else if (Level.level == 18)
+                                else if (Level.level == Level.LAKE)
                                 {
                                     TownScript.BossNumBeaten = 6;
                                     if (PrimaryData.highestLakeLevel < Level.totalLevels + 1) PrimaryData.highestLakeLevel = Level.totalLevels + 1;
                                 }
-                                else if (Level.level == 23)
+                                else if (Level.level == Level.DW_BOSS)
                                 {
                                     PrimaryData.dwBossBeaten = true;
                                 }
-                                if (Level.level == 19)
+                                if (Level.level == Level.SPACE)
                                 {
                                     PrimaryData.spaceBossBeaten = true;
                                     if (PrimaryData.highestSpaceLevel < Level.totalLevels + 1) PrimaryData.highestSpaceLevel = Level.totalLevels + 1;
                                 }
-                                if (Level.level == 20)
+                                if (Level.level == Level.CASTLE)
                                 {
                                     PrimaryData.castleBossBeaten = true;
                                     TownScript.BossNumBeaten = 7;
                                     if (PrimaryData.highestCastleLevel < Level.totalLevels + 1) PrimaryData.highestCastleLevel = Level.totalLevels + 1;
                                 }
-                                if (Level.level == 16)
+                                if (Level.level == Level.DRAGON)
                                 {
                                     PrimaryData.dragonsBeaten++;
                                     if (PrimaryData.highestDragonLevel < 51 + 3 * PrimaryData.timesDimensionWarped) PrimaryData.highestDragonLevel = 51 + (int)(3 * PrimaryData.timesDimensionWarped);

@@ -660,7 +660,7 @@ public class CompleteRunScript : MonoBehaviour
         PrimaryData.XPPotion = false;
         // Level 17 is the endless dungeon. It records its attempt and gets no next-area button, as
         // SetNextAreaButton shows.
-        if (Level.level == 17)
+        if (Level.level == Level.ENDLESSDUNGEON)
         {
             EndlessDungeonScript.SetLastAttemptData();
         }

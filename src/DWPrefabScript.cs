@@ -53,19 +53,19 @@ public class DWPrefabScript : MonoBehaviour
                 if (CurrentDWTaps > MaxTMTaps)
                     tm = secMod + (PrimaryData.timesDimensionWarped * secMod * TempleTimeScript.TMMultiplier(PrimaryData.StatueLevelGPM));
                 // Only levels 4, 7, 10 and 13 scale Time Mana; e.g. 10 becomes 15 on level 10.
-                if(Level.level == 4)
+                if(Level.level == Level.GRAVEYARD)
                 {
                     tm *= 1.2;
                 }
-                else if(Level.level == 7)
+                else if(Level.level == Level.FACTORY)
                 {
                     tm *= 1.33;
                 }
-                else if(Level.level == 10)
+                else if(Level.level == Level.MUSHROOM)
                 {
                     tm *= 1.50;
                 }
-                else if (Level.level == 13)
+                else if (Level.level == Level.VOLCANO)
                 {
                     tm *= 1.66;
                 }

@@ -590,7 +590,7 @@ public class EndlessDungeonScript : MonoBehaviour
 				MapScript.target = "Endless";
 				MapScript.targetLevel = (int)currentTravelLevel;
 
-				Level.level = 17;
+				Level.level = Level.ENDLESSDUNGEON;
 				
 				travelPrefab = Instantiate(Resources.Load("travelingPrefab")) as GameObject;
 				travelPrefab.transform.SetParent(GameObject.Find("Canvas").transform, false);

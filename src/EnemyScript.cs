@@ -1155,7 +1155,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
     {
         // The level 19 serpent boss gives a scheduled reward only the first time it is beaten in
         // each dimension; later kills fall through to a random gem.
-        if (Level.level == 19 && name == "Star Serpent") //Space Serpent #1
+        if (Level.level == Level.SPACE && name == "Star Serpent") //Space Serpent #1
         {
             if (isMajorBoss) 
             {
@@ -1434,7 +1434,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
             
         }
 
-        if (Level.level == 16 && name == "Dragon")//Dragon #1
+        if (Level.level == Level.DRAGON && name == "Dragon")//Dragon #1
         {
             if (isMajorBoss)
             {
@@ -2123,7 +2123,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                     {
                         GameObject.Find("ImageLevelPanel").transform.Find("ButtonLeft").gameObject.SetActive(false);
 
-                        if (Level.level == 20)
+                        if (Level.level == Level.CASTLE)
                         {
                             // Beating the final level raises the highest dimension only when the
                             // current warp count is at or above one below the record, so replaying

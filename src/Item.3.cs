@@ -317,7 +317,7 @@ public partial class Item
         // This applies only on level 17 or 19 while in battle. Dimensional also needs MaxLevel 500
         // or more. When its 0.3% draw fails, Phasal gets its own 1% draw. Neither result goes
         // through the level check at the end.
-        if (Level.level == 17 && PrimaryData.inBattle)
+        if (Level.level == Level.ENDLESSDUNGEON && PrimaryData.inBattle)
         {
             if (MaxLevel >= 500 && PrimaryData.Rand.NextDouble() < 0.003)
             {
@@ -330,7 +330,7 @@ public partial class Item
                 return "Phasal";
             }
         }
-        else if (Level.level == 19 && PrimaryData.inBattle)
+        else if (Level.level == Level.SPACE && PrimaryData.inBattle)
         {
             if (PrimaryData.Rand.NextDouble() < 0.005)
             {
@@ -534,7 +534,7 @@ public partial class Item
     {
         int level = 1;
         string ret = "Sturdy";
-        if (Level.level == 17 && PrimaryData.inBattle)
+        if (Level.level == Level.ENDLESSDUNGEON && PrimaryData.inBattle)
         {
             if (MaxLevel >= 100 && PrimaryData.Rand.NextDouble() < 0.003)
             {
@@ -779,7 +779,7 @@ public partial class Item
     {
         int level = 1;
         string ret = "Sturdy";
-        if (Level.level == 17 && PrimaryData.inBattle)
+        if (Level.level == Level.ENDLESSDUNGEON && PrimaryData.inBattle)
         {
             if (MaxLevel >= 100 && PrimaryData.Rand.NextDouble() < 0.003)
             {

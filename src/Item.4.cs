@@ -531,7 +531,7 @@ public partial class Item
 		if (AlternateTimeline.HasTimeline (9) && PrimaryData.inBattle && PrimaryData.Rand.NextDouble() < 0.006 * (1 + TempleTimeScript.TreasureFind())) {
 			return new Item ("Tablet of the Magi", string.Empty, string.Empty, Color.white, TABLET,0,1);
 		}
-		if (Level.level == 17 && PrimaryData.inBattle && PrimaryData.Rand.NextDouble() < 0.025 * (1 + TempleTimeScript.TreasureFind())) {
+		if (Level.level == Level.ENDLESSDUNGEON && PrimaryData.inBattle && PrimaryData.Rand.NextDouble() < 0.025 * (1 + TempleTimeScript.TreasureFind())) {
 			return new Item ("Ascension Ore", string.Empty, string.Empty, Color.white, CONSUMABLE,0,1);
 		}
 		if (AlternateTimeline.HasTimeline(GEMSTONE) && PrimaryData.Rand.NextDouble () < 0.01*(1+TempleTimeScript.TreasureFind())) {

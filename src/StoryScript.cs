@@ -892,7 +892,7 @@ public class StoryScript : MonoBehaviour {
 				TownScript.mapClicked = false;
 				MapScript.target = "DWBoss";
 				MapScript.targetLevel = 1;
-				Level.level = 23;
+				Level.level = Level.DW_BOSS;
 				travelPrefab = (GameObject)Instantiate(Resources.Load("travelingPrefab") as GameObject);
 				travelPrefab.transform.SetParent(GameObject.Find("Canvas").transform, false);
 				travelPrefab.transform.Find("Text").transform.GetComponent<Text>().text = "Preparing to Duel the Wizard";

@@ -11,7 +11,7 @@ public class TravelScript : MonoBehaviour {
     public void ClickProceed()
     {
         // Proceeding is ignored until highestDimension reaches 2, and also on level 23.
-        if (PrimaryData.highestDimension < 2 || Level.level == 23)
+        if (PrimaryData.highestDimension < 2 || Level.level == Level.DW_BOSS)
         {
             return;
         }
