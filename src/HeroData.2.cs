@@ -1038,9 +1038,8 @@ public partial class HeroData
 
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.TREASURE_FRENZY).Count() > 0)
         {
-            // This factor counts FRENZY effects, not TREASURE_FRENZY ones, so it is 1.5 when no
-            // FRENZY is present.
-            multiplierBonus *= 1 + (float)(statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 0.5);
+            // A TREASURE_FRENZY effect multiplies by 1.5.
+            multiplierBonus *= 1.5f;
         }
 
         multiplierBonus *= this.TPBonusMultiplier();

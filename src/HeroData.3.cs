@@ -69,10 +69,9 @@ public partial class HeroData
             tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == 15).Count() + 1;
         }
 
-        // The count used here comes from effect 15 even though the condition checks effect 16.
-        // With effect 16 present and no effect 15, the factor is 1.5.
+        // Effect 16 multiplies by 1.5.
         if (statusEffects.Where(x => x.effectNumber == 16).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= 1f + (float)(statusEffects.Where(x => x.effectNumber == 15).Count() + .5f);
+            tinyBonusSoStatsDontGetStuck *= 1.5f;
         }
 
         // Effect 18 gives a flat 1.5 however many copies are present.
@@ -307,7 +306,7 @@ public partial class HeroData
         }
 
         if (statusEffects.Where(x => x.effectNumber == 16).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= 1f + (float)(statusEffects.Where(x => x.effectNumber == 15).Count() + .5f);
+            tinyBonusSoStatsDontGetStuck *= 1.5f;
         }
 
         if (statusEffects.Where(x => x.effectNumber == 18).Count() > 0) {
@@ -447,7 +446,7 @@ public partial class HeroData
         }
 
         if (statusEffects.Where(x => x.effectNumber == 16).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= 1f + (float)(statusEffects.Where(x => x.effectNumber == 15).Count() + .5f);
+            tinyBonusSoStatsDontGetStuck *= 1.5f;
         }
 
         tinyBonusSoStatsDontGetStuck *= TPBonusMultiplier();
@@ -607,7 +606,7 @@ public partial class HeroData
         }
 
         if (statusEffects.Where(x => x.effectNumber == 16).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= 1f + (float)(statusEffects.Where(x => x.effectNumber == 15).Count() + .5f);
+            tinyBonusSoStatsDontGetStuck *= 1.5f;
         }
 
         tinyBonusSoStatsDontGetStuck *= TPBonusMultiplier();
@@ -740,7 +739,7 @@ public partial class HeroData
         }
 
         if (statusEffects.Where(x => x.effectNumber == 16).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= 1f + (float)(statusEffects.Where(x => x.effectNumber == 15).Count() + .5f);
+            tinyBonusSoStatsDontGetStuck *= 1.5f;
         }
 
         tinyBonusSoStatsDontGetStuck *= TPBonusMultiplier();
