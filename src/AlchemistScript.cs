@@ -296,7 +296,7 @@ public class AlchemistScript : MonoBehaviour
 		{
 		case "Iron Ore": return 1;
 		case "Iron Ingot": return 4;
-		case "Steel Ingot": return TABLET_TRANSFER;
+		case "Steel Ingot": return 10;
 		case "Orichalcum Ingot": return 30;
 		case "Mithril Ingot": return 90;
 		default: return 0;
@@ -1210,7 +1210,7 @@ public class AlchemistScript : MonoBehaviour
 		invSorted = invSorted.OrderBy(x => x.Name()).OrderBy(x => x.type).ToList();
 		ItemListScript sc = transform.Find("ItemListPrefab").transform.GetComponent<ItemListScript>();
 		sc.numItemsPerPage = 5;
-		sc.SetInventory(invSorted, JEWELER);
+		sc.SetInventory(invSorted, (int)ListItemScript.Status.ALCHEMIST);
 		transform.Find("ItemListPrefab").gameObject.SetActive(true);
 	}
 

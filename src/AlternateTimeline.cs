@@ -50,12 +50,6 @@ public class AlternateTimeline
     public const int TIMELINE_EASTER = 1002;
     public const int TIMELINE_OMNI = 2000;
     public const int TIMELINE_DRAGONS = 2001;
-    /// <summary>
-    /// The loot code's names for the timelines whose items they unlock; the values are the ids above.
-    /// </summary>
-    public enum TIMELINE { GIANTS = TIMELINE_GIANTS, LICH = TIMELINE_ZOMBIES, SLOTH = TIMELINE_SLOTHS, SERPENT = TIMELINE_POISON,
-        HEROES = TIMELINE_HEROES_DESTINY, TIGERS = TIMELINE_KUNG_FU, AVARICE = TIMELINE_GOLDEN, COG = TIMELINE_FASTER_STRONGER,
-        DM = TIMELINE_DIAMOND, SHADOW = TIMELINE_ANIMAL_KINGDOM, PC98 = TIMELINE_STAGNATION, SAC_ENTR = TIMELINE_BEE }
 
     public static int nextTimelineA = -1;
     public static int nextTimelineB = -1;
@@ -155,13 +149,13 @@ public class AlternateTimeline
     }
 
     /// <summary>
-    /// Dimension that the Omni-line returns to: the Golden id (10) plus the count of "Omnistone
-    /// Omega" items and tier-6 items, so 2 of them gives 12.
+    /// Dimension that the Omni-line returns to: 10 plus the count of "Omnistone Omega" items and
+    /// tier-6 items, so 2 of them gives 12.
     /// </summary>
     public static int NextOmniline()
     {
         int numOtherOmnistones = Item.ItemCount("Omnistone Omega") + Item.TierCount(6);
-        return TIMELINE_GOLDEN + numOtherOmnistones;
+        return 10 + numOtherOmnistones;
     }
 
     /// <summary>

@@ -67,9 +67,9 @@ public partial class HeroData
         }
 
 
-        // Each prestige tier above 1 multiplies the cost by 10 to the power CLASS_BLOOD_KNIGHT.
+        // Each prestige tier above 1 multiplies the cost by 10 to the power 13.
         // Example at tier 1, level 3, factor 1: 50 + (1 + 4 * 32) = 179.
-        return (modifier * (50 + (1 + Math.Pow(currentLevel - 1, 2) * 32) * Math.Pow(10f, (PrestigeTier - 1) * CLASS_BLOOD_KNIGHT))) * value2;
+        return (modifier * (50 + (1 + Math.Pow(currentLevel - 1, 2) * 32) * Math.Pow(10f, (PrestigeTier - 1) * 13))) * value2;
 
     }
 
@@ -93,7 +93,7 @@ public partial class HeroData
         // The integer cast floors the step: Level 98 gives 1, Level 99 gives 2.
         double value2 = 1 + (int)((this.Level + 1) / 100);
 
-        return new IdleNumber(modifier * (50 + (1 + Math.Pow(this.Level - 1, 2) * 32) * Math.Pow(10f, (PrestigeTier - 1) * CLASS_BLOOD_KNIGHT)) * Math.Pow(value2, 1.5));
+        return new IdleNumber(modifier * (50 + (1 + Math.Pow(this.Level - 1, 2) * 32) * Math.Pow(10f, (PrestigeTier - 1) * 13)) * Math.Pow(value2, 1.5));
     }
 
     public IdleNumber HireCost()
@@ -404,7 +404,7 @@ public partial class HeroData
     public static HeroData RandomBeast(int tier, bool includeUnlocked)
     {
         List<int> list = HeroData.beastsAtOrBelowTier(tier);
-        if (includeUnlocked && !AlternateTimeline.HasTimeline((int)TIMELINE.TIME_CHICKEN) && !AlternateTimeline.HasTimeline((int)TIMELINE.TIME_BUTTERFLY))
+        if (includeUnlocked && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
         {
             foreach (int num in PrimaryData.unlockedHeroClasses)
             {
@@ -416,7 +416,7 @@ public partial class HeroData
         }
         HeroData heroData = new HeroData();
         heroData.SetClass(list[PrimaryData.Rand.Next(list.Count)], false);
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIG_FLIP_TIMER))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON))
         {
             // This timeline strips the weapon before stats are computed, so the weapon's bonuses
             // never count.
@@ -428,7 +428,7 @@ public partial class HeroData
     public static HeroData RandomUndead(int tier, bool includeUnlocked)
     {
         List<int> list = HeroData.undeadAtOrBelowTier(tier);
-        if (includeUnlocked && !AlternateTimeline.HasTimeline((int)TIMELINE.TIME_CHICKEN) && !AlternateTimeline.HasTimeline((int)TIMELINE.TIME_BUTTERFLY))
+        if (includeUnlocked && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
         {
             foreach (int num in PrimaryData.unlockedHeroClasses)
             {
@@ -440,7 +440,7 @@ public partial class HeroData
         }
         HeroData heroData = new HeroData();
         heroData.SetClass(list[PrimaryData.Rand.Next(list.Count)], false);
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIG_FLIP_TIMER))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON))
         {
             heroData.weapon = null;
         }
@@ -450,7 +450,7 @@ public partial class HeroData
     public static HeroData RandomMachine(int tier, bool includeUnlocked)
     {
         List<int> list = HeroData.machinesAtOrBelowTier(tier);
-        if (includeUnlocked && !AlternateTimeline.HasTimeline((int)TIMELINE.TIME_CHICKEN) && !AlternateTimeline.HasTimeline((int)TIMELINE.TIME_BUTTERFLY))
+        if (includeUnlocked && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
         {
             foreach (int num in PrimaryData.unlockedHeroClasses)
             {
@@ -462,7 +462,7 @@ public partial class HeroData
         }
         HeroData heroData = new HeroData();
         heroData.SetClass(list[PrimaryData.Rand.Next(list.Count)], false);
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIG_FLIP_TIMER))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON))
         {
             heroData.weapon = null;
         }
@@ -472,7 +472,7 @@ public partial class HeroData
     public static HeroData RandomDragon(int tier, bool includeUnlocked)
     {
         List<int> list = HeroData.dragonsAtOrBelow(tier);
-        if (includeUnlocked && !AlternateTimeline.HasTimeline((int)TIMELINE.TIME_CHICKEN) && !AlternateTimeline.HasTimeline((int)TIMELINE.TIME_BUTTERFLY))
+        if (includeUnlocked && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
         {
             foreach (int num in PrimaryData.unlockedHeroClasses)
             {
@@ -490,7 +490,7 @@ public partial class HeroData
     public static HeroData RandomMagic(int tier, bool includeUnlocked)
     {
         List<int> list = HeroData.magicAtOrBelow(tier);
-        if (includeUnlocked && !AlternateTimeline.HasTimeline((int)TIMELINE.TIME_CHICKEN) && !AlternateTimeline.HasTimeline((int)TIMELINE.TIME_BUTTERFLY))
+        if (includeUnlocked && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
         {
             foreach (int num in PrimaryData.unlockedHeroClasses)
             {
@@ -508,7 +508,7 @@ public partial class HeroData
     public static HeroData RandomHero(int tier, bool includeUnlocked)
     {
         List<int> list = HeroData.classesAtOrBelowTier(tier);
-        if (includeUnlocked && !AlternateTimeline.HasTimeline((int)TIMELINE.TIME_CHICKEN) && !AlternateTimeline.HasTimeline((int)TIMELINE.TIME_BUTTERFLY))
+        if (includeUnlocked && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN) && !AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
         {
             foreach (int num in PrimaryData.unlockedHeroClasses)
             {
@@ -520,7 +520,7 @@ public partial class HeroData
         }
         HeroData heroData = new HeroData();
         heroData.SetClass(list[PrimaryData.Rand.Next(list.Count)], false);
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIG_FLIP_TIMER))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON))
         {
             heroData.weapon = null;
         }
@@ -534,14 +534,14 @@ public partial class HeroData
     /// </summary>
     public static List<int> classesAtOrBelowTier(int tier)
     {
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIME_CHICKEN))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN))
         {
             return new List<int>
         {
             CLASS_CHICKEN
         };
         }
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIME_BUTTERFLY))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
         {
             return new List<int>
             {
@@ -587,14 +587,14 @@ public partial class HeroData
 
     public static List<int> beastsAtOrBelowTier(int tier)
     {
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIME_CHICKEN))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN))
         {
             return new List<int>
         {
             CLASS_CHICKEN
         };
         }
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIME_BUTTERFLY))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
         {
             return new List<int>
             {
@@ -629,14 +629,14 @@ public partial class HeroData
 
     public static List<int> undeadAtOrBelowTier(int tier)
     {
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIME_CHICKEN))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN))
         {
             return new List<int>
         {
             CLASS_CHICKEN
         };
         }
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIME_BUTTERFLY))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
         {
             return new List<int>
             {
@@ -659,14 +659,14 @@ public partial class HeroData
 
     public static List<int> machinesAtOrBelowTier(int tier)
     {
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIME_CHICKEN))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN))
         {
             return new List<int>
         {
             CLASS_CHICKEN
         };
         }
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIME_BUTTERFLY))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
         {
             return new List<int>
             {
@@ -694,14 +694,14 @@ public partial class HeroData
 
     public static List<int> magicAtOrBelow(int tier)
     {
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIME_CHICKEN))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN))
         {
             return new List<int>
         {
             CLASS_CHICKEN
         };
         }
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIME_BUTTERFLY))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
         {
             return new List<int>
             {
@@ -728,14 +728,14 @@ public partial class HeroData
 
     public static List<int> dragonsAtOrBelow(int tier)
     {
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIME_CHICKEN))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN))
         {
             return new List<int>
         {
             CLASS_CHICKEN
         };
         }
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIME_BUTTERFLY))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
         {
             return new List<int>
             {
@@ -1174,19 +1174,19 @@ public partial class HeroData
             multiplierBonus *= brawnExtra;
         }
 
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIME_COWARD))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_MAGI))
         {
             multiplierBonus *= 0.01f;
         }
 
-        if (AlternateTimeline.HasTimeline((int)TIMELINE.TIG_FLIP_TIMER) && (ClassType(this.classNum) == (int)UNIT_TYPES.UNDEAD || this.classNum == CLASS_NATURE_WOLF || this.classNum == CLASS_NATURE_ARCTIC_WOLF || this.classNum == CLASS_WEREWOLF))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON) && (ClassType(this.classNum) == (int)UNIT_TYPES.UNDEAD || this.classNum == CLASS_NATURE_WOLF || this.classNum == CLASS_NATURE_ARCTIC_WOLF || this.classNum == CLASS_WEREWOLF))
         {
             multiplierBonus *= 2;
         }
 
-        if (WizardPower.PowerIsActive((int)WIZARD_POWERS.BERSERKER_RAGE))
+        if (WizardPower.PowerIsActive(WizardPower.TYPE_BOLSTER))
         {
-            multiplierBonus *= (float)(WizardPower.PowerPercent((int)WIZARD_POWERS.BERSERKER_RAGE) + 1);
+            multiplierBonus *= (float)(WizardPower.PowerPercent(WizardPower.TYPE_BOLSTER) + 1);
         }
 
         multiplierBonus *= AdScript.StrengthMultiplier();

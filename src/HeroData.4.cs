@@ -45,12 +45,12 @@ public partial class HeroData{
 		// Gear intelligence acts twice: as percent here (30 gear gives 1.3 before SlimeMult) and
 		// as flat points in the final sum.
 		float gearMultiplier = 1 + (float)(gearIntelligence/100d) + SlimeMult;
-		if(statusEffects.Where(x=>x.effectNumber==CLASS_BERSERKER).Count() > 0)
+		if(statusEffects.Where(x=>x.effectNumber==(int)STATUS_EFFECTS.FRENZY).Count() > 0)
 		{
 			// Each Berserker effect adds one whole multiple: two effects give x3.
-			gearMultiplier = gearMultiplier * (statusEffects.Where(x=>x.effectNumber==CLASS_BERSERKER).Count()+1);
+			gearMultiplier = gearMultiplier * (statusEffects.Where(x=>x.effectNumber==(int)STATUS_EFFECTS.FRENZY).Count()+1);
 		}
-		if(statusEffects.Where(x=>x.effectNumber==CLASS_TREASURE_HUNTER).Count() > 0)
+		if(statusEffects.Where(x=>x.effectNumber==(int)STATUS_EFFECTS.TREASURE_FRENZY).Count() > 0)
 		{
 			// A Treasure Hunter effect multiplies by 1.5.
 			gearMultiplier = gearMultiplier * 1.5f;
@@ -59,7 +59,7 @@ public partial class HeroData{
 		//to see how Tp bonus is calculated, see method: "TPBonusMultiplier()"
 		gearMultiplier *= this.TPBonusMultiplier();
 
-		if(statusEffects.Where(x=>x.effectNumber==CLASS_DIMENSION_WIZARD).Count() > 0)
+		if(statusEffects.Where(x=>x.effectNumber==(int)STATUS_EFFECTS.BARRIER).Count() > 0)
 		{
 			gearMultiplier *= 1.5f;
 		}
@@ -114,7 +114,7 @@ public partial class HeroData{
 		}
 		//g.class bonuses activate at level 10/25/50
 		//see: GClassBonusChecklist()
-		if(HighLevel()>=CLASS_LEGIONNAIRE && this.Rank1Stat=="Intelligence")
+		if(HighLevel()>=10 && this.Rank1Stat=="Intelligence")
 		{
 			gearMultiplier *= (1+this.Rank1Bonus);
 		}

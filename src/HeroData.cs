@@ -258,9 +258,9 @@ public partial class HeroData
     /// </summary>
     public bool HasPassive(string skill)
     {
-        // Blood Knight timeline check runs first so that no source (weapon gem, amulet, second
+        // Faster, Stronger timeline check runs first so that no source (weapon gem, amulet, second
         // skill or skill gem) can grant a passive while that timeline is active.
-        if (AlternateTimeline.HasTimeline(CLASS_BLOOD_KNIGHT))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER))
         {
             return false;
         }

@@ -304,12 +304,12 @@ public partial class Item
         // Timeline prefixes are checked before the table and return at once, so they ignore
         // MaxLevel. Each check is its own 2% draw. With both timelines, Giant's wins 2% of the
         // time and Momentous 2% of the remaining 98%.
-        if (AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.GIANTS) && PrimaryData.Rand.NextDouble() < 0.02)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_GIANTS) && PrimaryData.Rand.NextDouble() < 0.02)
         {
             level = 50;
             return "Giant's";
         }
-        if (AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.PC98) && PrimaryData.Rand.NextDouble() < 0.02)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_STAGNATION) && PrimaryData.Rand.NextDouble() < 0.02)
         {
             level = 150;
             return "Momentous";
@@ -445,18 +445,18 @@ public partial class Item
         string ret = "Pain";
         // Timeline suffixes return before the table, so they ignore MaxLevel. An earlier hit
         // blocks the later checks.
-        if (AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.SERPENT) && PrimaryData.Rand.NextDouble() < 0.02)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON) && PrimaryData.Rand.NextDouble() < 0.02)
         {
             level = 50;
             return "the Serpent";
         }
-        if (AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.HEROES) && PrimaryData.Rand.NextDouble() < 0.02)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY) && PrimaryData.Rand.NextDouble() < 0.02)
         {
             level = 100;
             return "Mastery";
         }
         // Eons needs both the PC98 and COG timelines as well as its 2% draw.
-        if (AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.PC98) && AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.COG) && PrimaryData.Rand.NextDouble() < 0.02)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_STAGNATION) && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER) && PrimaryData.Rand.NextDouble() < 0.02)
         {
             level = 200;
             return "Eons";
@@ -549,17 +549,17 @@ public partial class Item
         }
         // Tiger's, Swarming and Diamond each take their own draw in this order, so an earlier hit
         // blocks the later ones. All three ignore MaxLevel.
-        if (AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.TIGERS) && PrimaryData.Rand.NextDouble() < 0.02)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_KUNG_FU) && PrimaryData.Rand.NextDouble() < 0.02)
         {
             level = 120;
             return "Tiger's";
         }
-        if (AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.SAC_ENTR) && PrimaryData.Rand.NextDouble() < 0.007)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BEE) && PrimaryData.Rand.NextDouble() < 0.007)
         {
             level = 150;
             return "Swarming";
         }
-        if (AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.DM) && PrimaryData.Rand.NextDouble() < 0.02)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_DIAMOND) && PrimaryData.Rand.NextDouble() < 0.02)
         {
             level = 120;
             return "Diamond";
@@ -684,12 +684,12 @@ public partial class Item
         int level = 1;
         string ret = "Pain";
         // The Lich uses a 1.4% draw, lower than the 2% Mastery draw that follows it.
-        if (AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.LICH) && PrimaryData.Rand.NextDouble() < 0.014)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ZOMBIES) && PrimaryData.Rand.NextDouble() < 0.014)
         {
             level = 50;
             return "the Lich";
         }
-        if (AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.HEROES) && PrimaryData.Rand.NextDouble() < 0.02)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY) && PrimaryData.Rand.NextDouble() < 0.02)
         {
             level = 100;
             return "Mastery";
@@ -792,7 +792,7 @@ public partial class Item
                 return "Phasal";
             }
         }
-        if (AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.TIGERS) && PrimaryData.Rand.NextDouble() < 0.02)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_KUNG_FU) && PrimaryData.Rand.NextDouble() < 0.02)
         {
             level = 120;
             return "Tiger's";
@@ -862,12 +862,12 @@ public partial class Item
     {
         int level = 1;
         string ret = "Pain";
-        if (AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.LICH) && PrimaryData.Rand.NextDouble() < 0.014)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ZOMBIES) && PrimaryData.Rand.NextDouble() < 0.014)
         {
             level = 50;
             return "the Lich";
         }
-        if (AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.HEROES) && PrimaryData.Rand.NextDouble() < 0.02)
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY) && PrimaryData.Rand.NextDouble() < 0.02)
         {
             level = 100;
             return "Mastery";
@@ -968,9 +968,9 @@ public partial class Item
     public static double RandomItemQuality(string itemname)
     {
         double rarityScore = PrimaryData.Rand.NextDouble() + 1;
-        if (WizardPower.PowerIsActive((int)WizardSpellsTab.WIZARD_POWERS.MODVISION))
+        if (WizardPower.PowerIsActive(WizardPower.TYPE_TREASURE_HUNT))
         {
-            rarityScore *= 1 + WizardPower.PowerPercent((int)WizardSpellsTab.WIZARD_POWERS.MODVISION);
+            rarityScore *= 1 + WizardPower.PowerPercent(WizardPower.TYPE_TREASURE_HUNT);
         }
         if(CollectionData.Rank((int)CollectionData.QUEST_ID.ITEMS, itemname) > 1)
         {
@@ -1038,7 +1038,7 @@ public partial class Item
             itemrefer.Add(2);
             itemranges.Add("Ring of Moments");
             itemrefer.Add(500);
-            if (AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.SHADOW))
+            if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
             {
                 itemranges.Add("Cerberus' Collar");
                 itemrefer.Add(3);
@@ -1059,7 +1059,7 @@ public partial class Item
             itemrefer.Add(1);
             itemranges.Add("Excalibur");
             itemrefer.Add(1);
-            if (AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.SLOTH))
+            if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_SLOTHS))
             {
                 itemranges.Add("Ring of the Sloth King");
                 itemrefer.Add(500);
@@ -1067,7 +1067,7 @@ public partial class Item
         }
         // Boots of Avarice joins the pool on only 20% of calls, on top of the 1-in-Count pick
         // below.
-        if (MaxLevel >= 100 && AlternateTimeline.HasTimeline((int)AlternateTimeline.TIMELINE.AVARICE) && PrimaryData.Rand.NextDouble() < 0.2)
+        if (MaxLevel >= 100 && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_GOLDEN) && PrimaryData.Rand.NextDouble() < 0.2)
         {
             itemranges.Add("Boots of Avarice");
             itemrefer.Add(9);

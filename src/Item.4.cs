@@ -534,7 +534,7 @@ public partial class Item
 		if (Level.level == Level.ENDLESSDUNGEON && PrimaryData.inBattle && PrimaryData.Rand.NextDouble() < 0.025 * (1 + TempleTimeScript.TreasureFind())) {
 			return new Item ("Ascension Ore", string.Empty, string.Empty, Color.white, CONSUMABLE,0,1);
 		}
-		if (AlternateTimeline.HasTimeline(GEMSTONE) && PrimaryData.Rand.NextDouble () < 0.01*(1+TempleTimeScript.TreasureFind())) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER) && PrimaryData.Rand.NextDouble () < 0.01*(1+TempleTimeScript.TreasureFind())) {
 			return new Item ("Eggnog", string.Empty, string.Empty, Color.white, CONSUMABLE,0,1);
 		}
 		if (PrimaryData.Rand.NextDouble () < 0.0001*(1+TempleTimeScript.TreasureFind()) && PrimaryData.inBattle) {

@@ -76,13 +76,11 @@ public partial class Item {
 		if(_prefix.Contains("Galactic")){
 			multiplier.AddNumber(5);
 		}
-		// LIGHT_ARMOUR is used here as a numeric bonus amount, so changing that constant also
-		// changes these two multipliers.
 		if(_prefix.StartsWith("Eternal")){
-			multiplier.AddNumber(LIGHT_ARMOUR);
+			multiplier.AddNumber(10);
 		}
 		if(_suffix.EndsWith("Time")){
-			multiplier.AddNumber(LIGHT_ARMOUR);
+			multiplier.AddNumber(10);
 		}
 
         // Integer arithmetic, so the division truncates before the conversion. Level 5, bonus 3
@@ -267,9 +265,8 @@ public partial class Item {
 			returnDesc += "\n\"And so, the earth rewarded her children with wisdom and vigor.\"";
 		}
 		if(Name().Contains("Swordsman's Honor")){
-            // LIGHT_HELMET is used as the flat base of this percentage. With bonus 2 and tier 3 it
-            // gives LIGHT_HELMET + 6 + 4.
-            string swordsmanString = "\nGrants +" + (LIGHT_HELMET + bonusLevel * 3 + (tier - 1) * bonusLevel) + "% bonus to damage when wielding swords.";
+            // 30 is the flat base of this percentage. With bonus 2 and tier 3 it gives 30 + 6 + 4.
+            string swordsmanString = "\nGrants +" + (30 + bonusLevel * 3 + (tier - 1) * bonusLevel) + "% bonus to damage when wielding swords.";
             returnDesc += swordsmanString;
 		}
 		if(Name().Contains("Pumpkin Helm")){

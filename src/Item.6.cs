@@ -33,9 +33,7 @@ public partial class Item {
                 break;
             case "Dragon Claw":
                 this.itemLevel = 50;
-                // This stat takes its number from the named constant. Changing that constant
-                // changes this stat and every other case that uses it.
-                this._Offense = new IdleNumber (LIGHT_SHIELD);
+                this._Offense = new IdleNumber (40);
                 this._Strength = new IdleNumber (25);
                 this._Vitality = new IdleNumber (15);
                 this.equipmentFamily = 7;
@@ -110,7 +108,7 @@ public partial class Item {
                 this._Offense = new IdleNumber (64);
                 this._Agility = new IdleNumber (35);
                 this._Vitality = new IdleNumber (35);
-                this._Defense = new IdleNumber (LIGHT_SHIELD);
+                this._Defense = new IdleNumber (40);
                 rarity = 3;
                 this.equipmentFamily = 1;
                 animationType = 0; 
@@ -158,7 +156,7 @@ public partial class Item {
                 break;
             case "Elven Bow":
                 this.itemLevel = 10;
-                this._Offense = new IdleNumber (MEDIUM_ARMOUR);
+                this._Offense = new IdleNumber (11);
                 this._Agility = new IdleNumber (7);
                 this._Intelligence = new IdleNumber (5);
                 this.equipmentFamily = 8;
@@ -169,7 +167,7 @@ public partial class Item {
                 this.itemLevel = 40;
                 this._Offense = new IdleNumber (34);
                 this._Strength = new IdleNumber (14);
-                this._Agility = new IdleNumber (LIGHT_BOOTS);
+                this._Agility = new IdleNumber (20);
                 this._Vitality = new IdleNumber (23);
                 rarity = 2;
                 this.equipmentFamily = 8;
@@ -197,7 +195,7 @@ public partial class Item {
                 break;
             case "Poignard":
                 this.itemLevel = 21;
-                this._Offense = new IdleNumber (HEAVY_ARMOUR);
+                this._Offense = new IdleNumber (12);
                 this._Agility = new IdleNumber (9);
                 this.equipmentFamily = 0;
                 animationType = 0; 
@@ -205,7 +203,7 @@ public partial class Item {
             case "Dragon Tooth":
                 this.itemLevel = 10;
                 this._Offense = new IdleNumber (13);
-                this._Agility = new IdleNumber (LIGHT_ARMOUR);
+                this._Agility = new IdleNumber (10);
                 rarity = 2;
                 this.equipmentFamily = 0;
                 animationType = 0; 
@@ -285,7 +283,7 @@ public partial class Item {
                 this.itemLevel = 30;
                 this._Offense = new IdleNumber (25);
                 this._Spirit = new IdleNumber (25);
-                this._Agility = new IdleNumber (LIGHT_BOOTS);
+                this._Agility = new IdleNumber (20);
                 animationType = 1;
                 this.equipmentFamily = 4;
                 break;
@@ -344,7 +342,7 @@ public partial class Item {
             case "Acolyte's Wand":
                 this.itemLevel = 24;
                 this._Offense = new IdleNumber (7);
-                this._Spirit = new IdleNumber (LIGHT_ARMOUR);
+                this._Spirit = new IdleNumber (10);
                 this._Intelligence = new IdleNumber (13);
                 animationType = 3;
                 this.equipmentFamily = 5;
@@ -353,7 +351,7 @@ public partial class Item {
                 this.itemLevel = 30;
                 this._Offense = new IdleNumber (35);
                 this._Spirit = new IdleNumber (50);
-                this._Intelligence = new IdleNumber (LIGHT_SHIELD);
+                this._Intelligence = new IdleNumber (40);
                 animationType = 3;
                 this.equipmentFamily = 5;
                 rarity = 3;
@@ -400,7 +398,7 @@ public partial class Item {
             case "Bardiche":
                 this.itemLevel = 40;
                 this._Offense = new IdleNumber (60);
-                this._Strength = new IdleNumber (LIGHT_BOOTS);
+                this._Strength = new IdleNumber (20);
                 this.equipmentFamily = 3;
                 animationType = 0; 
                 break;
@@ -424,8 +422,8 @@ public partial class Item {
                 break;
             case "Bone Crusher":
                 this.itemLevel = 12;
-                this._Offense = new IdleNumber (LIGHT_BOOTS);
-                this._Strength = new IdleNumber (HEAVY_ARMOUR);
+                this._Offense = new IdleNumber (20);
+                this._Strength = new IdleNumber (12);
                 this._Vitality = new IdleNumber (8);
                 this.equipmentFamily = 6;
                 rarity = 2;
@@ -436,7 +434,7 @@ public partial class Item {
                 this._Defense = new IdleNumber (3);
                 this._Strength = new IdleNumber (2);
                 // Armour pieces take their family from named constants, while weapons use plain
-                // numbers. Those constants are also used as stat values elsewhere in this method.
+                // numbers.
                 this.equipmentFamily = HEAVY_HELMET;
                 break;
             case "Chain Coif":
@@ -461,7 +459,7 @@ public partial class Item {
                 break;
             case "Cerberus' Collar":
                 this._Defense = new IdleNumber (19);
-                this._Vitality = new IdleNumber (HEAVY_ARMOUR);
+                this._Vitality = new IdleNumber (12);
                 this.equipmentFamily = LIGHT_HELMET;
                 this.rarity = 3;
                 break;
@@ -482,7 +480,7 @@ public partial class Item {
                 rarity = 2;
                 break;
             case "Egg Head":
-                this._Defense = new IdleNumber (LIGHT_HELMET);
+                this._Defense = new IdleNumber (30);
                 this._Vitality = new IdleNumber (15);
                 itemLevel = 50;
                 this.equipmentFamily = HEAVY_HELMET;
@@ -566,24 +564,24 @@ public partial class Item {
                 break;
             case "Golden Breastplate":
                 this.itemLevel = 25;
-                this._Defense = new IdleNumber (LIGHT_ARMOUR);
+                this._Defense = new IdleNumber (10);
                 this.equipmentFamily = MEDIUM_ARMOUR;
                 break;
             case "King's Mantle":
                 this.itemLevel = 20;
-                this._Defense = new IdleNumber (MEDIUM_ARMOUR);
+                this._Defense = new IdleNumber (11);
                 this.equipmentFamily = LIGHT_ARMOUR;
                 rarity = 2;
-                this._Charm = new IdleNumber (HEAVY_ARMOUR);
+                this._Charm = new IdleNumber (12);
                 this._Intelligence = new IdleNumber (9);
                 this._Luck = new IdleNumber (7);
                 break;
             case "Knight's Wall":
                 this.itemLevel = 21;
-                this._Defense = new IdleNumber (LIGHT_BOOTS);
+                this._Defense = new IdleNumber (20);
                 this.equipmentFamily = HEAVY_ARMOUR;
                 rarity = 2;
-                this._Vitality = new IdleNumber (HEAVY_ARMOUR);
+                this._Vitality = new IdleNumber (12);
                 this._Spirit = new IdleNumber (6);
                 break;
             case "Vivirax's Cloak":
@@ -592,7 +590,7 @@ public partial class Item {
                 this.equipmentFamily = LIGHT_ARMOUR;
                 rarity = 2;
                 this._Spirit = new IdleNumber (16);
-                this._Intelligence = new IdleNumber (LIGHT_ARMOUR);
+                this._Intelligence = new IdleNumber (10);
                 break;
             case "Ghostly Curtain":
                 this.itemLevel = 35;
@@ -614,7 +612,7 @@ public partial class Item {
                 this._Defense = new IdleNumber (34);
                 this.equipmentFamily = LIGHT_ARMOUR;
                 rarity = 3;
-                this._Vitality = new IdleNumber (LIGHT_BOOTS);
+                this._Vitality = new IdleNumber (20);
                 this._Spirit = new IdleNumber (25);
                 break;
             case "Bee Jacket":
@@ -634,7 +632,7 @@ public partial class Item {
                 break;
             case "Egg Armor":
                 this.itemLevel = 50;
-                this._Defense = new IdleNumber (LIGHT_SHIELD);
+                this._Defense = new IdleNumber (40);
                 this.equipmentFamily = HEAVY_ARMOUR;
                 rarity = 2;
                 this._Vitality = new IdleNumber (35);
@@ -645,7 +643,7 @@ public partial class Item {
                 this.equipmentFamily = HEAVY_ARMOUR;
                 rarity = 3;
                 this._Strength = new IdleNumber (35);
-                this._Spirit = new IdleNumber (LIGHT_HELMET);
+                this._Spirit = new IdleNumber (30);
                 break;
             case "Elven Chestplate":
                 this._Defense = new IdleNumber (32);
@@ -663,12 +661,12 @@ public partial class Item {
             case "Targe":
                 this.itemLevel = 30;
                 this._Defense = new IdleNumber (15);
-                this._Agility = new IdleNumber (LIGHT_ARMOUR);
+                this._Agility = new IdleNumber (10);
                 this.equipmentFamily = LIGHT_SHIELD;
                 break;
             case "Pumpkin Shield":
                 this.itemLevel = 35;
-                this._Defense = new IdleNumber (LIGHT_BOOTS);
+                this._Defense = new IdleNumber (20);
                 this._Charm = new IdleNumber (15);
                 rarity = 2;
                 this.equipmentFamily = HEAVY_SHIELD;
@@ -682,7 +680,7 @@ public partial class Item {
                 break;
             case "Yolken Shield":
                 this.itemLevel = 44;
-                this._Defense = new IdleNumber (LIGHT_HELMET);
+                this._Defense = new IdleNumber (30);
                 this._Vitality = new IdleNumber (25);
                 this.equipmentFamily = HEAVY_SHIELD;
                 rarity = 2;
@@ -715,7 +713,7 @@ public partial class Item {
                 break;
             case "Victor's Target":
                 this.itemLevel = 20;
-                this._Defense = new IdleNumber (HEAVY_ARMOUR);
+                this._Defense = new IdleNumber (12);
                 this.equipmentFamily = LIGHT_SHIELD;
                 rarity = 2;
                 this._Agility = new IdleNumber (7);
@@ -741,14 +739,14 @@ public partial class Item {
             case "Boots of Avarice":
                 this.itemLevel = 40;
                 this._Defense = new IdleNumber (15);
-                this._Luck = new IdleNumber (LIGHT_BOOTS);
+                this._Luck = new IdleNumber (20);
                 this.equipmentFamily = HEAVY_BOOTS;
                 rarity = 3;
                 break;
             case "Pumpkin Boots":
                 this.itemLevel = 35;
-                this._Defense = new IdleNumber (LIGHT_BOOTS);
-                this._Agility = new IdleNumber (LIGHT_BOOTS);
+                this._Defense = new IdleNumber (20);
+                this._Agility = new IdleNumber (20);
                 this.equipmentFamily = HEAVY_BOOTS;
                 rarity = 2;
                 break;
@@ -762,7 +760,7 @@ public partial class Item {
                 break;
             case "Shell Sandals":
                 this._Defense = new IdleNumber (22);
-                this._Vitality = new IdleNumber (LIGHT_BOOTS);
+                this._Vitality = new IdleNumber (20);
                 itemLevel = 50;
                 this.equipmentFamily = HEAVY_BOOTS;
                 rarity = 2;
@@ -857,7 +855,7 @@ public partial class Item {
                 break;
             case "Charon's Coin":
                 this._Spirit = new IdleNumber (4);
-                this._Luck = new IdleNumber (LIGHT_ARMOUR);
+                this._Luck = new IdleNumber (10);
                 this.equipmentFamily = ACCESSORY;
                 rarity = 2;
                 this.itemLevel = 12;
@@ -868,7 +866,7 @@ public partial class Item {
                 this.itemLevel = 25;
                 break;
             case "Charon's Green Coin":
-                this._Spirit = new IdleNumber (HEAVY_ARMOUR);
+                this._Spirit = new IdleNumber (12);
                 this._Luck = new IdleNumber (25);
                 this.equipmentFamily = ACCESSORY;
                 rarity = 2;
@@ -888,7 +886,6 @@ public partial class Item {
                 this._Luck = new IdleNumber (26);
                 this.equipmentFamily = ACCESSORY;
                 rarity = 3;
-                // Setting type here ties this item's type to the accessory constant.
                 this.type = ACCESSORY;
                 this.itemLevel = 50;
                 break;

@@ -138,7 +138,7 @@ public bool NoDodge(){
     private string ListFormattedName(string s)
     {
         if (!Settings.TruncateItems) return s;
-        if (s.Length < Item.LIGHT_BOOTS) return s;
+        if (s.Length < 20) return s;
         // Truncated names keep the first 18 characters and add "...".
         return s.Substring(0, 18) + "...";
     }
@@ -309,7 +309,7 @@ public bool NoDodge(){
         // Collars are decided entirely here: only beasts and classes 206 and 108 may wear them,
         // whatever the family.
         if (Name().Contains("Collar")) { if (hero.isBeast() || hero.classNum == 206 || hero.classNum == 108) { return true; } return false; }
-        if(_suffix=="Plumage" && hero.classNum==Item.SKILL_GEM)return true;
+        if(_suffix=="Plumage" && hero.classNum==HeroData.CLASS_CHICKEN)return true;
 		switch(equipmentFamily){
 				case 7:
 					if (hero.canEquipClaws == false) return false;

@@ -423,7 +423,7 @@ public partial class Item {
 		ret.AddRange (HeroData.beastsAtOrBelowTier (5));
 		ret.AddRange (HeroData.machinesAtOrBelowTier (5));
 		ret.AddRange (HeroData.undeadAtOrBelowTier (5));
-		ret.AddRange (HeroData.dragonsAtOrBelow (Item.LIGHT_ARMOUR));
+		ret.AddRange (HeroData.dragonsAtOrBelow (10));
 		ret.AddRange (HeroData.magicAtOrBelow (5));
 		ret.Add (2003);
 		ret.Add (2002);

@@ -68,15 +68,14 @@ public class Level : MonoBehaviour {
 	public static int TotalLevels(int lvl){
 		switch(lvl){
 			case 1:
-				// MUSHROOM and the other constants are used here as plain counts: 10 levels for
-				// Forest and Graveyard, 15 for Factory, 20 for Magic Realm.
-				return totalLevels = MUSHROOM + DimensionLevelCountAddition();
+				// 10 levels for Forest and Graveyard, 15 for Factory, 20 for Magic Realm.
+				return totalLevels = 10 + DimensionLevelCountAddition();
 			case 4:
-				return totalLevels = MUSHROOM + DimensionLevelCountAddition();
+				return totalLevels = 10 + DimensionLevelCountAddition();
 			case 7:
-				return totalLevels = VOLCANO_SUBBOSS_2 + DimensionLevelCountAddition();
+				return totalLevels = 15 + DimensionLevelCountAddition();
 			case 10:
-				return totalLevels = CASTLE + DimensionLevelCountAddition();
+				return totalLevels = 20 + DimensionLevelCountAddition();
 			case 13:
 				return totalLevels = 25 + DimensionLevelCountAddition();
 			case 16:
@@ -106,7 +105,7 @@ public class Level : MonoBehaviour {
 			int lvlAdd = DimensionAddition();
 				// Before level 10 of the first areas, the warp bonus is scaled by currentLevel/10;
 				// with one warp, level 5 gives 100/(10/5) = 50.
-				if(lvlAdd > 0 && PrimaryData.currentLevel <= MUSHROOM){
+				if(lvlAdd > 0 && PrimaryData.currentLevel <= 10){
 					lvlAdd = (int)(DimensionAddition()/(10f/PrimaryData.currentLevel));
 				}
 				return lvlAdd;
@@ -116,7 +115,7 @@ public class Level : MonoBehaviour {
 				return DimensionAddition();
 			case 4:
 				int lvlAdd2 = DimensionAddition();
-				if(lvlAdd2 > 0 && PrimaryData.currentLevel <= MUSHROOM){
+				if(lvlAdd2 > 0 && PrimaryData.currentLevel <= 10){
 					lvlAdd2 = (int)(DimensionAddition()/(10f/PrimaryData.currentLevel));
 				}
 				return lvlAdd2;
@@ -278,9 +277,8 @@ public class Level : MonoBehaviour {
 	/// </summary>
 	public static void SetLevelData(int lvl){	
 		if(level == 1){
-			totalLevels = MUSHROOM + DimensionLevelCountAddition();
-			// MUSHROOM is used here as 10 sublevels per level.
-			sublevelsPerLevel = MUSHROOM;
+			totalLevels = 10 + DimensionLevelCountAddition();
+			sublevelsPerLevel = 10;
 			if(PrimaryData.highestForestLevel > totalLevels){ //DONE WITH ALL LEVELS, NO MORE ACCESSIBLE
 				// 10000 effectively removes the level cap once the area's highest level passes its
 				// normal count.
@@ -293,8 +291,8 @@ public class Level : MonoBehaviour {
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
 		}else if(level == 4){
-			totalLevels = MUSHROOM + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			totalLevels = 10 + DimensionLevelCountAddition();
+			sublevelsPerLevel = 10;
 			if(PrimaryData.highestGraveyardLevel > totalLevels){ //DONE WITH ALL LEVELS, NO MORE ACCESSIBLE
 				totalLevels = 10000;
 			}
@@ -305,8 +303,8 @@ public class Level : MonoBehaviour {
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
 		}else if(level == 7){ 
-			totalLevels = VOLCANO_SUBBOSS_2 + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			totalLevels = 15 + DimensionLevelCountAddition();
+			sublevelsPerLevel = 10;
 			if(PrimaryData.highestFactoryLevel > totalLevels){ //DONE WITH ALL LEVELS, NO MORE ACCESSIBLE
 				totalLevels = 10000;
 			}
@@ -317,8 +315,8 @@ public class Level : MonoBehaviour {
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
 		}else if(level == 10){ 
-			totalLevels = CASTLE + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			totalLevels = 20 + DimensionLevelCountAddition();
+			sublevelsPerLevel = 10;
 			if(PrimaryData.highestMushroomLevel > totalLevels){ //DONE WITH ALL LEVELS, NO MORE ACCESSIBLE
 				totalLevels = 10000;
 			}
@@ -330,7 +328,7 @@ public class Level : MonoBehaviour {
 			sublevelsPerLevel = 1;
 		}else if(level == 13){
 			totalLevels = 25 + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			sublevelsPerLevel = 10;
 			if(PrimaryData.highestVolcanoLevel > totalLevels){ //DONE WITH ALL LEVELS, NO MORE ACCESSIBLE
 				totalLevels = 10000;
 			}
@@ -342,19 +340,19 @@ public class Level : MonoBehaviour {
 			sublevelsPerLevel = 1;
 		}else if(level == 16){ //dragon
 			totalLevels = 50 + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			sublevelsPerLevel = 10;
 			if(PrimaryData.highestDragonLevel > totalLevels){ 
 				totalLevels = 10000; 
 			}
 		}else if(level == SPACE){ //space
 			totalLevels = 50 + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			sublevelsPerLevel = 10;
 			if(PrimaryData.highestSpaceLevel > totalLevels){ 
 				totalLevels = 10000;
 			}
 		}else if(level == LAKE){ //lake
 			totalLevels = 25 + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			sublevelsPerLevel = 10;
 			if(PrimaryData.highestLakeLevel > totalLevels){ 
 				totalLevels = 10000;
 			}
@@ -369,31 +367,31 @@ public class Level : MonoBehaviour {
 			sublevelsPerLevel = 1;
 		}else if(level == CASTLE){ //castle
 			totalLevels = 30 + DimensionLevelCountAddition();
-			sublevelsPerLevel = MUSHROOM;
+			sublevelsPerLevel = 10;
 			if(PrimaryData.highestCastleLevel > totalLevels){ 
 				totalLevels = 10000;
 			}
 		}else if(level == ENDLESSDUNGEON){
 			// The endless dungeon has no real end, so the count is set to one million.
-			sublevelsPerLevel = MUSHROOM;
+			sublevelsPerLevel = 10;
 			totalLevels = 1000000;
 		}
 	}
 	
 	/// <summary>
 	/// Each check is one past the area's level count from TotalLevels; with no warps Forest needs
-	/// highest level 11, which is the MUSHROOM_SUBBOSS constant used as a number.
+	/// highest level 11.
 	/// </summary>
 	public static bool BossBeaten(int areanum){		
 		switch(areanum){
 			case 1:
-				return PrimaryData.highestForestLevel >= MUSHROOM_SUBBOSS+DimensionLevelCountAddition();
+				return PrimaryData.highestForestLevel >= 11+DimensionLevelCountAddition();
 			case 4:
-				return PrimaryData.highestGraveyardLevel >= MUSHROOM_SUBBOSS+DimensionLevelCountAddition();
+				return PrimaryData.highestGraveyardLevel >= 11+DimensionLevelCountAddition();
 			case 7:
-				return PrimaryData.highestFactoryLevel >= DRAGON+DimensionLevelCountAddition();
+				return PrimaryData.highestFactoryLevel >= 16+DimensionLevelCountAddition();
 			case 10:
-				return PrimaryData.highestMushroomLevel >= LAKE_SUBBOSS+DimensionLevelCountAddition();
+				return PrimaryData.highestMushroomLevel >= 21+DimensionLevelCountAddition();
 			case 13:
 				return PrimaryData.highestVolcanoLevel >= 26+DimensionLevelCountAddition();
 			case LAKE:

@@ -721,7 +721,7 @@ public class StoryScript : MonoBehaviour {
 						break;
 				}
 				// Setting i to 5 ends the loop after the first hero, so only hero1 is kept.
-				if(AlternateTimeline.HasTimeline(RANDOM_REBIRTH)) {
+				if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE)) {
 					i = 5;
 					PrimaryData.hero2 = null;
 					PrimaryData.hero3 = null;
@@ -736,7 +736,7 @@ public class StoryScript : MonoBehaviour {
 				SoundEffectScript.PlayMusic("The Wheel Returns");
 			}
 		}
-		else if(AlternateTimeline.HasTimeline(RANDOM_REBIRTH)) {
+		else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE)) {
 			if(PrimaryData.hero2 != null) {
 				foreach(Item i in PrimaryData.hero2.AllEquipment()) {
 					EquipPopupScript.RemoveEquipment(PrimaryData.hero2, i.type, true);
