@@ -67,18 +67,18 @@ public class Level : MonoBehaviour {
 	/// </summary>
 	public static int TotalLevels(int lvl){
 		switch(lvl){
-			case 1:
+			case FOREST2:
 				// 10 levels for Forest and Graveyard, 15 for Factory, 20 for Magic Realm.
 				return totalLevels = 10 + DimensionLevelCountAddition();
-			case 4:
+			case GRAVEYARD:
 				return totalLevels = 10 + DimensionLevelCountAddition();
-			case 7:
+			case FACTORY:
 				return totalLevels = 15 + DimensionLevelCountAddition();
-			case 10:
+			case MUSHROOM:
 				return totalLevels = 20 + DimensionLevelCountAddition();
-			case 13:
+			case VOLCANO:
 				return totalLevels = 25 + DimensionLevelCountAddition();
-			case 16:
+			case DRAGON:
 				return totalLevels = 50 + DimensionLevelCountAddition();
 			case LAKE:
 				return totalLevels = 25 + DimensionLevelCountAddition();
@@ -101,7 +101,7 @@ public class Level : MonoBehaviour {
 	/// </summary>
 	public static int LevelAddition(int lvl){
 		switch(lvl){
-			case 1:
+			case FOREST2:
 			int lvlAdd = DimensionAddition();
 				// Before level 10 of the first areas, the warp bonus is scaled by currentLevel/10;
 				// with one warp, level 5 gives 100/(10/5) = 50.
@@ -109,37 +109,37 @@ public class Level : MonoBehaviour {
 					lvlAdd = (int)(DimensionAddition()/(10f/PrimaryData.currentLevel));
 				}
 				return lvlAdd;
-			case 2:
+			case FOREST_SUBBOSS:
 				return DimensionAddition();
-			case 3:
+			case FOREST_SUBBOSS_2:
 				return DimensionAddition();
-			case 4:
+			case GRAVEYARD:
 				int lvlAdd2 = DimensionAddition();
 				if(lvlAdd2 > 0 && PrimaryData.currentLevel <= 10){
 					lvlAdd2 = (int)(DimensionAddition()/(10f/PrimaryData.currentLevel));
 				}
 				return lvlAdd2;
-			case 5:
+			case GRAVEYARD_SUBBOSS:
 				return DimensionLevelCountAddition()+DimensionAddition();
-			case 6:
+			case GRAVEYARD_SUBBOSS_2:
 				return DimensionLevelCountAddition()+DimensionAddition();
-			case 7:
+			case FACTORY:
 				return 50 + DimensionLevelCountAddition()*2+DimensionAddition();
-			case 8:
+			case FACTORY_SUBBOSS:
 				return 50 + DimensionLevelCountAddition()*2+DimensionAddition();
-			case 9:
+			case FACTORY_SUBBOSS_2:
 				return 50 + DimensionLevelCountAddition()*2+DimensionAddition();
-			case 10:
+			case MUSHROOM:
 				return 50 + DimensionLevelCountAddition()*3+DimensionAddition();
-			case 11:
+			case MUSHROOM_SUBBOSS:
 				return 50 + DimensionLevelCountAddition()*3+DimensionAddition();
-			case 12:
+			case MUSHROOM_SUBBOSS_2:
 				return 50 + DimensionLevelCountAddition()*3+DimensionAddition();
-			case 13:
+			case VOLCANO:
 				return 100 + DimensionLevelCountAddition()*4+DimensionAddition();
-			case 14:
+			case VOLCANO_SUBBOSS:
 				return 100 + DimensionLevelCountAddition()*4+DimensionAddition();
-			case 15:
+			case VOLCANO_SUBBOSS_2:
 				return 100 + DimensionLevelCountAddition()*4+DimensionAddition();
 			case LAKE:
 				// Only the main lake area also adds currentLevel on top of the warp bonus.
@@ -163,39 +163,39 @@ public class Level : MonoBehaviour {
 	
 	public static string LevelName(int lvl){
 		switch(lvl){
-			case 1:
+			case FOREST2:
 				return "Figaro Forest";
-			case 2:
+			case FOREST_SUBBOSS:
 				return "Figaro Forest";
-			case 3:
+			case FOREST_SUBBOSS_2:
 				return "Figaro Forest";
-			case 4:
+			case GRAVEYARD:
 				return "Graveyards";
-			case 5:
+			case GRAVEYARD_SUBBOSS:
 				return "Graveyards";
-			case 6:
+			case GRAVEYARD_SUBBOSS_2:
 				return "Graveyards";
-			case 7:
+			case FACTORY:
 				return "Caves to the Factory";
-			case 8:
+			case FACTORY_SUBBOSS:
 				return "Caves to the Factory";
-			case 9:
+			case FACTORY_SUBBOSS_2:
 				return "Caves to the Factory";
-			case 10:
+			case MUSHROOM:
 				return "Magic Realm";
-			case 11:
+			case MUSHROOM_SUBBOSS:
 				return "Magic Realm";
-			case 12:
+			case MUSHROOM_SUBBOSS_2:
 				return "Magic Realm";
-			case 13:
+			case VOLCANO:
 				return "Mount Firax";
-			case 14:
+			case VOLCANO_SUBBOSS:
 				return "Mount Firax";
-			case 15:
+			case VOLCANO_SUBBOSS_2:
 				return "Mount Firax";
-			case 16:
+			case DRAGON:
 				return "Dragon's Pike";
-			case 17:
+			case ENDLESSDUNGEON:
 				return "I.D. Dungeon";
 			case LAKE:
 				return "The Depths";
@@ -216,39 +216,39 @@ public class Level : MonoBehaviour {
 	
 	public static string LevelName(){
 		switch(level){
-			case 1:
+			case FOREST2:
 				return "Figaro Forest";
-			case 2:
+			case FOREST_SUBBOSS:
 				return "Figaro Forest";
-			case 3:
+			case FOREST_SUBBOSS_2:
 				return "Figaro Forest";
-			case 4:
+			case GRAVEYARD:
 				return "Graveyards";
-			case 5:
+			case GRAVEYARD_SUBBOSS:
 				return "Graveyards";
-			case 6:
+			case GRAVEYARD_SUBBOSS_2:
 				return "Graveyards";
-			case 7:
+			case FACTORY:
 				return "Caves to the Factory";
-			case 8:
+			case FACTORY_SUBBOSS:
 				return "Caves to the Factory";
-			case 9:
+			case FACTORY_SUBBOSS_2:
 				return "Caves to the Factory";
-			case 10:
+			case MUSHROOM:
 				return "Magic Realm";
-			case 11:
+			case MUSHROOM_SUBBOSS:
 				return "Magic Realm";
-			case 12:
+			case MUSHROOM_SUBBOSS_2:
 				return "Magic Realm";
-			case 13:
+			case VOLCANO:
 				return "Mount Firax";
-			case 14:
+			case VOLCANO_SUBBOSS:
 				return "Mount Firax";
-			case 15:
+			case VOLCANO_SUBBOSS_2:
 				return "Mount Firax";
-			case 16:
+			case DRAGON:
 				return "Dragon's Pike";
-			case 17:
+			case ENDLESSDUNGEON:
 				return "I.D. Dungeon";
 			case LAKE:
 				return "The Depths";
@@ -276,7 +276,7 @@ public class Level : MonoBehaviour {
 	/// Branches on the static level, not on lvl, so callers must set level first.
 	/// </summary>
 	public static void SetLevelData(int lvl){	
-		if(level == 1){
+		if(level == FOREST2){
 			totalLevels = 10 + DimensionLevelCountAddition();
 			sublevelsPerLevel = 10;
 			if(PrimaryData.highestForestLevel > totalLevels){ //DONE WITH ALL LEVELS, NO MORE ACCESSIBLE
@@ -284,61 +284,61 @@ public class Level : MonoBehaviour {
 				// normal count.
 				totalLevels = 10000;
 			}
-		}else if(level == 2){
+		}else if(level == FOREST_SUBBOSS){
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
-		}else if(level == 3){
+		}else if(level == FOREST_SUBBOSS_2){
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
-		}else if(level == 4){
+		}else if(level == GRAVEYARD){
 			totalLevels = 10 + DimensionLevelCountAddition();
 			sublevelsPerLevel = 10;
 			if(PrimaryData.highestGraveyardLevel > totalLevels){ //DONE WITH ALL LEVELS, NO MORE ACCESSIBLE
 				totalLevels = 10000;
 			}
-		}else if(level == 5){
+		}else if(level == GRAVEYARD_SUBBOSS){
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
-		}else if(level == 6){
+		}else if(level == GRAVEYARD_SUBBOSS_2){
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
-		}else if(level == 7){ 
+		}else if(level == FACTORY){ 
 			totalLevels = 15 + DimensionLevelCountAddition();
 			sublevelsPerLevel = 10;
 			if(PrimaryData.highestFactoryLevel > totalLevels){ //DONE WITH ALL LEVELS, NO MORE ACCESSIBLE
 				totalLevels = 10000;
 			}
-		}else if(level == 8){ 
+		}else if(level == FACTORY_SUBBOSS){ 
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
-		}else if(level == 9){ 
+		}else if(level == FACTORY_SUBBOSS_2){ 
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
-		}else if(level == 10){ 
+		}else if(level == MUSHROOM){ 
 			totalLevels = 20 + DimensionLevelCountAddition();
 			sublevelsPerLevel = 10;
 			if(PrimaryData.highestMushroomLevel > totalLevels){ //DONE WITH ALL LEVELS, NO MORE ACCESSIBLE
 				totalLevels = 10000;
 			}
-		}else if(level == 11){ 
+		}else if(level == MUSHROOM_SUBBOSS){ 
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
-		}else if(level == 12){ 
+		}else if(level == MUSHROOM_SUBBOSS_2){ 
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
-		}else if(level == 13){
+		}else if(level == VOLCANO){
 			totalLevels = 25 + DimensionLevelCountAddition();
 			sublevelsPerLevel = 10;
 			if(PrimaryData.highestVolcanoLevel > totalLevels){ //DONE WITH ALL LEVELS, NO MORE ACCESSIBLE
 				totalLevels = 10000;
 			}
-		}else if(level == 14){ 
+		}else if(level == VOLCANO_SUBBOSS){ 
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
-		}else if(level == 15){ 
+		}else if(level == VOLCANO_SUBBOSS_2){ 
 			totalLevels = 1;
 			sublevelsPerLevel = 1;
-		}else if(level == 16){ //dragon
+		}else if(level == DRAGON){ //dragon
 			totalLevels = 50 + DimensionLevelCountAddition();
 			sublevelsPerLevel = 10;
 			if(PrimaryData.highestDragonLevel > totalLevels){ 
@@ -384,15 +384,15 @@ public class Level : MonoBehaviour {
 	/// </summary>
 	public static bool BossBeaten(int areanum){		
 		switch(areanum){
-			case 1:
+			case FOREST2:
 				return PrimaryData.highestForestLevel >= 11+DimensionLevelCountAddition();
-			case 4:
+			case GRAVEYARD:
 				return PrimaryData.highestGraveyardLevel >= 11+DimensionLevelCountAddition();
-			case 7:
+			case FACTORY:
 				return PrimaryData.highestFactoryLevel >= 16+DimensionLevelCountAddition();
-			case 10:
+			case MUSHROOM:
 				return PrimaryData.highestMushroomLevel >= 21+DimensionLevelCountAddition();
-			case 13:
+			case VOLCANO:
 				return PrimaryData.highestVolcanoLevel >= 26+DimensionLevelCountAddition();
 			case LAKE:
 				return PrimaryData.highestLakeLevel >= 26+DimensionLevelCountAddition();
@@ -412,35 +412,35 @@ public class Level : MonoBehaviour {
 	private void SetLevel(){
 		currentHighest = 1;
 		//set level data backgrounds here
-		if(level == 1){
+		if(level == FOREST2){
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Forest2");
-		}else if(level == 2){ 
+		}else if(level == FOREST_SUBBOSS){ 
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Forest2");
-		}else if(level == 3){ 
+		}else if(level == FOREST_SUBBOSS_2){ 
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Forest2");
-		}else if(level == 4){
+		}else if(level == GRAVEYARD){
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Graveyard");
-		}else if(level == 5){ 
+		}else if(level == GRAVEYARD_SUBBOSS){ 
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Graveyard");
-		}else if(level == 6){ 
+		}else if(level == GRAVEYARD_SUBBOSS_2){ 
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Graveyard");
-		}else if(level == 7){
+		}else if(level == FACTORY){
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Cave2");
-		}else if(level == 8){ 
+		}else if(level == FACTORY_SUBBOSS){ 
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Cave2");
-		}else if(level == 9){ 
+		}else if(level == FACTORY_SUBBOSS_2){ 
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/Cave2");
-		}else if(level == 10){
+		}else if(level == MUSHROOM){
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/MushroomBG");
-		}else if(level == 11){ 
+		}else if(level == MUSHROOM_SUBBOSS){ 
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/MushroomBG");
-		}else if(level == 12){ 
+		}else if(level == MUSHROOM_SUBBOSS_2){ 
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/MushroomBG");
-		}else if(level == 13){
+		}else if(level == VOLCANO){
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/volcano");
-		}else if(level == 14){ 
+		}else if(level == VOLCANO_SUBBOSS){ 
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/volcano");
-		}else if(level == 15){ 
+		}else if(level == VOLCANO_SUBBOSS_2){ 
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/volcano");
 		}else if(level == DRAGON){
 			gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/dragon");
@@ -456,7 +456,7 @@ public class Level : MonoBehaviour {
 		
 		// With timeline 2001 active, the early areas and the castle reuse the dragon background
 		// instead.
-		if(AlternateTimeline.HasTimeline(2001)){
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_DRAGONS)){
 			if(level == 1 || level == 2 || level == 3 || level == 4 || level == 5 || level == 6 || level == 7 || level == 8 || level == 9 ||
 			level == MUSHROOM || level == MUSHROOM_SUBBOSS || level == MUSHROOM_SUBBOSS_2 || level == CASTLE){
 				gameObject.transform.GetComponent<UnityEngine.UI.Image>().sprite = Resources.Load<Sprite>("LevelBackgrounds/dragon");
