@@ -142,15 +142,15 @@ public class AlchemistScript : MonoBehaviour
 		// The gem fee is taken before any item is removed.
 		PrimaryData._gems.SubtractNumber(cost * multiplier);
 		// Items of type 1001 skip RemoveGem.
-		if (i1.type != 1001)
+		if (i1.type != Item.GEMSTONE)
 		{
 			i1.RemoveGem();
 		}
-		if (i2.type != 1001)
+		if (i2.type != Item.GEMSTONE)
 		{
 			i2.RemoveGem();
 		}
-		if (i3.type != 1001)
+		if (i3.type != Item.GEMSTONE)
 		{
 			i3.RemoveGem();
 		}
@@ -318,13 +318,13 @@ public class AlchemistScript : MonoBehaviour
 	
 	bool ItemIsEpicOrLegendary(Item i)
 	{
-		return i.rarity == 2 || i.rarity == 3;
+		return i.rarity == Item.LEGENDARY || i.rarity == Item.EPIC;
 	}
 
 	bool SameKind(Item x, Item slot)
 	{
 		return x.Name() == slot.Name() && x.tier == slot.tier && !x.MarkedToKeep
-			&& (slot.type != 601 || x.bonusLevel == slot.bonusLevel);
+			&& (slot.type != Item.TABLET || x.bonusLevel == slot.bonusLevel);
 	}
 
 	int CountLike(Item slot)
@@ -341,7 +341,7 @@ public class AlchemistScript : MonoBehaviour
 		// Tablets (type 601) are checked first, so three identical tablets never reach the generic
 		// same-name branch below. A match needs the same name, tier and bonusLevel on all three,
 		// and the result is the same tablet one tier higher.
-		if (i1.type == 601) //IF TABLETS
+		if (i1.type == Item.TABLET) //IF TABLETS
 		{
 			if (i1.Name() == i2.Name() && i1.Name() == i3.Name()
 			    && i1.tier == i2.tier && i1.tier == i3.tier
@@ -351,7 +351,7 @@ public class AlchemistScript : MonoBehaviour
 				return new Item(i1._name, string.Empty, string.Empty,
 				                Color.white, 601, i1.bonusLevel, i1.quality) { tier = i1.tier + 1 };
 			}
-			else if (i2._name == "Ascension Ingot" && i3.type == 1000)
+			else if (i2._name == "Ascension Ingot" && i3.type == Item.SKILL_GEM)
 			{
 				// A negative class number means the skill gem in slot 3 maps to no base hero
 				// class, so there is no result. This recipe only matches with the Ascension Ingot
@@ -374,7 +374,7 @@ public class AlchemistScript : MonoBehaviour
 				return new Item("Sustained Boost Jewel", string.Empty, string.Empty, 
 				                Color.white, 600, 0, 1);
 			}
-			else if ( i1.type == 1001)
+			else if ( i1.type == Item.GEMSTONE)
 			{
 				// The gem upgrade stops at quality 12. A set of three quality-11 gems gives one
 				// quality-12 gem, and three quality-12 gems give nothing here.
@@ -963,7 +963,7 @@ public class AlchemistScript : MonoBehaviour
 			else if (suffix != string.Empty)
 			{
 				//We don't want resulting elemental ability tablets to have multiple elemental abilities!
-				if (i1.type == 1000)
+				if (i1.type == Item.SKILL_GEM)
 				{
 					if (i1._name.Contains("Active") && i2._name.Contains("Active"))
 					{
@@ -1063,7 +1063,7 @@ public class AlchemistScript : MonoBehaviour
 			}
 			return value;
 		}
-		if (b1.type == 601 && b1.Name() == testItem.Name()
+		if (b1.type == Item.TABLET && b1.Name() == testItem.Name()
 		    	&& b1.tier == testItem.tier && b1.bonusLevel == testItem.bonusLevel)
 		{
 			return true;
@@ -1074,7 +1074,7 @@ public class AlchemistScript : MonoBehaviour
 			{
 				return true;
 			}
-			else if (b1.type == 1001)
+			else if (b1.type == Item.GEMSTONE)
 			{
 				if (b1.quality < 12) 
 				{
@@ -1186,12 +1186,12 @@ public class AlchemistScript : MonoBehaviour
 		// From the inventory, the picker offers tablets below tier 6, Mega-Boost Jewels,
 		// materials, gems, items with modifiers, and epic or legendary gear. It excludes items
 		// marked to keep, items already in a slot, and items carrying a skill gem.
-		List<Item> invSorted = InventoryScript.inventory.Where(x => ((x.type == 601 && x.tier < 6)
+		List<Item> invSorted = InventoryScript.inventory.Where(x => ((x.type == Item.TABLET && x.tier < 6)
 			|| x._name == "Mega-Boost Jewel" || x.consumableNotUseable) && !ItemAlreadySet(x) && !x.MarkedToKeep).ToList();
 		foreach(Item i in InventoryScript.inventory)
 		{
-			if ((i._prefix != string.Empty || i._suffix != string.Empty || i.type == 1001
-			     || ((i.rarity == 2 || i.rarity == 3) && i.type != 500)) &&
+			if ((i._prefix != string.Empty || i._suffix != string.Empty || i.type == Item.GEMSTONE
+			     || ((i.rarity == Item.LEGENDARY || i.rarity == Item.EPIC) && i.type != Item.ACCESSORY)) &&
 			    !i.CannotUseInAlchemy()&& !i.MarkedToKeep && !ItemAlreadySet(i) && i.AttachedSkillGem == string.Empty)
 			{
 				invSorted.Add(i);
@@ -1200,7 +1200,7 @@ public class AlchemistScript : MonoBehaviour
 		// From storage, only tablets, materials and gems are offered, never equipment.
 		foreach(Item i in StorageScript.inventory)
 		{
-			if (((i.type == 601 && i.tier < 6) || i.consumableNotUseable || i.type == 1001) && !ItemAlreadySet(i) && !i.MarkedToKeep)
+			if (((i.type == Item.TABLET && i.tier < 6) || i.consumableNotUseable || i.type == Item.GEMSTONE) && !ItemAlreadySet(i) && !i.MarkedToKeep)
 			{
 				invSorted.Add(i);
 			}

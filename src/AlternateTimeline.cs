@@ -166,7 +166,7 @@ public class AlternateTimeline
     {
         foreach (int heroClass in PrimaryData.unlockedHeroClasses)
         {
-            if (HeroData.ClassType(heroClass) == 5) return true;
+            if (HeroData.ClassType(heroClass) == HeroData.DRAGON) return true;
         }
         return false;
     }

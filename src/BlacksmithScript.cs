@@ -89,8 +89,8 @@ public class BlacksmithScript : MonoBehaviour
 		{
 			// Items of these types are never listed. The equipped-item filter below excludes a
 			// smaller set, so 1001 and 1002 are only skipped in the inventory.
-			if (i.type != 600 && i.type != 1001 && i.type != 500
-				&& i.type != 1002 && i.type != 601 && i.type != 1000
+			if (i.type != Item.CONSUMABLE && i.type != Item.GEMSTONE && i.type != Item.ACCESSORY
+				&& i.type != Item.EGG && i.type != Item.TABLET && i.type != Item.SKILL_GEM
 				&& i.type != 8 && i.bonusLevel + interval <= MaxUpgradeLevel())
 			{
 				// With the max step, an item already at the cap has nothing left to buy and is
@@ -110,8 +110,8 @@ public class BlacksmithScript : MonoBehaviour
 		{
 			foreach (Item i in h.AllEquipment())
 			{
-				if (i.type != 600 && i.type != 601
-					&& i.type != 1000 && i.type != 500 && i.type != 8 
+				if (i.type != Item.CONSUMABLE && i.type != Item.TABLET
+					&& i.type != Item.SKILL_GEM && i.type != Item.ACCESSORY && i.type != 8 
 					&& i.bonusLevel + interval <= MaxUpgradeLevel())
 				{
 					if (!(interval == 0 && i.bonusLevel == MaxUpgradeLevel()))

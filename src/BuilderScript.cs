@@ -637,7 +637,7 @@ public class BuilderScript : MonoBehaviour
                 setTownMap();
                 currentlyBuilding = string.Empty;
 
-                if (AlternateTimeline.HasTimeline(1000))
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
                     SoundEffectScript.PlayMusic("Crypt");
                 else
                 SoundEffectScript.PlayMusic("8BI Town 1");

@@ -924,7 +924,7 @@ public class CompleteRunScript : MonoBehaviour
                     {
                         // Type 600 items sell only if they are basic consumables, and type 601
                         // never sells. Legendary below also keeps type 1001 and rarity 3.
-                        if ((item.type != 600 || item.IsBasicConsumable()) && item.type != 601)
+                        if ((item.type != Item.CONSUMABLE || item.IsBasicConsumable()) && item.type != Item.TABLET)
                         {
                             // A threshold below 1 means "sell regardless of bonus level".
                             // Otherwise only items with bonusLevel under the threshold are sold.
@@ -953,7 +953,7 @@ public class CompleteRunScript : MonoBehaviour
                 {
                     if (!Settings.KeepPotions || !item.IsBasicConsumable())
                     {
-                        if ((item.type != 600 || item.IsBasicConsumable()) && item.type != 601)
+                        if ((item.type != Item.CONSUMABLE || item.IsBasicConsumable()) && item.type != Item.TABLET)
                         {
                             if (item.bonusLevel < Settings.AutoSellRareNumber || Settings.AutoSellRareNumber < 1)
                             {
@@ -978,11 +978,11 @@ public class CompleteRunScript : MonoBehaviour
                 Item item = PrimaryData.CurrentRunLegendary[i];
                 if (!Settings.KeepSocketed || item.numSockets <= 0)
                 {
-                    if (item.rarity != 3)
+                    if (item.rarity != Item.EPIC)
                     {
                         if (!Settings.KeepPotions || !item.IsBasicConsumable())
                         {
-                            if ((item.type != 600 || item.IsBasicConsumable()) && item.type != 601 && item.type != 1001)
+                            if ((item.type != Item.CONSUMABLE || item.IsBasicConsumable()) && item.type != Item.TABLET && item.type != Item.GEMSTONE)
                             {
                                 if (item.bonusLevel < Settings.AutoSellLegendaryNumber || Settings.AutoSellLegendaryNumber < 1)
                                 {

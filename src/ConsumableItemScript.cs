@@ -19,7 +19,7 @@ public class ConsumableItemScript : MonoBehaviour
 
     public void Click()
     {
-        if(item.Name().Contains("Boost Jewel") && AlternateTimeline.HasTimeline(17))
+        if(item.Name().Contains("Boost Jewel") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_STAGNATION))
         {
             TextScript.ShowTempLabel("Your Jewels do nothing!", 2);
             return;

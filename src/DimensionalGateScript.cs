@@ -225,7 +225,7 @@ public class DimensionalGateScript : MonoBehaviour
         
         // The gate works with any pending ascension tokens or once boss 20 is beaten, the same
         // rule Start uses to label the button "Gate Inactive".
-        if (PrimaryData._ascensionTokensPending >= 1 || Level.BossBeaten(20))
+        if (PrimaryData._ascensionTokensPending >= 1 || Level.BossBeaten(Level.CASTLE))
         {
             Close();
             GameObject obj = Instantiate(Resources.Load("DimensionConfirmPrefab")) as GameObject;
@@ -301,7 +301,7 @@ public class DimensionalGateScript : MonoBehaviour
             // Skill gems (1000), gemstones (1001), already imbued items and types 600, 601 and
             // 1002 are left out. The rest alternate between the two grids, and the first item goes
             // to the first grid.
-            if (!i.Imbued && i.type != 1000 && i.type != 600 && i.type != 601 && i.type != 1001 && i.type != 1002)
+            if (!i.Imbued && i.type != Item.SKILL_GEM && i.type != Item.CONSUMABLE && i.type != Item.TABLET && i.type != Item.GEMSTONE && i.type != Item.EGG)
             {
                 alternate = !alternate;
 
@@ -509,7 +509,7 @@ public class DimensionalGateScript : MonoBehaviour
                 SavedItems.Add(tempItem);
                 InventoryScript.inventory[i].AttachedSkillGem = string.Empty;
             }
-            else if (InventoryScript.inventory[i].gemstone != null && InventoryScript.inventory[i].type != 1001)
+            else if (InventoryScript.inventory[i].gemstone != null && InventoryScript.inventory[i].type != Item.GEMSTONE)
             {
                 Item tempItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, InventoryScript.inventory[i].gemstone.Family, InventoryScript.inventory[i].gemstone.Quality);
                 SavedItems.Add(tempItem);
@@ -525,7 +525,7 @@ public class DimensionalGateScript : MonoBehaviour
                 SavedItems.Add(tempItem);
                 StorageScript.inventory[i].AttachedSkillGem = string.Empty;
             }
-            else if (StorageScript.inventory[i].gemstone != null && StorageScript.inventory[i].type != 1001)
+            else if (StorageScript.inventory[i].gemstone != null && StorageScript.inventory[i].type != Item.GEMSTONE)
             {
                 Item tempItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, StorageScript.inventory[i].gemstone.Family, StorageScript.inventory[i].gemstone.Quality);
                 SavedItems.Add(tempItem);
@@ -684,7 +684,7 @@ public class DimensionalGateScript : MonoBehaviour
         {
             if (hero != null)
             {
-                if (HeroData.ClassType(hero.classNum) == 1)
+                if (HeroData.ClassType(hero.classNum) == HeroData.HUMAN)
                 {
                     if (RecruitmentBuildingScript.TavernHeroes.Count + 1 > RecruitmentBuildingScript.MaxBeds(1))
                     {
@@ -692,7 +692,7 @@ public class DimensionalGateScript : MonoBehaviour
                     }
                     RecruitmentBuildingScript.TavernHeroes.Add(hero);
                 }
-                else if (HeroData.ClassType(hero.classNum) == 2)
+                else if (HeroData.ClassType(hero.classNum) == HeroData.NATURE)
                 {
                     if (RecruitmentBuildingScript.ForestHeroes.Count + 1 > RecruitmentBuildingScript.MaxBeds(2))
                     {
@@ -700,7 +700,7 @@ public class DimensionalGateScript : MonoBehaviour
                     }
                     RecruitmentBuildingScript.ForestHeroes.Add(hero);
                 }
-                else if (HeroData.ClassType(hero.classNum) == 3)
+                else if (HeroData.ClassType(hero.classNum) == HeroData.UNDEAD)
                 {
                     if (RecruitmentBuildingScript.GraveyardHeroes.Count + 1 > RecruitmentBuildingScript.MaxBeds(3))
                     {
@@ -708,7 +708,7 @@ public class DimensionalGateScript : MonoBehaviour
                     }
                     RecruitmentBuildingScript.GraveyardHeroes.Add(hero);
                 }
-                else if (HeroData.ClassType(hero.classNum) == 4)
+                else if (HeroData.ClassType(hero.classNum) == HeroData.MACHINE)
                 {
                     if (RecruitmentBuildingScript.FactoryHeroes.Count + 1 > RecruitmentBuildingScript.MaxBeds(4))
                     {
@@ -716,7 +716,7 @@ public class DimensionalGateScript : MonoBehaviour
                     }
                     RecruitmentBuildingScript.FactoryHeroes.Add(hero);
                 }
-                else if (HeroData.ClassType(hero.classNum) == 5)
+                else if (HeroData.ClassType(hero.classNum) == HeroData.DRAGON)
                 {
                     if (RecruitmentBuildingScript.NestHeroes.Count + 1 > RecruitmentBuildingScript.MaxBeds(5))
                     {
@@ -724,7 +724,7 @@ public class DimensionalGateScript : MonoBehaviour
                     }
                     RecruitmentBuildingScript.NestHeroes.Add(hero);
                 }
-                else if (HeroData.ClassType(hero.classNum) == 6)
+                else if (HeroData.ClassType(hero.classNum) == HeroData.MAGIC)
                 {
                     if (RecruitmentBuildingScript.MagicHeroes.Count + 1 > RecruitmentBuildingScript.MaxBeds(6))
                     {
@@ -775,7 +775,7 @@ public class DimensionalGateScript : MonoBehaviour
         // clicked is reset.
         if (transform.Find("SubFrame") != null)
         {
-            if (PrimaryData._ascensionTokensPending <= 0 && !Level.BossBeaten(20))
+            if (PrimaryData._ascensionTokensPending <= 0 && !Level.BossBeaten(Level.CASTLE))
             {
                 transform.Find("SubFrame").transform.Find("TimeWarpButton").transform.Find("Text").transform.GetComponent<Text>().text = "Gate Inactive";
             }

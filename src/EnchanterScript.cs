@@ -133,7 +133,7 @@ public class EnchanterScript : MonoBehaviour
             }
         }
         // Rarity is set to 1 only after a random roll.
-        i.rarity = 1;
+        i.rarity = Item.RARE;
         // Keeps re-rolling until at least one of the prefix or suffix differs from what the item
         // had. The retry has no limit, so it relies on the pools being able to produce a different
         // pair.

@@ -383,7 +383,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
             if (isMajorBoss)
             {
                 
-                if (statusEffects[i].effectNumber == 1 || statusEffects[i].effectNumber == 6)
+                if (statusEffects[i].effectNumber == (int)PrimaryData.STATUS_EFFECT.STUN || statusEffects[i].effectNumber == 6)
                 {
                     MajorBossResist += 0.3f;
                 }
@@ -400,7 +400,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                 continue;
             }
 
-            if (statusEffects[i].effectNumber == 1)
+            if (statusEffects[i].effectNumber == (int)PrimaryData.STATUS_EFFECT.STUN)
             {
                 // A stun schedules the next turn here; TakeTurn then returns on the skipped flag
                 // without scheduling another.
@@ -408,7 +408,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                 TextScript.ShowExclamText("STUNNED!", Color.yellow, this.gameObject.transform, null, this);
                 turnMod = "skipped";
             }
-            else if (statusEffects[i].effectNumber == 2)
+            else if (statusEffects[i].effectNumber == (int)PrimaryData.STATUS_EFFECT.POISON)
             {
                 // Each poison stack deals 9 percent of max health, total capped at
                 // MaxPoisonPercent; three stacks give 27 percent, at least 1 damage.
@@ -585,7 +585,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         {
             // Timeline 19 lets blinding sometimes pass immunity; the resist roll or a 33 percent
             // chance still gates it.
-            if (!h.heroData.ImmuneTo(12) || (AlternateTimeline.HasTimeline(19) && PrimaryData.Rand.NextDouble() < 0.55))
+            if (!h.heroData.ImmuneTo(12) || (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BEE) && PrimaryData.Rand.NextDouble() < 0.55))
             {
                 if (h.heroData.StatusEffectResistRoll() < 0.5 || PrimaryData.Rand.NextDouble() < 0.33)
                 {
@@ -595,11 +595,11 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         }
         if (StrongPoisoner || (DW && DWStage == DW_STAGE_AILMENT))
         {
-            if (!h.heroData.ImmuneTo(2) || (AlternateTimeline.HasTimeline(19) && PrimaryData.Rand.NextDouble() < 0.33))
+            if (!h.heroData.ImmuneTo(2) || (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BEE) && PrimaryData.Rand.NextDouble() < 0.33))
             {
                 h.AddStatusEffect(new StatusEffect(2));
             }
-            if ((!h.heroData.ImmuneTo(1) && !h.hasStatusEffect(1)) || (AlternateTimeline.HasTimeline(19) && PrimaryData.Rand.NextDouble() < 0.55))
+            if ((!h.heroData.ImmuneTo(1) && !h.hasStatusEffect(1)) || (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BEE) && PrimaryData.Rand.NextDouble() < 0.55))
             {
                 h.AddStatusEffect(new StatusEffect(1));
             }
@@ -693,9 +693,9 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
     IdleNumber Attack()
     {
         double attackDif = maxAttack.toDouble() - minAttack.toDouble();
-        if (statusEffects.Where(x => x.effectNumber == 7).Count() > 0)
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.IMMOBILE).Count() > 0)
         {
-            attackDif /= (float)(statusEffects.Where(x => x.effectNumber == 7).Count() * 2);
+            attackDif /= (float)(statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.IMMOBILE).Count() * 2);
         }
         if (DW && DWStage == DW_STAGE_CHARGE) attackDif *= 4;
         return new IdleNumber(minAttack.toDouble() + PrimaryData.Rand.NextDouble() * (attackDif + 1));
@@ -1159,13 +1159,13 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         {
             if (isMajorBoss) 
             {
-                if (AlternateTimeline.HasTimeline(2000)) //Omnistone
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_OMNI)) //Omnistone
                 {
                     Item o = new Item("Omnistone Omega", string.Empty, string.Empty, Color.white, 600, 0, 1);
                     lootItem = o;
                     return;
                 }
-                if (AlternateTimeline.HasTimeline(21)) //Crystal Dust
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_PRISMATIC)) //Crystal Dust
                 {
                     Item crisD = new Item("Jeweler's Dust", string.Empty, string.Empty, Color.white, 600, 0, 1f);
                     lootItem = crisD;
@@ -1438,7 +1438,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         {
             if (isMajorBoss)
             {
-                if (AlternateTimeline.HasTimeline(2000))
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_OMNI))
                 {
                     //Omnistone spawns in place of item.
                     Item o = new Item("Omnistone Alpha", string.Empty, string.Empty, Color.white, 600, 0, 1);
@@ -1447,7 +1447,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
 
 
                 }
-                if (AlternateTimeline.HasTimeline(21))
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_PRISMATIC))
                 {
                     Item crisD = new Item("Jeweler's Orb", string.Empty, string.Empty, Color.white, 600, 0, 1f);
                     lootItem = crisD;
@@ -1461,7 +1461,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         {
             // Under timeline 2001, any Dragon outside its level 16 boss fight has a 10 percent
             // amulet chance, and 5 percent of those give the rarest amulet.
-            if (AlternateTimeline.HasTimeline(2001) && name == "Dragon" && PrimaryData.Rand.NextDouble() < 0.1) //Dragon #1
+            if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_DRAGONS) && name == "Dragon" && PrimaryData.Rand.NextDouble() < 0.1) //Dragon #1
             {
                 if(PrimaryData.Rand.NextDouble() < 0.05)
                 {
@@ -1563,7 +1563,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
             // level to the item level.
             dropChance = PrimaryData.Rand.NextDouble() * 0.2 + 0.8;
             lootLevelModifier = enemyLevel;
-            if (name.Contains("Sea Drake") && AlternateTimeline.HasTimeline(20))
+            if (name.Contains("Sea Drake") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_VOID_MANA))
             {
                 switch (PrimaryData.Rand.Next(4))
                 {
@@ -1582,28 +1582,28 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
 
                 }
                 lootItem._suffix = "Mana Flow"; 
-                lootItem.rarity = 3; //Epic
+                lootItem.rarity = Item.EPIC; //Epic
                 return;
             }
-            else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(18))
+            else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_RETRIBUTION))
             {
                 Item nec = new Item("Mephisto's Shroud", string.Empty, string.Empty, Color.white, 2, 0, 1 + PrimaryData.Rand.NextDouble());
                 lootItem = nec;
                 return;
             }
-            else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(6))
+            else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN))
             {
                 Item nec = new Item("Gizzard Girdle", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                 lootItem = nec;
                 return;
             }
-            else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(16))
+            else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON))
             {
                 Item nec = new Item("Crucifix", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                 lootItem = nec;
                 return;
             }
-            else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(17))
+            else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_STAGNATION))
             {
                 bool hasItem = false;
                 foreach (var hero in PrimaryData.AllHeroesList())
@@ -1644,7 +1644,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                     return;
                 }
             }
-            else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(15) && AlternateTimeline.HasTimeline(19))
+            else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY) && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BEE))
             {
                 int sockets = 0;
                 if (PrimaryData.Rand.NextDouble() < 0.05)
@@ -1660,19 +1660,19 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
 
                 return;
             }
-            else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(15))
+            else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
             {
                 Item nec = new Item("Butterfly Wings", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                 lootItem = nec;
                 return;
             }
-            else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(7))
+            else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY))
             {
                 Item nec = new Item("Ring of Destiny", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                 lootItem = nec;
                 return;
             }
-            else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(11) && AlternateTimeline.HasTimeline(13))
+            else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING) && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER))
             {
                 Item nec = new Item("Mana Master's Ring", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                 lootItem = nec;
@@ -1680,8 +1680,8 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
             }
             
             // A boss gives a gemstone when none is held; the drop roll below is then skipped.
-            int numgemstones = StorageScript.inventory.Where(i => i.type == 1001).Count()
-                      + InventoryScript.inventory.Where(i => i.type == 1001).Count();
+            int numgemstones = StorageScript.inventory.Where(i => i.type == Item.GEMSTONE).Count()
+                      + InventoryScript.inventory.Where(i => i.type == Item.GEMSTONE).Count();
             if (numgemstones < 1)
             {
                 //Guarentee every boss drops a gemstone if you don't have one in storage and aren't carrying one.
@@ -1911,7 +1911,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         }
         else if (MagImmune && e.trait != 1 && !HeroScript.UsingThrust)
         {
-            if (AlternateTimeline.HasTimeline(15))
+            if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
             {
                 ShowExclamText("Resisted!", Color.red);
                 dmg = new IdleNumber(dmg.toDouble() * 0.2);
@@ -1938,7 +1938,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         {
             if (e.trait == 8 || e.trait == 2 || e.trait == 6)
             {
-                if (AlternateTimeline.HasTimeline(15))
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
                 {
                     ShowExclamText("Resisted!", Color.red);
                     dmg = new IdleNumber(dmg.toDouble() * 0.2);
@@ -2304,17 +2304,17 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                     }
                     // The rarity decides which run list holds the item; those list sizes feed the
                     // diminishing loot chance in setLoot.
-                    if (lootItem.rarity == 1)
+                    if (lootItem.rarity == Item.RARE)
                     {
                         chest.transform.Find("Image").transform.GetComponent<Image>().sprite = rareChestSprite;
                         PrimaryData.currentRunRare.Add(lootItem);
                     }
-                    else if (lootItem.rarity == 2)
+                    else if (lootItem.rarity == Item.LEGENDARY)
                     {
                         chest.transform.Find("Image").transform.GetComponent<Image>().sprite = legendaryChestSprite;
                         PrimaryData.CurrentRunLegendary.Add(lootItem);
                     }
-                    else if (lootItem.rarity == 3)
+                    else if (lootItem.rarity == Item.EPIC)
                     {
                         chest.transform.Find("Image").transform.GetComponent<Image>().sprite = epicChestSprite;
                         PrimaryData.CurrentRunEpic.Add(lootItem);
@@ -2342,7 +2342,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                 PrimaryData.RunEnemiesKilled++;
 
                 // Under timeline 11 no experience is awarded from kills at all.
-                if (!AlternateTimeline.HasTimeline(11))
+                if (!AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING))
                 {
                     foreach (HeroScript h in Battle.livingHeroes())
                     {
@@ -2354,7 +2354,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                             // Status effect 10 adds 40 percent of the base experience.
                             xp.AddNumber(xp.toDouble() * 0.4);
                         }
-                        if (AlternateTimeline.HasTimeline(13))
+                        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER))
                         {
                             xp.MultiplyBy(2);
                         }
@@ -2403,17 +2403,17 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         {
             GameObject chest = (GameObject)Instantiate(Resources.Load("ChestLootPrefab"));
             // A branch of setLoot may leave lootItem null, in which case no chest is shown.
-            if (lootItem.rarity == 1)
+            if (lootItem.rarity == Item.RARE)
             {
                 chest.transform.Find("Image").transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Icons/Rare Chest Icon");
                 PrimaryData.currentRunRare.Add(lootItem);
             }
-            else if (lootItem.rarity == 2)
+            else if (lootItem.rarity == Item.LEGENDARY)
             {
                 chest.transform.Find("Image").transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Icons/Legendary Chest Icon");
                 PrimaryData.CurrentRunLegendary.Add(lootItem);
             }
-            else if (lootItem.rarity == 3)
+            else if (lootItem.rarity == Item.EPIC)
             {
                 chest.transform.Find("Image").transform.GetComponent<Image>().sprite = Resources.Load<Sprite>("Icons/Epic Chest Icon");
                 PrimaryData.CurrentRunEpic.Add(lootItem);

@@ -202,8 +202,8 @@ public class HatcheryScript : MonoBehaviour {
 
 	private void LoadEggList() {
 		// Eggs are item type 1002, gathered from both the carried inventory and storage.
-		List<Item> invList = InventoryScript.inventory.Where(x => x.type == 1002).ToList();
-		invList.AddRange(StorageScript.inventory.Where(x => x.type == 1002).ToList());
+		List<Item> invList = InventoryScript.inventory.Where(x => x.type == Item.EGG).ToList();
+		invList.AddRange(StorageScript.inventory.Where(x => x.type == Item.EGG).ToList());
 		ItemListScript sc = transform.Find("ItemListPrefab").transform.GetComponent<ItemListScript>();
 		sc.numItemsPerPage = 7;
 		sc.SetInventory(invList, 12, null);

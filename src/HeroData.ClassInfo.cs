@@ -511,7 +511,7 @@ public partial class HeroData {
 			return RandomMachineName(); 
 		} else if (classNumber == HeroData.CLASS_BODYBUILDER) {
 			return GenericMaleFirstName();
-		} else if (ClassType (classNum) == 5) {
+		} else if (ClassType (classNum) == DRAGON) {
 			return RandomPetName();
 		} else if (classNumber == CLASS_CHICKEN) {
 			return RandomPetName();

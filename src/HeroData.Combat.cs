@@ -109,7 +109,7 @@ public partial class HeroData
         }
         if (statusEffectNumber == 2) // check if was poisoned class
         {
-            if (ClassType(classNum) == 4)
+            if (ClassType(classNum) == MACHINE)
                 return true;
             foreach (HeroScript hs in Battle.livingHeroes())
             {
@@ -330,11 +330,11 @@ public partial class HeroData
     public bool isBeast()
     {
         // Class type 5 counts as both a beast and a dragon.
-        return classNum == 100 || classNum == 102 || classNum == 101 || classNum == 103 || classNum == 111 || classNum == 110 || classNum == 109 || classNum == 112 || classNum == 107 || classNum == 104 || classNum == 105 || ClassType(classNum) == 5;
+        return classNum == 100 || classNum == 102 || classNum == 101 || classNum == 103 || classNum == 111 || classNum == 110 || classNum == 109 || classNum == 112 || classNum == 107 || classNum == 104 || classNum == 105 || ClassType(classNum) == DRAGON;
     }
 
     public bool isDragon()
     {
-        return classNum == 603 || classNum == 503 || classNum == 501 || classNum == 506 || classNum == 500 || classNum == 502 || classNum == 505 || classNum == 504 || ClassType(classNum) == 5;
+        return classNum == 603 || classNum == 503 || classNum == 501 || classNum == 506 || classNum == 500 || classNum == 502 || classNum == 505 || classNum == 504 || ClassType(classNum) == DRAGON;
     }
 }

@@ -88,7 +88,7 @@ public partial class HeroData{
 				gearMultiplier *= 1.2f;
 			}
 		}
-		if(ClassType(classNum)==3)
+		if(ClassType(classNum)==UNDEAD)
 		{
 			// Unlike Ancient Knowledge, this hero's own passive counts too.
 			foreach(HeroData subHero in PrimaryData.HeroList())
@@ -100,7 +100,7 @@ public partial class HeroData{
 			}
 		}
 
-		if(ClassType(classNum)==4 || GemSkillName().Contains("Machine"))
+		if(ClassType(classNum)==MACHINE || GemSkillName().Contains("Machine"))
 		{
 			foreach(HeroData subHero in PrimaryData.HeroList())
 			{
@@ -148,9 +148,9 @@ public partial class HeroData{
 			gearMultiplier *= TabletValue;
 		}
 
-		if(AlternateTimeline.HasTimeline(16))
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON))
 		{
-			if(ClassType(classNum)==3 
+			if(ClassType(classNum)==UNDEAD 
 			|| classNum==HeroData.CLASS_NATURE_WOLF
 			|| classNum==HeroData.CLASS_NATURE_ARCTIC_WOLF
 			|| classNum==HeroData.CLASS_WEREWOLF

@@ -1094,7 +1094,7 @@ public partial class HeroData
             multiplierBonus *= 0.25f;
         }
 
-        if (ClassType(this.classNum) == 3)
+        if (ClassType(this.classNum) == UNDEAD)
         {
             foreach (HeroData hero in PrimaryData.HeroList())
             {
@@ -1125,7 +1125,7 @@ public partial class HeroData
             multiplierBonus *= 1.3f;
         }
 
-        if (ClassType(this.classNum) == 4 || GemSkillName().Contains("Machine"))
+        if (ClassType(this.classNum) == MACHINE || GemSkillName().Contains("Machine"))
         {
             foreach (HeroData hero in PrimaryData.HeroList())
             {

@@ -65,17 +65,17 @@ public partial class HeroData
 
         // Copies of effect 15 are counted, so two copies multiply by 3. With none, the factor
         // would be 1, so the guard changes nothing.
-        if (statusEffects.Where(x => x.effectNumber == 15).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == 15).Count() + 1;
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() > 0) {
+            tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 1;
         }
 
         // Effect 16 multiplies by 1.5.
-        if (statusEffects.Where(x => x.effectNumber == 16).Count() > 0) {
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.TREASURE_FRENZY).Count() > 0) {
             tinyBonusSoStatsDontGetStuck *= 1.5f;
         }
 
         // Effect 18 gives a flat 1.5 however many copies are present.
-        if (statusEffects.Where(x => x.effectNumber == 18).Count() > 0) {
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.BARRIER).Count() > 0) {
             tinyBonusSoStatsDontGetStuck *= 1.5f;
         }
 
@@ -96,7 +96,7 @@ public partial class HeroData
         }
 
         // Every hero in the list that has the passive applies its 1.2 once, this hero included.
-        if (ClassType(classNum) == 3) {
+        if (ClassType(classNum) == UNDEAD) {
             foreach (var hotdog in PrimaryData.HeroList()) {
                 if(hotdog.HasPassive("Undead, Halloween Spirit")) {
                     tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.2f;
@@ -117,7 +117,7 @@ public partial class HeroData
         // Each gadgeteer in the list adds its own 1.1. Two gadgeteers give 1.21. Because this is
         // an else-if chain, a hero that qualifies here never gets the bat 2.5 or the Robotic Armor
         // bonus.
-        if (ClassType(classNum) == 4 || GemSkillName().Contains("Machine")) {
+        if (ClassType(classNum) == MACHINE || GemSkillName().Contains("Machine")) {
             foreach (var hotdog in PrimaryData.HeroList()) {
                 if (hotdog.classNum == CLASS_GADGETEER) {
                     tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.1f;
@@ -204,14 +204,14 @@ public partial class HeroData
             tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (float)(WizardPower.PowerPercent(8) + 1);
         }
 
-        if(AlternateTimeline.HasTimeline(4) == true) {
+        if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_SLOTHS) == true) {
             // Timeline 4 cuts agility to a tenth. Only agility reads it.
             tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * .1f;
         }
 
-        if (AlternateTimeline.HasTimeline(16) == true) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON) == true) {
             // The same class set gets the ×2 in all five stats.
-            if (ClassType(classNum) == 3 || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
+            if (ClassType(classNum) == UNDEAD || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
                 tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 2;
             }
         }
@@ -301,15 +301,15 @@ public partial class HeroData
         // come through unchanged.
         float tinyBonusSoStatsDontGetStuck = 1 + (float)(equipmentStats / 100) + SlimeMult;
 
-        if (statusEffects.Where(x => x.effectNumber == 15).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == 15).Count() + 1;
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() > 0) {
+            tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 1;
         }
 
-        if (statusEffects.Where(x => x.effectNumber == 16).Count() > 0) {
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.TREASURE_FRENZY).Count() > 0) {
             tinyBonusSoStatsDontGetStuck *= 1.5f;
         }
 
-        if (statusEffects.Where(x => x.effectNumber == 18).Count() > 0) {
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.BARRIER).Count() > 0) {
             tinyBonusSoStatsDontGetStuck *= 1.5f;
         }
 
@@ -337,7 +337,7 @@ public partial class HeroData
             }
         }
 
-        if (ClassType(classNum) == 4 || GemSkillName().Contains("Machine")) {
+        if (ClassType(classNum) == MACHINE || GemSkillName().Contains("Machine")) {
             foreach (var hotdog in PrimaryData.HeroList()) {
                 if (hotdog.classNum == CLASS_GADGETEER) {
                     tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.1f;
@@ -347,7 +347,7 @@ public partial class HeroData
 
         // Spirit of the Season is only counted for charm inside this class check. Vitality and
         // spirit apply it to every hero.
-        if (ClassType(classNum) == 3) {
+        if (ClassType(classNum) == UNDEAD) {
             foreach (var hotdog in PrimaryData.HeroList()) {
                 if (hotdog.HasPassive("Undead, Halloween Spirit")) {
                     tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.2f;
@@ -379,8 +379,8 @@ public partial class HeroData
             tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * tabletBonusStats;
         }
 
-        if (AlternateTimeline.HasTimeline(16) == true) {
-            if (ClassType(classNum) == 3 || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON) == true) {
+            if (ClassType(classNum) == UNDEAD || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
                 tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 2;
             }
         }
@@ -441,17 +441,17 @@ public partial class HeroData
 
         float tinyBonusSoStatsDontGetStuck = 1 + (float)(equipmentStats / 100) + SlimeMult;
 
-        if (statusEffects.Where(x => x.effectNumber == 15).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == 15).Count() + 1;
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() > 0) {
+            tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 1;
         }
 
-        if (statusEffects.Where(x => x.effectNumber == 16).Count() > 0) {
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.TREASURE_FRENZY).Count() > 0) {
             tinyBonusSoStatsDontGetStuck *= 1.5f;
         }
 
         tinyBonusSoStatsDontGetStuck *= TPBonusMultiplier();
 
-        if (statusEffects.Where(x => x.effectNumber == 18).Count() > 0) {
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.BARRIER).Count() > 0) {
             tinyBonusSoStatsDontGetStuck *= 1.5f;
         }
 
@@ -504,7 +504,7 @@ public partial class HeroData
             }
         }
 
-        if (ClassType(classNum) == 3) {
+        if (ClassType(classNum) == UNDEAD) {
             foreach (var hotdog in PrimaryData.HeroList()) {
                 if (hotdog.HasPassive("Undead, Halloween Spirit")) {
                     tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.2f;
@@ -512,7 +512,7 @@ public partial class HeroData
             }
         }
 
-        if (ClassType(classNum) == 4 || GemSkillName().Contains("Machine")) {
+        if (ClassType(classNum) == MACHINE || GemSkillName().Contains("Machine")) {
             foreach (var hotdog in PrimaryData.HeroList()) {
                 if (hotdog.classNum == CLASS_GADGETEER) {
                     tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.1f;
@@ -539,8 +539,8 @@ public partial class HeroData
             tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * tabletBonusStats;
         }
 
-        if (AlternateTimeline.HasTimeline(16) == true) {
-            if (ClassType(classNum) == 3 || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON) == true) {
+            if (ClassType(classNum) == UNDEAD || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
                 tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 2;
             }
         }
@@ -601,17 +601,17 @@ public partial class HeroData
 
         float tinyBonusSoStatsDontGetStuck = 1 + (float)(equipmentStats / 100) + SlimeMult;
 
-        if (statusEffects.Where(x => x.effectNumber == 15).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == 15).Count() + 1;
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() > 0) {
+            tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 1;
         }
 
-        if (statusEffects.Where(x => x.effectNumber == 16).Count() > 0) {
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.TREASURE_FRENZY).Count() > 0) {
             tinyBonusSoStatsDontGetStuck *= 1.5f;
         }
 
         tinyBonusSoStatsDontGetStuck *= TPBonusMultiplier();
 
-        if (statusEffects.Where(x => x.effectNumber == 18).Count() > 0) {
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.BARRIER).Count() > 0) {
             tinyBonusSoStatsDontGetStuck *= 1.5f;
         }
 
@@ -627,7 +627,7 @@ public partial class HeroData
             }
         }
 
-        if (ClassType(classNum) == 4 || GemSkillName().Contains("Machine")) {
+        if (ClassType(classNum) == MACHINE || GemSkillName().Contains("Machine")) {
             foreach (var hotdog in PrimaryData.HeroList()) {
                 if (hotdog.classNum == CLASS_GADGETEER) {
                     tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.1f;
@@ -635,7 +635,7 @@ public partial class HeroData
             }
         }
 
-        if (ClassType(classNum) == 3) {
+        if (ClassType(classNum) == UNDEAD) {
             foreach (var hotdog in PrimaryData.HeroList()) {
                 if (hotdog.HasPassive("Undead, Halloween Spirit")) {
                     tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.2f;
@@ -672,8 +672,8 @@ public partial class HeroData
             tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * tabletBonusStats;
         }
 
-        if (AlternateTimeline.HasTimeline(16) == true) {
-            if (ClassType(classNum) == 3 || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON) == true) {
+            if (ClassType(classNum) == UNDEAD || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
                 tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 2;
             }
         }
@@ -734,17 +734,17 @@ public partial class HeroData
 
         float tinyBonusSoStatsDontGetStuck = 1 + (float)(equipmentStats / 100) + SlimeMult;
 
-        if (statusEffects.Where(x => x.effectNumber == 15).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == 15).Count() + 1;
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() > 0) {
+            tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 1;
         }
 
-        if (statusEffects.Where(x => x.effectNumber == 16).Count() > 0) {
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.TREASURE_FRENZY).Count() > 0) {
             tinyBonusSoStatsDontGetStuck *= 1.5f;
         }
 
         tinyBonusSoStatsDontGetStuck *= TPBonusMultiplier();
 
-        if (statusEffects.Where(x => x.effectNumber == 18).Count() > 0) {
+        if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.BARRIER).Count() > 0) {
             tinyBonusSoStatsDontGetStuck *= 1.5f;
         }
 
@@ -780,7 +780,7 @@ public partial class HeroData
             }
         }
 
-        if (ClassType(classNum) == 3) {
+        if (ClassType(classNum) == UNDEAD) {
             foreach (var hotdog in PrimaryData.HeroList()) {
                 if (hotdog.HasPassive("Undead, Halloween Spirit")) {
                     tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.2f;
@@ -788,7 +788,7 @@ public partial class HeroData
             }
         }
 
-        if (ClassType(classNum) == 4 || GemSkillName().Contains("Machine")) {
+        if (ClassType(classNum) == MACHINE || GemSkillName().Contains("Machine")) {
             foreach (var hotdog in PrimaryData.HeroList()) {
                 if (hotdog.classNum == CLASS_GADGETEER) {
                     tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.1f;
@@ -836,13 +836,13 @@ public partial class HeroData
             tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * tabletBonusStats;
         }
 
-        if (AlternateTimeline.HasTimeline(9) == true) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_MAGI) == true) {
             // Timeline 9 multiplies spirit by 10.
             tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 10;
         }
 
-        if (AlternateTimeline.HasTimeline(16) == true) {
-            if (ClassType(classNum) == 3 || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON) == true) {
+            if (ClassType(classNum) == UNDEAD || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
                 tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 2;
             }
         }

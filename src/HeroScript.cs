@@ -64,7 +64,7 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler
     public void AddStatusEffect(StatusEffect s)
     {
         // Ailments (stun, poison, immobile, blind) may be shrugged off by Willpower.
-        if ((s.effectNumber == 1 || s.effectNumber == 2 || s.effectNumber == 7 || s.effectNumber == 12)
+        if ((s.effectNumber == (int)PrimaryData.STATUS_EFFECT.STUN || s.effectNumber == (int)PrimaryData.STATUS_EFFECT.POISON || s.effectNumber == (int)STATUS_EFFECTS.IMMOBILE || s.effectNumber == 12)
             && ((heroData.HasPassive("Willpower") && PrimaryData.Rand.NextDouble() < 0.5) || (heroData.HasPassive("Willpower II") && PrimaryData.Rand.NextDouble() < 0.75)))
         {
             ShowExclamText("Resisted!", Color.white);
@@ -242,8 +242,8 @@ public class HeroScript : MonoBehaviour, IPointerDownHandler
                 ShowExclamText("RECOVERED!", Color.white);
                 continue;
             }
-            if (s.effectNumber == 1) stunned = true;
-            if (s.effectNumber == 2) poison += 0.05;
+            if (s.effectNumber == (int)PrimaryData.STATUS_EFFECT.STUN) stunned = true;
+            if (s.effectNumber == (int)PrimaryData.STATUS_EFFECT.POISON) poison += 0.05;
         }
         if (heroData.statusEffects.Count == 0) RemoveStatusSymbol();
         heroData.CalculateStats();

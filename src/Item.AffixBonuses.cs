@@ -51,7 +51,7 @@ public partial class Item {
             return true;
         }
         // These are the same conditions that give the orange colour in TextColor.
-        if(Imbued || rarity == 3) {
+        if(Imbued || rarity == EPIC) {
             return true;
         }
         return false;
@@ -62,7 +62,7 @@ public partial class Item {
     /// Skill Gem (green). Any custom textColor that is not white then beats the rarity colours.
     /// </summary>
     public Color TextColor() {
-        if (Imbued || rarity == 3) {
+        if (Imbued || rarity == EPIC) {
             return new Color(1, 0.66f, 0.25f);
         }
         if(_prefix == "Eternal" || _suffix == "Time") {
@@ -76,10 +76,10 @@ public partial class Item {
         if(textColor != Color.white) {
             return textColor;
         }
-        if(rarity == 1) {
+        if(rarity == RARE) {
             return Color.cyan;
         }
-        if(rarity == 2) {
+        if(rarity == LEGENDARY) {
             return Color.yellow;
         }
         return textColor;

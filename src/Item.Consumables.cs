@@ -203,14 +203,14 @@ public partial class Item
             if (!h.hasStatusEffect(2))
             {
                 TextScript.ShowTempLabel("Hero is not poisoned!", 1.25f);
-            }else if(AlternateTimeline.HasTimeline(5))
+            }else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_POISON))
             {
                 TextScript.ShowTempLabel("Poison cannot be removed!", 1.25f);
             }else
             {
                 for (int i = 0; i < h.heroData.statusEffects.Count; i++)
                 {
-                    if (h.heroData.statusEffects[i].effectNumber == 2)
+                    if (h.heroData.statusEffects[i].effectNumber == (int)PrimaryData.STATUS_EFFECT.POISON)
                     {
                         h.heroData.statusEffects.RemoveAt(i);
                         // Stepping back after RemoveAt keeps the next effect, which has shifted
@@ -231,7 +231,7 @@ public partial class Item
             {
                 for (int i = 0; i < h.heroData.statusEffects.Count; i++)
                 {
-                    if (h.heroData.statusEffects[i].effectNumber == 1)
+                    if (h.heroData.statusEffects[i].effectNumber == (int)PrimaryData.STATUS_EFFECT.STUN)
                     {
                         h.heroData.statusEffects.RemoveAt(i);
                         // Stepping back after RemoveAt keeps the next effect, which has shifted
@@ -678,7 +678,7 @@ public partial class Item
 		if (_prefix != string.Empty && _suffix != string.Empty) {
 			modifierSpread += 1;
 		}
-		if (rarity == 2) {
+		if (rarity == LEGENDARY) {
 			modifierSpread += 8;
 		}
 		if (_prefix.StartsWith ("Massive")) {

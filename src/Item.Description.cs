@@ -58,7 +58,7 @@ public partial class Item {
 			multiplier.AddNumber(1);
 		}
 		// Only rarity 2 gets a bonus here; Epic (3) gets none.
-		if(rarity == 2){ //Legendary
+		if(rarity == LEGENDARY){ //Legendary
 			multiplier.AddNumber(8);
 		}
 		if(_prefix.StartsWith("Massive")){
@@ -151,13 +151,13 @@ public partial class Item {
 		// Consumables, tablets and type 8 show no rarity word. Rarity values outside 0-3 also add
 		// nothing.
 		if(type != CONSUMABLE && type != 8 && type != TABLET){
-			if(rarity == 0){
+			if(rarity == COMMON){
 				returnDesc += "Common ";
-			}else if(rarity == 1){
+			}else if(rarity == RARE){
 				returnDesc += "Rare ";
-			}else if(rarity == 2){
+			}else if(rarity == LEGENDARY){
 				returnDesc += "Legendary ";
-			}else if(rarity == 3){
+			}else if(rarity == EPIC){
 				returnDesc += "Epic ";
 			}
 		}

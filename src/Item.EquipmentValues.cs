@@ -38,7 +38,7 @@ public partial class Item {
                 this._Vitality = new IdleNumber (15);
                 this.equipmentFamily = 7;
                 animationType = 0; 
-                rarity = 3;
+                rarity = EPIC;
                 break;
             case "Broadsword":
                 this.itemLevel = 3;
@@ -71,7 +71,7 @@ public partial class Item {
                 this.itemLevel = 10;
                 this._Offense = new IdleNumber (16);
                 this._Spirit = new IdleNumber (8);
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.equipmentFamily = 1;
                 animationType = 0; 
                 break;
@@ -79,7 +79,7 @@ public partial class Item {
                 this.itemLevel = 25;
                 this._Offense = new IdleNumber (28);
                 this._Agility = new IdleNumber (14);
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.equipmentFamily = 1;
                 // This is the only weapon case that assigns type. The accessory cases further down
                 // also set it.
@@ -89,7 +89,7 @@ public partial class Item {
             case "Blood Blade":
                 this.itemLevel = 36;
                 this._Offense = new IdleNumber (39);
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.equipmentFamily = 1;
                 animationType = 0; 
                 break;
@@ -99,7 +99,7 @@ public partial class Item {
                 this._Agility = new IdleNumber (22);
                 this._Vitality = new IdleNumber (23);
                 this._Defense = new IdleNumber (25);
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.equipmentFamily = 1;
                 animationType = 0; 
                 break;
@@ -109,7 +109,7 @@ public partial class Item {
                 this._Agility = new IdleNumber (35);
                 this._Vitality = new IdleNumber (35);
                 this._Defense = new IdleNumber (40);
-                rarity = 3;
+                rarity = EPIC;
                 this.equipmentFamily = 1;
                 animationType = 0; 
                 break;
@@ -118,7 +118,7 @@ public partial class Item {
                 this._Offense = new IdleNumber (79);
                 this._Strength = new IdleNumber (28);
                 this._Spirit = new IdleNumber (27);
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.equipmentFamily = 1;
                 animationType = 0; 
                 break;
@@ -132,7 +132,7 @@ public partial class Item {
                 this._Charm = new IdleNumber (50);
                 this._Strength = new IdleNumber (50);
                 this._Luck = new IdleNumber (50);
-                rarity = 3;
+                rarity = EPIC;
                 this.equipmentFamily = 1;
                 animationType = 0; 
                 break;
@@ -169,7 +169,7 @@ public partial class Item {
                 this._Strength = new IdleNumber (14);
                 this._Agility = new IdleNumber (20);
                 this._Vitality = new IdleNumber (23);
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.equipmentFamily = 8;
                 isRanged = true;
                 animationType = 1; 
@@ -204,7 +204,7 @@ public partial class Item {
                 this.itemLevel = 10;
                 this._Offense = new IdleNumber (13);
                 this._Agility = new IdleNumber (10);
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.equipmentFamily = 0;
                 animationType = 0; 
                 break;
@@ -244,7 +244,7 @@ public partial class Item {
                 this.itemLevel = 30;
                 this._Offense = new IdleNumber (32);
                 this._Vitality = new IdleNumber (13);
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.equipmentFamily = 2;
                 animationType = 0; 
                 break;
@@ -252,7 +252,7 @@ public partial class Item {
                 this.itemLevel = 60;
                 this._Offense = new IdleNumber (70);
                 this._Strength = new IdleNumber (32);
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.equipmentFamily = 2;
                 animationType = 0; 
                 break;
@@ -293,7 +293,7 @@ public partial class Item {
                 this._Vitality = new IdleNumber (5);
                 animationType = 1;
                 this.equipmentFamily = 4;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.itemLevel = 10;
                 break;
             case "Staff of Divinity":
@@ -301,7 +301,7 @@ public partial class Item {
                 this._Spirit = new IdleNumber (14);
                 animationType = 1;
                 this.equipmentFamily = 4;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.itemLevel = 12;
                 break;
             case "Shaman's Conduit":
@@ -310,7 +310,7 @@ public partial class Item {
                 this._Vitality = new IdleNumber (6);
                 animationType = 1;
                 this.equipmentFamily = 4;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.itemLevel = 16;
                 break;
             case "Candy Cane":
@@ -322,7 +322,7 @@ public partial class Item {
                 this.equipmentFamily = 4;
                 // This staff uses animation 0, unlike the other family 4 items, which use 1.
                 animationType = 0; 
-                rarity = 2;
+                rarity = LEGENDARY;
                 break;
             case "Wooden Wand":
                 this._Offense = new IdleNumber (1);
@@ -354,7 +354,7 @@ public partial class Item {
                 this._Intelligence = new IdleNumber (40);
                 animationType = 3;
                 this.equipmentFamily = 5;
-                rarity = 3;
+                rarity = EPIC;
                 break;
             case "Spear":
                 this._Offense = new IdleNumber (4);
@@ -383,7 +383,7 @@ public partial class Item {
                 this._Intelligence = new IdleNumber (7);
                 this.equipmentFamily = 3;
                 animationType = 0; 
-                rarity = 2;
+                rarity = LEGENDARY;
                 break;
             case "Halberd of the Mountain":
                 this.itemLevel = 18;
@@ -393,7 +393,7 @@ public partial class Item {
                 this._Agility = new IdleNumber (8);
                 this.equipmentFamily = 3;
                 animationType = 0; 
-                rarity = 2;
+                rarity = LEGENDARY;
                 break;
             case "Bardiche":
                 this.itemLevel = 40;
@@ -426,7 +426,7 @@ public partial class Item {
                 this._Strength = new IdleNumber (12);
                 this._Vitality = new IdleNumber (8);
                 this.equipmentFamily = 6;
-                rarity = 2;
+                rarity = LEGENDARY;
                 animationType = 1;
                 break;
             case "Horned Helm":
@@ -461,14 +461,14 @@ public partial class Item {
                 this._Defense = new IdleNumber (19);
                 this._Vitality = new IdleNumber (12);
                 this.equipmentFamily = LIGHT_HELMET;
-                this.rarity = 3;
+                this.rarity = EPIC;
                 break;
             case "Pumpkin Helm":
                 this._Defense = new IdleNumber (24);
                 this._Charm = new IdleNumber (17);
                 itemLevel = 50;
                 this.equipmentFamily = HEAVY_HELMET;
-                rarity = 2;
+                rarity = LEGENDARY;
                 break;
             case "Elven Helm":
                 this._Defense = new IdleNumber (23);
@@ -477,14 +477,14 @@ public partial class Item {
                 this._Intelligence = new IdleNumber (13);
                 itemLevel = 50;
                 this.equipmentFamily = LIGHT_HELMET;
-                rarity = 2;
+                rarity = LEGENDARY;
                 break;
             case "Egg Head":
                 this._Defense = new IdleNumber (30);
                 this._Vitality = new IdleNumber (15);
                 itemLevel = 50;
                 this.equipmentFamily = HEAVY_HELMET;
-                rarity = 2;
+                rarity = LEGENDARY;
                 break;
             case "Knight's Helm":
                 itemLevel = 5;
@@ -503,7 +503,7 @@ public partial class Item {
                 this._Vitality = new IdleNumber (4);
                 this._Charm = new IdleNumber (5);
                 this.equipmentFamily = HEAVY_HELMET;
-                rarity = 2;
+                rarity = LEGENDARY;
                 break;
             case "Helm of the Gladiator":
                 itemLevel = 15;
@@ -511,7 +511,7 @@ public partial class Item {
                 this._Strength = new IdleNumber (6);
                 this._Agility = new IdleNumber (6);
                 this.equipmentFamily = HEAVY_HELMET;
-                rarity = 2;
+                rarity = LEGENDARY;
                 break;
             case "Fur Coat":
                 this._Defense = new IdleNumber (2);
@@ -560,7 +560,7 @@ public partial class Item {
                 this._Vitality = new IdleNumber (23);
                 this._Strength = new IdleNumber (25);
                 this.equipmentFamily = HEAVY_ARMOUR;
-                rarity = 3;
+                rarity = EPIC;
                 break;
             case "Golden Breastplate":
                 this.itemLevel = 25;
@@ -571,7 +571,7 @@ public partial class Item {
                 this.itemLevel = 20;
                 this._Defense = new IdleNumber (11);
                 this.equipmentFamily = LIGHT_ARMOUR;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this._Charm = new IdleNumber (12);
                 this._Intelligence = new IdleNumber (9);
                 this._Luck = new IdleNumber (7);
@@ -580,7 +580,7 @@ public partial class Item {
                 this.itemLevel = 21;
                 this._Defense = new IdleNumber (20);
                 this.equipmentFamily = HEAVY_ARMOUR;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this._Vitality = new IdleNumber (12);
                 this._Spirit = new IdleNumber (6);
                 break;
@@ -588,7 +588,7 @@ public partial class Item {
                 this.itemLevel = 26;
                 this._Defense = new IdleNumber (17);
                 this.equipmentFamily = LIGHT_ARMOUR;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this._Spirit = new IdleNumber (16);
                 this._Intelligence = new IdleNumber (10);
                 break;
@@ -596,14 +596,14 @@ public partial class Item {
                 this.itemLevel = 35;
                 this._Defense = new IdleNumber (27);
                 this.equipmentFamily = HEAVY_ARMOUR;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this._Spirit = new IdleNumber (15);
                 break;
             case "Komi's Armor":
                 this.itemLevel = 50;
                 this._Defense = new IdleNumber (34);
                 this.equipmentFamily = LIGHT_ARMOUR;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this._Strength = new IdleNumber (27);
                 this._Agility = new IdleNumber (25);
                 break;
@@ -611,7 +611,7 @@ public partial class Item {
                 this.itemLevel = 50;
                 this._Defense = new IdleNumber (34);
                 this.equipmentFamily = LIGHT_ARMOUR;
-                rarity = 3;
+                rarity = EPIC;
                 this._Vitality = new IdleNumber (20);
                 this._Spirit = new IdleNumber (25);
                 break;
@@ -619,14 +619,14 @@ public partial class Item {
                 this.itemLevel = 50;
                 this._Defense = new IdleNumber (33);
                 this.equipmentFamily = LIGHT_ARMOUR;
-                rarity = 3;
+                rarity = EPIC;
                 this._Agility = new IdleNumber (33);
                 break;
             case "Pumpkin Armor":
                 this.itemLevel = 50;
                 this._Defense = new IdleNumber (35);
                 this.equipmentFamily = HEAVY_ARMOUR;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this._Strength = new IdleNumber (25);
                 this._Vitality = new IdleNumber (25);
                 break;
@@ -634,14 +634,14 @@ public partial class Item {
                 this.itemLevel = 50;
                 this._Defense = new IdleNumber (40);
                 this.equipmentFamily = HEAVY_ARMOUR;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this._Vitality = new IdleNumber (35);
                 break;
             case "Sentinel's Suit":
                 this.itemLevel = 60;
                 this._Defense = new IdleNumber (50);
                 this.equipmentFamily = HEAVY_ARMOUR;
-                rarity = 3;
+                rarity = EPIC;
                 this._Strength = new IdleNumber (35);
                 this._Spirit = new IdleNumber (30);
                 break;
@@ -652,7 +652,7 @@ public partial class Item {
                 this._Vitality = new IdleNumber (18);
                 itemLevel = 50;
                 this.equipmentFamily = LIGHT_ARMOUR;
-                rarity = 2;
+                rarity = LEGENDARY;
                 break;
             case "Round Shield":
                 this._Defense = new IdleNumber (2);
@@ -668,7 +668,7 @@ public partial class Item {
                 this.itemLevel = 35;
                 this._Defense = new IdleNumber (20);
                 this._Charm = new IdleNumber (15);
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.equipmentFamily = HEAVY_SHIELD;
                 break;
             case "Sir Duck's Shield":
@@ -676,14 +676,14 @@ public partial class Item {
                 this._Defense = new IdleNumber (29);
                 this._Vitality = new IdleNumber (22);
                 this.equipmentFamily = HEAVY_SHIELD;
-                rarity = 2;
+                rarity = LEGENDARY;
                 break;
             case "Yolken Shield":
                 this.itemLevel = 44;
                 this._Defense = new IdleNumber (30);
                 this._Vitality = new IdleNumber (25);
                 this.equipmentFamily = HEAVY_SHIELD;
-                rarity = 2;
+                rarity = LEGENDARY;
                 break;
             case "Buckler":
                 this._Defense = new IdleNumber (1);
@@ -708,14 +708,14 @@ public partial class Item {
                 this.itemLevel = 20;
                 this._Defense = new IdleNumber (15);
                 this.equipmentFamily = HEAVY_SHIELD;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this._Vitality = new IdleNumber (9);
                 break;
             case "Victor's Target":
                 this.itemLevel = 20;
                 this._Defense = new IdleNumber (12);
                 this.equipmentFamily = LIGHT_SHIELD;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this._Agility = new IdleNumber (7);
                 this._Vitality = new IdleNumber (5);
                 break;
@@ -741,14 +741,14 @@ public partial class Item {
                 this._Defense = new IdleNumber (15);
                 this._Luck = new IdleNumber (20);
                 this.equipmentFamily = HEAVY_BOOTS;
-                rarity = 3;
+                rarity = EPIC;
                 break;
             case "Pumpkin Boots":
                 this.itemLevel = 35;
                 this._Defense = new IdleNumber (20);
                 this._Agility = new IdleNumber (20);
                 this.equipmentFamily = HEAVY_BOOTS;
-                rarity = 2;
+                rarity = LEGENDARY;
                 break;
             case "Elven Greaves":
                 this._Defense = new IdleNumber (15);
@@ -756,14 +756,14 @@ public partial class Item {
                 this._Spirit = new IdleNumber (15);
                 itemLevel = 50;
                 this.equipmentFamily = LIGHT_BOOTS;
-                rarity = 2;
+                rarity = LEGENDARY;
                 break;
             case "Shell Sandals":
                 this._Defense = new IdleNumber (22);
                 this._Vitality = new IdleNumber (20);
                 itemLevel = 50;
                 this.equipmentFamily = HEAVY_BOOTS;
-                rarity = 2;
+                rarity = LEGENDARY;
                 break;
             case "Sandals":
                 this._Defense = new IdleNumber (1);
@@ -775,7 +775,7 @@ public partial class Item {
                 this._Defense = new IdleNumber (6);
                 this._Agility = new IdleNumber (8);
                 this.equipmentFamily = LIGHT_BOOTS;
-                rarity = 2;
+                rarity = LEGENDARY;
                 break;
             case "Goblin Boots":
                 this.itemLevel = 55;
@@ -783,7 +783,7 @@ public partial class Item {
                 this._Agility = new IdleNumber (25);
                 this._Luck = new IdleNumber (25);
                 this.equipmentFamily = LIGHT_BOOTS;
-                rarity = 3;
+                rarity = EPIC;
                 break;
             case "Light Gauntlets":
                 this._Defense = new IdleNumber (2);
@@ -850,26 +850,26 @@ public partial class Item {
                 this._Spirit = new IdleNumber (7);
                 this._Vitality = new IdleNumber (5);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.itemLevel = 7;
                 break;
             case "Charon's Coin":
                 this._Spirit = new IdleNumber (4);
                 this._Luck = new IdleNumber (10);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.itemLevel = 12;
                 break;
             case "Slime Coin":
                 this.equipmentFamily = ACCESSORY;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.itemLevel = 25;
                 break;
             case "Charon's Green Coin":
                 this._Spirit = new IdleNumber (12);
                 this._Luck = new IdleNumber (25);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 2;
+                rarity = LEGENDARY;
                 // Rarity is also set to 3 below because the item is imbued, which overrides the 2
                 // assigned here.
                 Imbued = true;
@@ -878,20 +878,20 @@ public partial class Item {
             case "Ring of Moments":
                 this._Spirit = new IdleNumber (15);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.itemLevel = 30;
                 break;
             case "Ring of the Sloth King":
                 this._Vitality = new IdleNumber (22);
                 this._Luck = new IdleNumber (26);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 3;
+                rarity = EPIC;
                 this.type = ACCESSORY;
                 this.itemLevel = 50;
                 break;
             case "Mana Master's Ring":
                 this.equipmentFamily = ACCESSORY;
-                rarity = 3;
+                rarity = EPIC;
                 this.type = ACCESSORY;
                 Imbued = true;
                 // This is the highest item level in the table, shared only with the Dragonlord
@@ -902,7 +902,7 @@ public partial class Item {
                 this._Agility = new IdleNumber (28);
                 this._Charm = new IdleNumber (28);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 2;
+                rarity = LEGENDARY;
                 this.type = ACCESSORY;
                 this.itemLevel = 100;
                 break;
@@ -910,7 +910,7 @@ public partial class Item {
                 Imbued = true;
                 this._Spirit = new IdleNumber (23);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 3;
+                rarity = EPIC;
                 this.type = ACCESSORY;
                 this.itemLevel = 50;
                 break;
@@ -918,7 +918,7 @@ public partial class Item {
                 Imbued = true;
                 this._Luck = new IdleNumber (34);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 3;
+                rarity = EPIC;
                 this.itemLevel = 100;
                 break;
             case "Butterfly Wings":
@@ -926,70 +926,70 @@ public partial class Item {
                 this._Luck = new IdleNumber (100);
                 this._Agility = new IdleNumber (60);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 3;
+                rarity = EPIC;
                 this.itemLevel = 100;
                 break;
             case "Crucifix":
                 Imbued = true;
                 this._Spirit = new IdleNumber (110);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 3;
+                rarity = EPIC;
                 this.itemLevel = 100;
                 break;
             case "Hydra's Amulet":
                 this._Agility = new IdleNumber (80);
                 this._Strength = new IdleNumber (80);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 3;
+                rarity = EPIC;
                 this.itemLevel = 100;
                 break;
             case "Red Dragon's Amulet":
                 this._Agility = new IdleNumber (100);
                 this._Strength = new IdleNumber (60);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 3;
+                rarity = EPIC;
                 this.itemLevel = 100;
                 break;
             case "Green Dragon's Amulet":
                 this._Strength = new IdleNumber (100);
                 this._Vitality = new IdleNumber (60);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 3;
+                rarity = EPIC;
                 this.itemLevel = 100;
                 break;
             case "Light Dragon's Amulet":
                 this._Spirit = new IdleNumber (100);
                 this._Strength = new IdleNumber (60);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 3;
+                rarity = EPIC;
                 this.itemLevel = 100;
                 break;
             case "Dark Dragon's Amulet":
                 this._Charm = new IdleNumber (100);
                 this._Spirit = new IdleNumber (60);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 3;
+                rarity = EPIC;
                 this.itemLevel = 100;
                 break;
             case "Metal Dragon's Amulet":
                 this._Vitality = new IdleNumber (100);
                 this._Strength = new IdleNumber (60);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 3;
+                rarity = EPIC;
                 this.itemLevel = 100;
                 break;
             case "Barbed Drake's Amulet":
                 this._Strength = new IdleNumber (100);
                 this._Vitality = new IdleNumber (60);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 3;
+                rarity = EPIC;
                 this.itemLevel = 100;
                 break;
             case "Ethereal Dragon's Amulet":
                 this._Spirit = new IdleNumber (100);
                 this._Intelligence = new IdleNumber (60);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 3;
+                rarity = EPIC;
                 this.itemLevel = 100;
                 break;
             case "Dragonlord's Amulet":
@@ -1004,7 +1004,7 @@ public partial class Item {
                 this._Strength = new IdleNumber (75);
                 this._Charm = new IdleNumber (75);
                 this.equipmentFamily = ACCESSORY;
-                rarity = 3;
+                rarity = EPIC;
                 this.itemLevel = 150;
                 break;
         }
@@ -1012,7 +1012,7 @@ public partial class Item {
         // case set a lower rarity. The flag may also have been set before this call, in which case
         // the item becomes rarity 3 whatever its name.
         if (Imbued) {
-            rarity = 3;
+            rarity = EPIC;
         }
         // Each stat is multiplied by tier raised to 3.7. For tier 2 that factor is about 12.996,
         // so a base Offense of 5 becomes about 64.98. For tier 3 it is about 58.0, so the same 5

@@ -299,7 +299,7 @@ public bool NoDodge(){
         if (hero.HasPassive("Consuming") && type != ACCESSORY && type != SKILL_GEM) return false;
         if (_name == "Slime Coin" && hero.classNum != 610) return false;
         if (hero.OneTimeHire) return false;
-        if (AlternateTimeline.HasTimeline(8) && type == 1) return false;
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_KUNG_FU) && type == 1) return false;
         // Skill gems are accepted here, before the class 106 rule below, so that class can still
         // take skill gems as well as Butterfly Wings.
         if (type == Item.SKILL_GEM && hero.classNum != 1000) return true;

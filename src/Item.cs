@@ -23,7 +23,7 @@ public partial class Item {
 	public string AttachedSkillGem = string.Empty;
 	public double quality = 1;
 
-	public int rarity = 0;
+	public int rarity = COMMON;
 
 	public int equipmentFamily = 0;
 	

@@ -65,7 +65,7 @@ public class ItemListScript : MonoBehaviour {
         }
         // Stacking happens for location 11, or for location 5 when the first item is type 600, a
         // tablet, a gemstone or a skill gem. The first item alone decides this for the whole list.
-        if (inventory.Count>0 && (Location == 5 && (inventory[0].type == 600 || inventory[0].type == Item.TABLET || inventory[0].type == Item.GEMSTONE || inventory[0].type == Item.SKILL_GEM) || Location == 11))
+        if (inventory.Count>0 && (Location == 5 && (inventory[0].type == Item.CONSUMABLE || inventory[0].type == Item.TABLET || inventory[0].type == Item.GEMSTONE || inventory[0].type == Item.SKILL_GEM) || Location == 11))
         {
             //Items merged to list
 		    //Names list
@@ -77,7 +77,7 @@ public class ItemListScript : MonoBehaviour {
                     if(MergedItemList[j].Name() == inventory[i].Name()) {
                         // Items only stack by displayed name for type 600, tablets and gemstones.
                         // Skill gems with equal names still get separate rows.
-                        if(inventory[i].type == 600 || inventory[i].type == Item.TABLET || inventory[i].type == Item.GEMSTONE) {
+                        if(inventory[i].type == Item.CONSUMABLE || inventory[i].type == Item.TABLET || inventory[i].type == Item.GEMSTONE) {
                             MergedItemCtrList[j]++;
                             flag = true;
                             break;

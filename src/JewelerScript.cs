@@ -126,7 +126,7 @@ public class JewelerScript : MonoBehaviour {public static int interval = 1;
 		foreach(Item item in InventoryScript.inventory){
 			// Inventory items are also skipped when the chosen interval would push them past the
 			// cap.
-			if(item.type == 500 && item.bonusLevel+1 <= MaxUpgradeLevel()){
+			if(item.type == Item.ACCESSORY && item.bonusLevel+1 <= MaxUpgradeLevel()){
 				if(!(interval == 0 && item.bonusLevel == MaxUpgradeLevel())){
 					if(item.bonusLevel+interval <= MaxUpgradeLevel()){
 						hasItems = true;
@@ -152,7 +152,7 @@ public class JewelerScript : MonoBehaviour {public static int interval = 1;
 		// when the interval would overshoot the cap.
 		foreach(HeroData hd in PrimaryData.AllHeroesList()){
 			foreach(Item item in hd.AllEquipment()){
-				if(item.type == 500 && item.bonusLevel+1 <= MaxUpgradeLevel() && item.bonusLevel+interval <= MaxUpgradeLevel()){
+				if(item.type == Item.ACCESSORY && item.bonusLevel+1 <= MaxUpgradeLevel() && item.bonusLevel+interval <= MaxUpgradeLevel()){
 					hasItems = true;
 					it ++;
 					GameObject obj = Instantiate(ItemListScript.ListItemObject()) as GameObject;

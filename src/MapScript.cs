@@ -234,7 +234,7 @@ public class MapScript : MonoBehaviour {
 
 		// Under timeline 2001, every hero in the list must be a dragon. The first non-dragon found
 		// blocks travel for the whole party.
-		if (AlternateTimeline.HasTimeline(2001)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_DRAGONS)) {
 			foreach (var heroData in PrimaryData.HeroList()) {
 				if (!heroData.isDragon()) {
 					TextScript.ShowTempLabel("Only dragons may adventure, here...", 1.25f);
@@ -248,8 +248,8 @@ public class MapScript : MonoBehaviour {
 		// The Castle needs all six region bosses beaten (1, 4, 7, 10, 13, 18). Start uses the same
 		// six checks to turn the castle button yellow, so the two lists must stay in sync.
 		case "Castle":
-			if (!Level.BossBeaten(1) || !Level.BossBeaten(10) || !Level.BossBeaten(4) || !Level.BossBeaten(7) ||
-			    !Level.BossBeaten(13) || !Level.BossBeaten(18)) {
+			if (!Level.BossBeaten(Level.FOREST2) || !Level.BossBeaten(Level.MUSHROOM) || !Level.BossBeaten(Level.GRAVEYARD) || !Level.BossBeaten(Level.FACTORY) ||
+			    !Level.BossBeaten(Level.VOLCANO) || !Level.BossBeaten(Level.LAKE)) {
 				TextScript.ShowTempLabel("The gates are magically sealed!", 2f);
 				return;
 			}
@@ -514,7 +514,7 @@ public class MapScript : MonoBehaviour {
 
 		// Beating boss 1 (forest) unlocks the Factory and Mushroom buttons and their map art.
 		// Beating boss 4 (graveyard) unlocks Lake and Volcano.
-		if (Level.BossBeaten(1)) {
+		if (Level.BossBeaten(Level.FOREST2)) {
 			this.transform.Find("ForestButton").transform.Find("Text (1)").transform.GetComponent<Text>().text =
 				"HIGHEST: " + PrimaryData.highestForestLevel;
 			this.transform.Find("ForestButton").transform.Find("Text (1)").transform.GetComponent<Text>().color =
@@ -541,7 +541,7 @@ public class MapScript : MonoBehaviour {
 			this.transform.Find("GraveyardButton/TimeBoss").transform.gameObject.SetActive(true);
 		}
 
-		if (Level.BossBeaten(4)) {
+		if (Level.BossBeaten(Level.GRAVEYARD)) {
 			this.transform.Find("GraveyardButton").transform.Find("Text (1)").transform.GetComponent<Text>().text =
 				"HIGHEST: " + PrimaryData.highestGraveyardLevel;
 			this.transform.Find("GraveyardButton").transform.Find("Text (1)").transform.GetComponent<Text>().color =
@@ -564,7 +564,7 @@ public class MapScript : MonoBehaviour {
 			this.transform.Find("FactoryButton/TimeBoss").transform.gameObject.SetActive(true);
 		}
 
-		if (Level.BossBeaten(7)) {
+		if (Level.BossBeaten(Level.FACTORY)) {
 			this.transform.Find("FactoryButton").transform.Find("Text (1)").transform.GetComponent<Text>().text =
 				"HIGHEST: " + PrimaryData.highestFactoryLevel;
 			this.transform.Find("FactoryButton").transform.Find("Text (1)").transform.GetComponent<Text>().color =
@@ -583,7 +583,7 @@ public class MapScript : MonoBehaviour {
 			this.transform.Find("MushroomButton/TimeBoss").transform.gameObject.SetActive(true);
 		}
 
-		if (Level.BossBeaten(10)) {
+		if (Level.BossBeaten(Level.MUSHROOM)) {
 			this.transform.Find("MushroomButton").transform.Find("Text (1)").transform.GetComponent<Text>().text =
 				"HIGHEST: " + PrimaryData.highestMushroomLevel;
 			this.transform.Find("MushroomButton").transform.Find("Text (1)").transform.GetComponent<Text>().color =
@@ -607,8 +607,8 @@ public class MapScript : MonoBehaviour {
 			this.transform.Find("CastleButton/Text (1)").GetComponent<Text>().color = Color.green;
 			this.transform.Find("CastleButton").GetComponent<Image>().color = Color.green;
 		}
-		else if (Level.BossBeaten(1) && Level.BossBeaten(10) && Level.BossBeaten(4) && Level.BossBeaten(7) &&
-		         Level.BossBeaten(13) && Level.BossBeaten(18)) {
+		else if (Level.BossBeaten(Level.FOREST2) && Level.BossBeaten(Level.MUSHROOM) && Level.BossBeaten(Level.GRAVEYARD) && Level.BossBeaten(Level.FACTORY) &&
+		         Level.BossBeaten(Level.VOLCANO) && Level.BossBeaten(Level.LAKE)) {
 			this.transform.Find("CastleButton").GetComponent<Image>().color = Color.yellow;
 			// This activates the castle button's own GameObject, which the Animator lookup
 			// returns.
@@ -623,27 +623,27 @@ public class MapScript : MonoBehaviour {
 		// Each hex on the castle button lights in its region's colour once that region's boss is
 		// beaten. The hex order differs from the boss numbers: Hex5 is boss 18 and Hex6 is boss
 		// 13.
-		if (Level.BossBeaten(1)) {
+		if (Level.BossBeaten(Level.FOREST2)) {
 			this.transform.Find("CastleButton/Hex1").GetComponent<Image>().color = new Color(0f, 0.8f, 0f);
 		}
 
-		if (Level.BossBeaten(4)) {
+		if (Level.BossBeaten(Level.GRAVEYARD)) {
 			this.transform.Find("CastleButton/Hex2").GetComponent<Image>().color = new Color(0.8f, 0.8f, 0.8f);
 		}
 
-		if (Level.BossBeaten(7)) {
+		if (Level.BossBeaten(Level.FACTORY)) {
 			this.transform.Find("CastleButton/Hex3").GetComponent<Image>().color = new Color(0.66f, 0f, 1f);
 		}
 
-		if (Level.BossBeaten(10)) {
+		if (Level.BossBeaten(Level.MUSHROOM)) {
 			this.transform.Find("CastleButton/Hex4").GetComponent<Image>().color = new Color(0.9f, 0.8f, 0.9f);
 		}
 
-		if (Level.BossBeaten(18)) {
+		if (Level.BossBeaten(Level.LAKE)) {
 			this.transform.Find("CastleButton/Hex5").GetComponent<Image>().color = new Color(0f, 0.8f, 0.8f);
 		}
 
-		if (Level.BossBeaten(13)) {
+		if (Level.BossBeaten(Level.VOLCANO)) {
 			this.transform.Find("CastleButton/Hex6").GetComponent<Image>().color = new Color(1f, 0.1f, 0.1f);
 		}
 
@@ -655,7 +655,7 @@ public class MapScript : MonoBehaviour {
 			this.transform.Find("VolcanoButton/TimeBoss").transform.gameObject.SetActive(true);
 		}
 
-		if (Level.BossBeaten(13)) {
+		if (Level.BossBeaten(Level.VOLCANO)) {
 			this.transform.Find("VolcanoButton").transform.Find("Text (1)").transform.GetComponent<Text>().text =
 				"HIGHEST: " + PrimaryData.highestVolcanoLevel;
 			this.transform.Find("VolcanoButton").transform.Find("Text (1)").transform.GetComponent<Text>().color =
@@ -674,7 +674,7 @@ public class MapScript : MonoBehaviour {
 			this.transform.Find("LakeButton/TimeBoss").transform.gameObject.SetActive(true);
 		}
 
-		if (Level.BossBeaten(18)) {
+		if (Level.BossBeaten(Level.LAKE)) {
 			this.transform.Find("LakeButton").transform.Find("Text (1)").transform.GetComponent<Text>().text =
 				"HIGHEST: " + PrimaryData.highestLakeLevel;
 			this.transform.Find("LakeButton").transform.Find("Text (1)").transform.GetComponent<Text>().color =
@@ -711,7 +711,7 @@ public class MapScript : MonoBehaviour {
 
 		// Timeline 2001 reskins five region buttons with the volcano symbol at a fixed 129×103
 		// size. This matches the dragons-only rule in ClickArea.
-		if (AlternateTimeline.HasTimeline(2001)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_DRAGONS)) {
 			var sprite = Resources.Load<Sprite>("MapItems/VolcanoSymbol");
 			this.transform.Find("ForestButton").GetComponent<Image>().sprite = sprite;
 			this.transform.Find("ForestButton").GetComponent<RectTransform>().sizeDelta = new Vector2(129f, 103f);

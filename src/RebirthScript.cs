@@ -127,7 +127,7 @@ public class RebirthScript : MonoBehaviour {
 				storedItems.Add(item4);
 				InventoryScript.inventory[i].AttachedSkillGem = string.Empty;
 			}
-			if (InventoryScript.inventory[i].gemstone != null && InventoryScript.inventory[i].type != 1001) {
+			if (InventoryScript.inventory[i].gemstone != null && InventoryScript.inventory[i].type != Item.GEMSTONE) {
 				Item item5 = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, InventoryScript.inventory[i].gemstone.Family, InventoryScript.inventory[i].gemstone.Quality);
 				storedItems.Add(item5);
 				InventoryScript.inventory[i].gemstone = null;
@@ -139,7 +139,7 @@ public class RebirthScript : MonoBehaviour {
 				storedItems.Add(item4);
 				StorageScript.inventory[i].AttachedSkillGem = string.Empty;
 			}
-			if (StorageScript.inventory[i].gemstone != null && StorageScript.inventory[i].type != 1001) {
+			if (StorageScript.inventory[i].gemstone != null && StorageScript.inventory[i].type != Item.GEMSTONE) {
 				Item item5 = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, StorageScript.inventory[i].gemstone.Family, StorageScript.inventory[i].gemstone.Quality);
 				storedItems.Add(item5);
 				StorageScript.inventory[i].gemstone = null;
@@ -286,34 +286,34 @@ public class RebirthScript : MonoBehaviour {
 				if (heroDatum1 == null) {
 					continue;
 				}
-				if (HeroData.ClassType(heroDatum1.classNum) == 1) {
+				if (HeroData.ClassType(heroDatum1.classNum) == HeroData.HUMAN) {
 					// Raises the bed level when a kept hero would go over capacity. It is only
 					// raised once, so capacity is assumed to grow by at least one per level.
 					if ((RecruitmentBuildingScript.TavernHeroes.Count + 1) > RecruitmentBuildingScript.MaxBeds(1)) {
 						RecruitmentBuildingScript.TavernBedQuantityLevel++;
 					}
 					RecruitmentBuildingScript.TavernHeroes.Add(heroDatum1);
-				} else if (HeroData.ClassType(heroDatum1.classNum) == 2) {
+				} else if (HeroData.ClassType(heroDatum1.classNum) == HeroData.NATURE) {
 					if ((RecruitmentBuildingScript.ForestHeroes.Count + 1) > RecruitmentBuildingScript.MaxBeds(2)) {
 						RecruitmentBuildingScript.ForestBedQuantityLevel++;
 					}
 					RecruitmentBuildingScript.ForestHeroes.Add(heroDatum1);
-				} else if (HeroData.ClassType(heroDatum1.classNum) == 3) {
+				} else if (HeroData.ClassType(heroDatum1.classNum) == HeroData.UNDEAD) {
 					if ((RecruitmentBuildingScript.GraveyardHeroes.Count + 1) > RecruitmentBuildingScript.MaxBeds(3)) {
 						RecruitmentBuildingScript.GraveyardBedQuantityLevel++;
 					}
 					RecruitmentBuildingScript.GraveyardHeroes.Add(heroDatum1);
-				} else if (HeroData.ClassType(heroDatum1.classNum) == 4) {
+				} else if (HeroData.ClassType(heroDatum1.classNum) == HeroData.MACHINE) {
 					if ((RecruitmentBuildingScript.FactoryHeroes.Count + 1) > RecruitmentBuildingScript.MaxBeds(4)) {
 						RecruitmentBuildingScript.FactoryBedQuantityLevel++;
 					}
 					RecruitmentBuildingScript.FactoryHeroes.Add(heroDatum1);
-				} else if (HeroData.ClassType(heroDatum1.classNum) == 5) {
+				} else if (HeroData.ClassType(heroDatum1.classNum) == HeroData.DRAGON) {
 					if ((RecruitmentBuildingScript.NestHeroes.Count + 1) > RecruitmentBuildingScript.MaxBeds(5)) {
 						RecruitmentBuildingScript.NestBedQuantityLevel++;
 					}
 					RecruitmentBuildingScript.NestHeroes.Add(heroDatum1);
-				} else if (HeroData.ClassType(heroDatum1.classNum) == 6) {
+				} else if (HeroData.ClassType(heroDatum1.classNum) == HeroData.MAGIC) {
 					if ((RecruitmentBuildingScript.MagicHeroes.Count + 1) > RecruitmentBuildingScript.MaxBeds(6)) {
 						RecruitmentBuildingScript.MagicBedQuantityLevel++;
 					}

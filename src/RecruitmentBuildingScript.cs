@@ -321,7 +321,7 @@ public class RecruitmentBuildingScript : MonoBehaviour
 	public static bool AddToParty(HeroData h)
 	{
 		HeroData[] party = { PrimaryData.hero1, PrimaryData.hero2, PrimaryData.hero3, PrimaryData.hero4 };
-		int slots = AlternateTimeline.HasTimeline(12) ? 1 : 4;
+		int slots = AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE) ? 1 : 4;
 		for (int i = 0; i < slots; i++)
 		{
 			if (party[i] == null)

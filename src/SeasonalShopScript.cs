@@ -25,7 +25,7 @@ public class SeasonalShopScript : MonoBehaviour
         {
             case 1:
                 // Under timeline 1002 this item costs 1000; the other events charge 500 for it.
-                if (AlternateTimeline.HasTimeline(1002))
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                 {
                     if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(1000))
                     {
@@ -35,12 +35,12 @@ public class SeasonalShopScript : MonoBehaviour
                 }
                 else if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(500))
                 {
-                    if (AlternateTimeline.HasTimeline(1000))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
                     {
                         TextScript.ShowTempLabel("Not enough pumpkins!", 1f);
                         return;
                     }
-                    if (AlternateTimeline.HasTimeline(1001))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
                     {
                         TextScript.ShowTempLabel("Not enough presents!", 1f);
                         return;
@@ -50,7 +50,7 @@ public class SeasonalShopScript : MonoBehaviour
                 }
                 // The charge happens before the event item is chosen, so if no event timeline
                 // matches, the currency is spent and no item is given.
-                if (AlternateTimeline.HasTimeline(1002))
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                 {
                     PrimaryData.seasonalCurrency.SubtractNumber(1000);
                 }
@@ -58,7 +58,7 @@ public class SeasonalShopScript : MonoBehaviour
                 {
                     PrimaryData.seasonalCurrency.SubtractNumber(500);
                 }
-                if (AlternateTimeline.HasTimeline(1000))
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
                 {
                     // The last constructor argument is a roll in the range 1.0 to 2.0, so two
                     // copies of the same item can differ.
@@ -70,7 +70,7 @@ public class SeasonalShopScript : MonoBehaviour
                     CollectionData.AddCollectionObject(5, "Pumpkin Helm");
                     break;
                 }
-                if (AlternateTimeline.HasTimeline(1001))
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
                 {
                     Item item2 = new Item("Elven Greaves", string.Empty, string.Empty, Color.white, 9, 0, PrimaryData.Rand.NextDouble() + 1.0)
                     {
@@ -80,7 +80,7 @@ public class SeasonalShopScript : MonoBehaviour
                     CollectionData.AddCollectionObject(5, "Elven Greaves");
                     break;
                 }
-                if (AlternateTimeline.HasTimeline(1002))
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                 {
                     Item item3 = new Item("Shell Sandals", string.Empty, string.Empty, Color.white, 9, 0, PrimaryData.Rand.NextDouble() + 1.0)
                     {
@@ -94,19 +94,19 @@ public class SeasonalShopScript : MonoBehaviour
             // The check uses the same amount as the charge: 2500 under timeline 1002, 1000
             // otherwise.
             case 4:
-                if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(AlternateTimeline.HasTimeline(1002) ? 2500 : 1000))
+                if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER) ? 2500 : 1000))
                 {
-                    if (AlternateTimeline.HasTimeline(1000))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
                     {
                         TextScript.ShowTempLabel("Not enough pumpkins!", 1f);
                         return;
                     }
-                    if (AlternateTimeline.HasTimeline(1001))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
                     {
                         TextScript.ShowTempLabel("Not enough presents!", 1f);
                         return;
                     }
-                    if (AlternateTimeline.HasTimeline(1002))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                     {
                         TextScript.ShowTempLabel("Not enough rabbit eggs!", 1f);
                         return;
@@ -117,7 +117,7 @@ public class SeasonalShopScript : MonoBehaviour
                 {
                     // Same ordering as button 1: the charge comes first, then the item is picked
                     // by event.
-                    if (AlternateTimeline.HasTimeline(1002))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                     {
                         PrimaryData.seasonalCurrency.SubtractNumber(2500.0);
                     }
@@ -125,7 +125,7 @@ public class SeasonalShopScript : MonoBehaviour
                     {
                         PrimaryData.seasonalCurrency.SubtractNumber(1000);
                     }
-                    if (AlternateTimeline.HasTimeline(1000))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
                     {
                         Item item4 = new Item("Pumpkin Shield", string.Empty, string.Empty, Color.white, 4, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
@@ -135,7 +135,7 @@ public class SeasonalShopScript : MonoBehaviour
                         CollectionData.AddCollectionObject(5, "Pumpkin Shield");
                         break;
                     }
-                    if (AlternateTimeline.HasTimeline(1001))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
                     {
                         Item item5 = new Item("Elven Helm", string.Empty, string.Empty, Color.white, 3, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
@@ -145,7 +145,7 @@ public class SeasonalShopScript : MonoBehaviour
                         CollectionData.AddCollectionObject(5, "Elven Helm");
                         break;
                     }
-                    if (AlternateTimeline.HasTimeline(1002))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                     {
                         Item item6 = new Item("Yolken Shield", string.Empty, string.Empty, Color.white, 4, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
@@ -161,19 +161,19 @@ public class SeasonalShopScript : MonoBehaviour
                 }
             case 2:
                 // The check uses 15000 under timeline 1002 and 5000 otherwise, matching the charge.
-                if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(AlternateTimeline.HasTimeline(1002) ? 15000 : 5000))
+                if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER) ? 15000 : 5000))
                 {
-                    if (AlternateTimeline.HasTimeline(1000))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
                     {
                         TextScript.ShowTempLabel("Not enough pumpkins!", 1f);
                         return;
                     }
-                    if (AlternateTimeline.HasTimeline(1001))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
                     {
                         TextScript.ShowTempLabel("Not enough presents!", 1f);
                         return;
                     }
-                    if (AlternateTimeline.HasTimeline(1002))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                     {
                         TextScript.ShowTempLabel("Not enough rabbit eggs!", 1f);
                         return;
@@ -182,7 +182,7 @@ public class SeasonalShopScript : MonoBehaviour
                 }
                 else
                 {
-                    if (AlternateTimeline.HasTimeline(1002))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                     {
                         PrimaryData.seasonalCurrency.SubtractNumber(15000.0);
                     }
@@ -190,7 +190,7 @@ public class SeasonalShopScript : MonoBehaviour
                     {
                         PrimaryData.seasonalCurrency.SubtractNumber(5000);
                     }
-                    if (AlternateTimeline.HasTimeline(1000))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
                     {
                         Item item7 = new Item("Pumpkin Boots", string.Empty, string.Empty, Color.white, 9, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
@@ -199,7 +199,7 @@ public class SeasonalShopScript : MonoBehaviour
                         InventoryScript.AddItem(item7, false);
                         CollectionData.AddCollectionObject(5, "Pumpkin Boots");
                     }
-                    else if (AlternateTimeline.HasTimeline(1001))
+                    else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
                     {
                         Item item8 = new Item("Elven Chestplate", string.Empty, string.Empty, Color.white, 2, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
@@ -208,7 +208,7 @@ public class SeasonalShopScript : MonoBehaviour
                         InventoryScript.AddItem(item8, false);
                         CollectionData.AddCollectionObject(5, "Elven Chestplate");
                     }
-                    else if (AlternateTimeline.HasTimeline(1002))
+                    else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                     {
                         Item item9 = new Item("Egg Head", string.Empty, string.Empty, Color.white, 3, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
@@ -221,19 +221,19 @@ public class SeasonalShopScript : MonoBehaviour
                 }
             case 5:
                 // The check uses 30000 under timeline 1002 and 10000 otherwise, matching the charge.
-                if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(AlternateTimeline.HasTimeline(1002) ? 30000 : 10000))
+                if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER) ? 30000 : 10000))
                 {
-                    if (AlternateTimeline.HasTimeline(1000))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
                     {
                         TextScript.ShowTempLabel("Not enough pumpkins!", 1f);
                         return;
                     }
-                    if (AlternateTimeline.HasTimeline(1001))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
                     {
                         TextScript.ShowTempLabel("Not enough presents!", 1f);
                         return;
                     }
-                    if (AlternateTimeline.HasTimeline(1002))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                     {
                         TextScript.ShowTempLabel("Not enough rabbit eggs!", 1f);
                         return;
@@ -242,7 +242,7 @@ public class SeasonalShopScript : MonoBehaviour
                 }
                 else
                 {
-                    if (AlternateTimeline.HasTimeline(1002))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                     {
                         PrimaryData.seasonalCurrency.SubtractNumber(30000.0);
                     }
@@ -250,7 +250,7 @@ public class SeasonalShopScript : MonoBehaviour
                     {
                         PrimaryData.seasonalCurrency.SubtractNumber(10000);
                     }
-                    if (AlternateTimeline.HasTimeline(1000))
+                    if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
                     {
                         Item item11 = new Item("Pumpkin Armor", string.Empty, string.Empty, Color.white, 2, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
@@ -259,7 +259,7 @@ public class SeasonalShopScript : MonoBehaviour
                         InventoryScript.AddItem(item11, false);
                         CollectionData.AddCollectionObject(5, "Pumpkin Armor");
                     }
-                    else if (AlternateTimeline.HasTimeline(1001))
+                    else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
                     {
                         Item item12 = new Item("Candy Cane", string.Empty, string.Empty, Color.white, 1, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
@@ -268,7 +268,7 @@ public class SeasonalShopScript : MonoBehaviour
                         InventoryScript.AddItem(item12, false);
                         CollectionData.AddCollectionObject(5, "Candy Cane");
                     }
-                    else if (AlternateTimeline.HasTimeline(1002))
+                    else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                     {
                         Item item13 = new Item("Egg Armor", string.Empty, string.Empty, Color.white, 2, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
@@ -282,7 +282,7 @@ public class SeasonalShopScript : MonoBehaviour
             case 3:
                 // Only under timeline 1002 does button 3 sell the pet egg; the other events use it
                 // to buy a hero.
-                if (AlternateTimeline.HasTimeline(1002))
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                 {
                     if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(50000))
                     {
@@ -308,15 +308,15 @@ public class SeasonalShopScript : MonoBehaviour
         }
         // Reached only after a successful equipment or egg purchase, because every failure path
         // returns above.
-        if (AlternateTimeline.HasTimeline(1000))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
         {
             TextScript.ShowTempLabel("Halloween Equipment Purchased!", 2f);
         }
-        else if (AlternateTimeline.HasTimeline(1001))
+        else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
         {
             TextScript.ShowTempLabel("Winter Equipment Purchased!", 2f);
         }
-        else if (AlternateTimeline.HasTimeline(1002))
+        else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
         {
             TextScript.ShowTempLabel("Easter Equipment Purchased!", 2f);
         }
@@ -337,7 +337,7 @@ public class SeasonalShopScript : MonoBehaviour
     private void Start()
     {
         SetResourceText();
-        if (AlternateTimeline.HasTimeline(1000))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
         {
             if (PrimaryData.unlockedHeroClasses.Contains(2000))
             {
@@ -355,7 +355,7 @@ public class SeasonalShopScript : MonoBehaviour
         }
         else
         {
-            if (AlternateTimeline.HasTimeline(1001))
+            if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
             {
                 if (PrimaryData.unlockedHeroClasses.Contains(2002))
                 {
@@ -369,7 +369,7 @@ public class SeasonalShopScript : MonoBehaviour
                     return;
                 }
             }
-            else if (AlternateTimeline.HasTimeline(1002) && PrimaryData.unlockedHeroClasses.Contains(2004))
+            else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER) && PrimaryData.unlockedHeroClasses.Contains(2004))
             {
                 this.transform.Find("Frame").transform.Find("Button6").gameObject.SetActive(false);
                 this.transform.Find("Frame").transform.Find("Text1 (5)").gameObject.SetActive(false);
@@ -386,7 +386,7 @@ public class SeasonalShopScript : MonoBehaviour
     {
         if (x == 1)
         {
-            if (AlternateTimeline.HasTimeline(1000))
+            if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
             {
                 if (PrimaryData.unlockedHeroClasses.Contains(2000))
                 {
@@ -417,7 +417,7 @@ public class SeasonalShopScript : MonoBehaviour
                 RecruitmentBuildingScript.GraveyardHeroes.Add(heroData);
                 TextScript.ShowTempLabel("Jack O' Lantern Unlocked!", 5f);
             }
-            else if (AlternateTimeline.HasTimeline(1001))
+            else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
             {
                 if (PrimaryData.unlockedHeroClasses.Contains(2002))
                 {
@@ -455,7 +455,7 @@ public class SeasonalShopScript : MonoBehaviour
         }
         else if (x == 2)
         {
-            if (AlternateTimeline.HasTimeline(1000))
+            if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
             {
                 if (PrimaryData.unlockedHeroClasses.Contains(2001))
                 {
@@ -482,7 +482,7 @@ public class SeasonalShopScript : MonoBehaviour
                 RecruitmentBuildingScript.GraveyardHeroes.Add(heroData3);
                 TextScript.ShowTempLabel("Pumpkin Head Unlocked!", 5f);
             }
-            else if (AlternateTimeline.HasTimeline(1001))
+            else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
             {
                 if (PrimaryData.unlockedHeroClasses.Contains(2003))
                 {
@@ -509,7 +509,7 @@ public class SeasonalShopScript : MonoBehaviour
                 RecruitmentBuildingScript.TavernHeroes.Add(heroData4);
                 TextScript.ShowTempLabel("Sinterklaas Unlocked!", 5f);
             }
-            else if (AlternateTimeline.HasTimeline(1002))
+            else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
             {
                 if (PrimaryData.unlockedHeroClasses.Contains(2004))
                 {

@@ -37,14 +37,14 @@ public class SellConfirmScript : MonoBehaviour {
                         PrimaryData._gold.AddNumber(multiItems[i].Value().GetDividedBy(2));
                         // Imbued items and type 1000 give half an ascension token instead of any
                         // eternal time mana, never both.
-                        if (multiItems[i].Imbued || multiItems[i].type == 1000)
+                        if (multiItems[i].Imbued || multiItems[i].type == Item.SKILL_GEM)
                         {
                             PrimaryData._ascensionTokens += 0.5;
                         }
                         else if (multiItems[i].isEternal()) { PrimaryData._timeManaWaiting.AddNumber(multiItems[i].TimeManaOnSell()); }
 
                         // Type 1001 items keep their gem when sold.
-                        if (multiItems[i].type != 1001) { multiItems[i].RemoveGem(); }
+                        if (multiItems[i].type != Item.GEMSTONE) { multiItems[i].RemoveGem(); }
                         InventoryScript.inventory.Remove(multiItems[i]);
                     }
                     // The multi-sell path checks the inventory window exists; the single-item path
@@ -54,9 +54,9 @@ public class SellConfirmScript : MonoBehaviour {
                     }
                 } else {
                     PrimaryData._gold.AddNumber(item.Value().GetDividedBy(2));
-                    if (item.type != 1001) { item.RemoveGem(); }
+                    if (item.type != Item.GEMSTONE) { item.RemoveGem(); }
                     InventoryScript.inventory.Remove(item);
-                    if (item.Imbued || item.type == 1000)
+                    if (item.Imbued || item.type == Item.SKILL_GEM)
                     {
                         PrimaryData._ascensionTokens += 0.5;
                     }
@@ -75,12 +75,12 @@ public class SellConfirmScript : MonoBehaviour {
                 if (multiItems != null) {
                     for (int i = 0; i < multiItems.Count; i++) {
                         PrimaryData._gold.AddNumber(multiItems[i].Value().GetDividedBy(2));
-                        if (multiItems[i].Imbued || multiItems[i].type == 1000)
+                        if (multiItems[i].Imbued || multiItems[i].type == Item.SKILL_GEM)
                         {
                             PrimaryData._ascensionTokens += 0.5;
                         }
                         else if (multiItems[i].isEternal()) { PrimaryData._timeManaWaiting.AddNumber(multiItems[i].TimeManaOnSell()); }
-                        if (multiItems[i].type != 1001) { multiItems[i].RemoveGem(); }
+                        if (multiItems[i].type != Item.GEMSTONE) { multiItems[i].RemoveGem(); }
                         StorageScript.inventory.Remove(multiItems[i]);
                     }
                     if (GameObject.Find("StoragePrefab(Clone)") != null) {
@@ -91,12 +91,12 @@ public class SellConfirmScript : MonoBehaviour {
                     // both run before the reopen at 606.
                     GameObject.Find("StoragePrefab(Clone)").transform.GetComponent<StorageScript>().ForceClose();
                     PrimaryData._gold.AddNumber(item.Value().GetDividedBy(2));
-                    if (item.Imbued || item.type == 1000)
+                    if (item.Imbued || item.type == Item.SKILL_GEM)
                     {
                         PrimaryData._ascensionTokens += 0.5;
                     }
                     else if (item.isEternal()) { PrimaryData._timeManaWaiting.AddNumber(item.TimeManaOnSell()); }
-                    if (item.type != 1001) { item.RemoveGem(); }
+                    if (item.type != Item.GEMSTONE) { item.RemoveGem(); }
                     StorageScript.inventory.Remove(item);
                 }
                 GameObject.Find("Canvas").transform.GetComponent<TownScript>().ClickInventory(true);

@@ -106,7 +106,7 @@ public class StableScript : MonoBehaviour {
 			return;
 		}
 		// With timeline 2001 active, a single non-dragon hero blocks the whole trip.
-		if (AlternateTimeline.HasTimeline(2001)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_DRAGONS)) {
 			foreach (HeroData hero in PrimaryData.HeroList()) {
 				if (!hero.isDragon()) {
 					TextScript.ShowTempLabel("Only dragons may adventure, here...", 1.25f);
@@ -146,7 +146,7 @@ public class StableScript : MonoBehaviour {
 	/// highest level is under 4.
 	/// </summary>
 	public void Click4_1() {
-		if (AlternateTimeline.HasTimeline(2001)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_DRAGONS)) {
 			foreach (HeroData hero in PrimaryData.HeroList()) {
 				if (!hero.isDragon()) {
 					TextScript.ShowTempLabel("Only dragons may adventure, here...", 1.25f);
@@ -220,7 +220,7 @@ public class StableScript : MonoBehaviour {
 			TextScript.ShowTempLabel("You must bring at least one hero!", 1.25f);
 			return;
 		}
-		if (AlternateTimeline.HasTimeline(2001)) {
+		if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_DRAGONS)) {
 			foreach (HeroData hero in PrimaryData.HeroList()) {
 				if (!hero.isDragon()) {
 					TextScript.ShowTempLabel("Only dragons may adventure, here...", 1.25f);

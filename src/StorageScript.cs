@@ -204,7 +204,7 @@ public class StorageScript : MonoBehaviour {
                     // Select All skips rarity 3, scrolls and NoMultiSell items. Unlike
                     // selectByRarity, it also honours the search text and does not check
                     // isEternal.
-                    if (i.rarity != 3 && i.type != ItemType.SCROLL && !i.NoMultiSell()) {
+                    if (i.rarity != Item.EPIC && i.type != ItemType.SCROLL && !i.NoMultiSell()) {
                         // SearchString is already lower-cased in ClickSearch, so lower-casing the
                         // item name makes the match case-insensitive.
                         if (((SearchString == string.Empty) || (i.Name().ToLower().Contains(SearchString)))){

@@ -568,7 +568,7 @@ public class StoryScript : MonoBehaviour {
 		AlternateTimeline.currentTimelineB = 0;
 		new SaveData().Save();
 		TownScript.GlobalSetTimelineData();
-		if(AlternateTimeline.HasTimeline(1000)) {
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN)) {
 			SoundEffectScript.PlayMusic("Crypt");
 		}
 		else {
@@ -640,16 +640,16 @@ public class StoryScript : MonoBehaviour {
 		else {
 			AlternateTimeline.currentTimelineB = -1;
 		}
-		if(AlternateTimeline.HasTimeline(2000)) {
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_OMNI)) {
 			PrimaryData.timesDimensionWarped = AlternateTimeline.NextOmniline()-1;
 		}
-		else if(AlternateTimeline.HasTimeline(21)) {
+		else if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_PRISMATIC)) {
 			PrimaryData.timesDimensionWarped = AlternateTimeline.NextPrismaticTimeline()-1;
 		}
 		TownScript.GlobalSetTimelineData();
 		// Timeline 7 moves all hero equipment to storage and replaces the four town heroes with
 		// fresh level-1 recruits. It also empties the recruit lists.
-		if(AlternateTimeline.HasTimeline(7)) {
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY)) {
 			foreach(HeroData h in PrimaryData.HeroList()) {
 				foreach(Item i in h.AllEquipment()) {
 					StorageScript.AddItem(i);
@@ -673,10 +673,10 @@ public class StoryScript : MonoBehaviour {
 			for(int i = 1; i < 5; i++) {
 				HeroData h = HeroData.RandomHero(1, true);
 				int n = PrimaryData.Rand.Next(offset + 1);
-				if(AlternateTimeline.HasTimeline(2)) {
+				if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM)) {
 					n = 1;
 				}
-				if(AlternateTimeline.HasTimeline(2001)) {
+				if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_DRAGONS)) {
 					n = 4;
 				}
 				switch(n) {
@@ -729,7 +729,7 @@ public class StoryScript : MonoBehaviour {
 				}
 			}
 			new SaveData().Save();
-			if(AlternateTimeline.HasTimeline(1000)) {
+			if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN)) {
 				SoundEffectScript.PlayMusic("Crypt");
 			}
 			else {
@@ -782,7 +782,7 @@ public class StoryScript : MonoBehaviour {
 			AlternateTimeline.nextTimelineB = -1;
 		}
 		new SaveData().Save();
-		if(AlternateTimeline.HasTimeline(1000)) {
+		if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN)) {
 			SoundEffectScript.PlayMusic("Crypt");
 		}
 		else {

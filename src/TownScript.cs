@@ -117,7 +117,7 @@ public class TownScript : MonoBehaviour
         string text = prefabName;
         // Timeline gates come before the objectClicked lock, so a refused building shows its label
         // without locking other clicks.
-        if (AlternateTimeline.HasTimeline(7) && (text == "TavernPrefab" || text == "ForestPrefab" || text == "GraveyardPrefab" || text == "FactoryPrefab" || text == "NestPrefab" || text == "MagicPrefab"))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY) && (text == "TavernPrefab" || text == "ForestPrefab" || text == "GraveyardPrefab" || text == "FactoryPrefab" || text == "NestPrefab" || text == "MagicPrefab"))
         {
             TextScript.ShowTempLabel("Your Heroes of Destiny have been determined.  You have no need for such buildings.", 2f);
             return;
@@ -137,7 +137,7 @@ public class TownScript : MonoBehaviour
             TextScript.ShowTempLabel("You have not yet gained the Time Mana needed to access the Temple...", 2f);
             return;
         }
-        if (AlternateTimeline.HasTimeline(16) && (text == "BlacksmithPrefab" || text == "WeaponShop" || text == "ArmorShop" || text == "PotionShop" || text == "AccessoryShop" || text == "EnchanterPrefab" || text == "AlchemistPrefab" || text == "ManasmithPrefab" || text == "JewelerPrefab"))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON) && (text == "BlacksmithPrefab" || text == "WeaponShop" || text == "ArmorShop" || text == "PotionShop" || text == "AccessoryShop" || text == "EnchanterPrefab" || text == "AlchemistPrefab" || text == "ManasmithPrefab" || text == "JewelerPrefab"))
         {
             TextScript.ShowTempLabel("Shop is closed.", 1.5f);
             return;
@@ -146,37 +146,37 @@ public class TownScript : MonoBehaviour
         {
             return;
         }
-        if (text == "NestPrefab" && (!RecruitmentBuildingScript.NestUnlocked || AlternateTimeline.HasTimeline(2)))
+        if (text == "NestPrefab" && (!RecruitmentBuildingScript.NestUnlocked || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM)))
         {
             TextScript.ShowTempLabel("Dragons have abandoned this realm.", 1f);
             return;
         }
-        if (text == "MagicPrefab" && (!RecruitmentBuildingScript.MagicUnlocked || AlternateTimeline.HasTimeline(2)))
+        if (text == "MagicPrefab" && (!RecruitmentBuildingScript.MagicUnlocked || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM)))
         {
             TextScript.ShowTempLabel("Magical creatures have abandoned this realm.", 1f);
             return;
         }
-        if (text == "TavernPrefab" && AlternateTimeline.HasTimeline(2))
+        if (text == "TavernPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
         {
             TextScript.ShowTempLabel("Humans have abandoned this realm.", 1f);
             return;
         }
-        if (text == "GraveyardPrefab" && AlternateTimeline.HasTimeline(2))
+        if (text == "GraveyardPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
         {
             TextScript.ShowTempLabel("Undead have abandoned this realm.", 1f);
             return;
         }
-        if (text == "FactoryPrefab" && AlternateTimeline.HasTimeline(2))
+        if (text == "FactoryPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
         {
             TextScript.ShowTempLabel("Machines have abandoned this realm.", 1f);
             return;
         }
-        if (text == "TrainingGroundsPrefab" && AlternateTimeline.HasTimeline(13))
+        if (text == "TrainingGroundsPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER))
         {
             TextScript.ShowTempLabel("The Training Grounds are currently closed.", 1.5f);
             return;
         }
-        if (AlternateTimeline.HasTimeline(2001) && (text == "TavernPrefab" || text == "MagicPrefab" || text == "GraveyardPrefab" || text == "FactoryPrefab" || text == "ForestPrefab"))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_DRAGONS) && (text == "TavernPrefab" || text == "MagicPrefab" || text == "GraveyardPrefab" || text == "FactoryPrefab" || text == "ForestPrefab"))
         {
             TextScript.ShowTempLabel("Only dragons exist live this realm.", 1.5f);
             return;
@@ -202,11 +202,11 @@ public class TownScript : MonoBehaviour
         }
         // The seasonal shop button loads a different prefab per seasonal timeline. Without 1001 or
         // 1002, "SeasonalShop" itself is loaded.
-        if (AlternateTimeline.HasTimeline(1001) && prefabName == "SeasonalShop")
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER) && prefabName == "SeasonalShop")
         {
             text = "WinterShop";
         }
-        else if (AlternateTimeline.HasTimeline(1002) && prefabName == "SeasonalShop")
+        else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER) && prefabName == "SeasonalShop")
         {
             text = "EasterShop";
         }
@@ -620,21 +620,21 @@ public class TownScript : MonoBehaviour
             case 2:
                 // While timeline 12 is active, slots 2 to 4 cannot change. This matches
                 // SetTimelineData, which hides those slots.
-                if (AlternateTimeline.HasTimeline(12))
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE))
                 {
                     return;
                 }
                 PrimaryData.hero2 = hero;
                 break;
             case 3:
-                if (AlternateTimeline.HasTimeline(12))
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE))
                 {
                     return;
                 }
                 PrimaryData.hero3 = hero;
                 break;
             case 4:
-                if (AlternateTimeline.HasTimeline(12))
+                if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE))
                 {
                     return;
                 }
@@ -738,7 +738,7 @@ public class TownScript : MonoBehaviour
         Text component = GameObject.Find("Gold").transform.Find("Text").transform.GetComponent<Text>();
         Text component2 = GameObject.Find("Gems").transform.Find("Text").transform.GetComponent<Text>();
         Text component3 = GameObject.Find("TimeMana").transform.Find("Text").transform.GetComponent<Text>();
-        if (AlternateTimeline.HasTimeline(1000) || AlternateTimeline.HasTimeline(1001) || AlternateTimeline.HasTimeline(1002))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN) || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER) || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
         {
             Text component4 = GameObject.Find("Pumpkins").transform.Find("Text").transform.GetComponent<Text>();
             component4.text = PrimaryData.seasonalCurrency.StringVersionC();
@@ -837,7 +837,7 @@ public class TownScript : MonoBehaviour
     /// </summary>
     public void PostStart()
     {
-        if (AlternateTimeline.HasTimeline(1000))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
         {
             SoundEffectScript.PlayMusic("Crypt");
         }
@@ -950,7 +950,7 @@ public class TownScript : MonoBehaviour
             base.transform.Find("TimelineButton/TextDimension").transform.GetComponent<Text>().text = "~ Dimension " + (PrimaryData.timesDimensionWarped + 1.0) + " ~";
         }
         // While timeline 8 is active, every hero's weapon is taken off.
-        if (AlternateTimeline.HasTimeline(8))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_KUNG_FU))
         {
             foreach (HeroData heroData in PrimaryData.AllHeroesList())
             {
@@ -1483,7 +1483,7 @@ public class TownScript : MonoBehaviour
             base.transform.Find("TimelineButton/TextTimelines").transform.GetComponent<Text>().text = string.Empty;
             base.transform.Find("TimelineButton/TextTimelines").gameObject.SetActive(false);
         }
-        if (AlternateTimeline.HasTimeline(12))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ONLY_ONE))
         {
             base.transform.Find("Hero2").gameObject.SetActive(false);
             base.transform.Find("Hero3").gameObject.SetActive(false);
@@ -1495,7 +1495,7 @@ public class TownScript : MonoBehaviour
             base.transform.Find("Hero3").gameObject.SetActive(true);
             base.transform.Find("Hero4").gameObject.SetActive(true);
         }
-        if (AlternateTimeline.HasTimeline(11))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING))
         {
             // While timeline 11 is active, heroes above level 1 are reset to their class at level
             // 1. Their weapon and armor are kept across SetClass.
@@ -1514,7 +1514,7 @@ public class TownScript : MonoBehaviour
         }
         // Timelines 6 and 15 strip every hero's equipment and force one class (1000 or 106),
         // keeping the level. If both are active, 6 wins.
-        if (AlternateTimeline.HasTimeline(6))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN))
         {
             foreach (HeroData heroData2 in PrimaryData.AllHeroesList())
             {
@@ -1530,7 +1530,7 @@ public class TownScript : MonoBehaviour
             }
             SetHeros();
         }
-        else if (AlternateTimeline.HasTimeline(15))
+        else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
         {
             foreach (HeroData heroData3 in PrimaryData.AllHeroesList())
             {
@@ -1730,7 +1730,7 @@ public class TownScript : MonoBehaviour
             }
             secondsToToggleMapImage = 3f;
         }
-        if (AlternateTimeline.HasTimeline(1001))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
         {
             secondsSinceSnowflake += Time.deltaTime;
             if (secondsSinceSnowflake >= 1.4f)

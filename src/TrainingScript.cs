@@ -20,7 +20,7 @@ public class TrainingScript : MonoBehaviour {
     /// </summary>
     public static float TPSpeedMultiplier()
     {
-        if (AlternateTimeline.HasTimeline(11))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING))
         {
             return 100;
         }
@@ -79,7 +79,7 @@ public class TrainingScript : MonoBehaviour {
                 prefabT.Find("TrainingGroundsBattlePrefab").transform.Find("Char1").transform.Find("Frame2").transform.GetComponent<UnityEngine.UI.Image>().sprite = h.sprites[6];
                 prefabT.Find("TrainingGroundsBattlePrefab").transform.Find("Char1").transform.Find("Frame3").transform.GetComponent<UnityEngine.UI.Image>().sprite = h.sprites[8];
                 // Class type 5 is drawn at double size (110x138 instead of 55x69).
-                if (HeroData.ClassType(h.classNum) == 5)
+                if (HeroData.ClassType(h.classNum) == HeroData.DRAGON)
                 {
                     prefabT.Find("TrainingGroundsBattlePrefab").transform.Find("Char1").transform.Find("Frame1").transform.GetComponent<RectTransform>().sizeDelta = new Vector2(110, 138);
                     prefabT.Find("TrainingGroundsBattlePrefab").transform.Find("Char1").transform.Find("Frame2").transform.GetComponent<RectTransform>().sizeDelta = new Vector2(110, 138);
@@ -121,7 +121,7 @@ public class TrainingScript : MonoBehaviour {
                 prefabT.Find("TrainingGroundsBattlePrefab").transform.Find("Char2").transform.Find("Frame1").transform.GetComponent<UnityEngine.UI.Image>().sprite = h.sprites[4];
                 prefabT.Find("TrainingGroundsBattlePrefab").transform.Find("Char2").transform.Find("Frame2").transform.GetComponent<UnityEngine.UI.Image>().sprite = h.sprites[3];
                 prefabT.Find("TrainingGroundsBattlePrefab").transform.Find("Char2").transform.Find("Frame3").transform.GetComponent<UnityEngine.UI.Image>().sprite = h.sprites[5];
-                if (HeroData.ClassType(h.classNum) == 5)
+                if (HeroData.ClassType(h.classNum) == HeroData.DRAGON)
                 {
                     prefabT.Find("TrainingGroundsBattlePrefab").transform.Find("Char2").transform.Find("Frame1").transform.GetComponent<RectTransform>().sizeDelta = new Vector2(110, 138);
                     prefabT.Find("TrainingGroundsBattlePrefab").transform.Find("Char2").transform.Find("Frame2").transform.GetComponent<RectTransform>().sizeDelta = new Vector2(110, 138);
@@ -205,7 +205,7 @@ public class TrainingScript : MonoBehaviour {
         }
         // With timeline 7, the removed hero goes into the first empty party slot from 1 to 4. If
         // all four are full, it is placed in none of them.
-        if (AlternateTimeline.HasTimeline(7))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY))
         {
             if (PrimaryData.hero1 == null)
             {
