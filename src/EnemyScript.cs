@@ -725,11 +725,11 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
         // when not full.
         if (Regen && !currentHealth.IsGreaterThanOrEqualTo(maxHealth))
         {
-            HealEnemy(new IdleNumber((double)maxHealth.toDouble() / 10));
+            HealEnemy(new IdleNumber(maxHealth.toDouble() / 10));
         }
         else if (DW && DWStage == DW_STAGE_HEAL)
         {
-            HealEnemy(new IdleNumber((double)maxHealth.toDouble() / 10));
+            HealEnemy(new IdleNumber(maxHealth.toDouble() / 10));
         }
 
         // A stun from the tick still lets regen apply above before the turn is skipped.
@@ -1161,14 +1161,12 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
             {
                 if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_OMNI)) //Omnistone
                 {
-                    Item o = new Item("Omnistone Omega", string.Empty, string.Empty, Color.white, 600, 0, 1);
-                    lootItem = o;
+                    lootItem = new Item("Omnistone Omega", string.Empty, string.Empty, Color.white, 600, 0, 1);
                     return;
                 }
                 if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_PRISMATIC)) //Crystal Dust
                 {
-                    Item crisD = new Item("Jeweler's Dust", string.Empty, string.Empty, Color.white, 600, 0, 1f);
-                    lootItem = crisD;
+                    lootItem = new Item("Jeweler's Dust", string.Empty, string.Empty, Color.white, 600, 0, 1f);
                     return;
                 }
 
@@ -1441,16 +1439,14 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                 if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_OMNI))
                 {
                     //Omnistone spawns in place of item.
-                    Item o = new Item("Omnistone Alpha", string.Empty, string.Empty, Color.white, 600, 0, 1);
-                    lootItem = o;
+                    lootItem = new Item("Omnistone Alpha", string.Empty, string.Empty, Color.white, 600, 0, 1);
                     return;
 
 
                 }
                 if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_PRISMATIC))
                 {
-                    Item crisD = new Item("Jeweler's Orb", string.Empty, string.Empty, Color.white, 600, 0, 1f);
-                    lootItem = crisD;
+                    lootItem = new Item("Jeweler's Orb", string.Empty, string.Empty, Color.white, 600, 0, 1f);
 
                     return;
                 }
@@ -1587,20 +1583,17 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
             }
             else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_RETRIBUTION))
             {
-                Item nec = new Item("Mephisto's Shroud", string.Empty, string.Empty, Color.white, 2, 0, 1 + PrimaryData.Rand.NextDouble());
-                lootItem = nec;
+                lootItem = new Item("Mephisto's Shroud", string.Empty, string.Empty, Color.white, 2, 0, 1 + PrimaryData.Rand.NextDouble());
                 return;
             }
             else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN))
             {
-                Item nec = new Item("Gizzard Girdle", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
-                lootItem = nec;
+                lootItem = new Item("Gizzard Girdle", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                 return;
             }
             else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON))
             {
-                Item nec = new Item("Crucifix", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
-                lootItem = nec;
+                lootItem = new Item("Crucifix", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                 return;
             }
             else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_STAGNATION))
@@ -1639,8 +1632,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                         factor = 1.5;
                     }
 
-                    Item nec = new Item("Goblin Boots", string.Empty, string.Empty, Color.white, 9, 0, factor);
-                    lootItem = nec;
+                    lootItem = new Item("Goblin Boots", string.Empty, string.Empty, Color.white, 9, 0, factor);
                     return;
                 }
             }
@@ -1662,20 +1654,17 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
             }
             else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
             {
-                Item nec = new Item("Butterfly Wings", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
-                lootItem = nec;
+                lootItem = new Item("Butterfly Wings", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                 return;
             }
             else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY))
             {
-                Item nec = new Item("Ring of Destiny", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
-                lootItem = nec;
+                lootItem = new Item("Ring of Destiny", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                 return;
             }
             else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING) && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER))
             {
-                Item nec = new Item("Mana Master's Ring", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
-                lootItem = nec;
+                lootItem = new Item("Mana Master's Ring", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
                 return;
             }
             
