@@ -63,7 +63,7 @@ public class RebirthScript : MonoBehaviour {
 					current.SlimeMult = 1f;
 					// The AI setup is captured as a string before SetClass, which rebuilds the
 					// hero, and is restored afterwards.
-					string str = current.ai.AIString();
+					string aiString = current.ai.AIString();
 					current.TP = (current.TP * TempleTimeScript.StatueHeroPreservePercent());
 					// Level is scaled and then truncated, with a floor of 1. For example, level 50
 					// scaled by 0.3 gives 15, while level 2 scaled by 0.3 gives 0 and is raised to
@@ -76,72 +76,72 @@ public class RebirthScript : MonoBehaviour {
 					current.currentXP = new IdleNumber(0);
 					// The weapon and armor are held aside across SetClass and LevelToLevel, then
 					// put back, so kept heroes hold on to their gear.
-					Item item = current.weapon;
-					Item item1 = current.armor;
+					Item weapon = current.weapon;
+					Item armor = current.armor;
 					current.SetClass(current.classNum, true);
-					current.ai.SetFromAIString(str);
+					current.ai.SetFromAIString(aiString);
 					current.LevelToLevel((int)current.Level);
-					current.weapon = item;
-					current.armor = item1;
+					current.weapon = weapon;
+					current.armor = armor;
 				}
 			}
 		}
 		using (List<HeroData>.Enumerator enumerator1 = PrimaryData.AllHeroesList().GetEnumerator()) {
 			while (enumerator1.MoveNext()) {
-				HeroData heroDatum = enumerator1.Current;
+				HeroData hero = enumerator1.Current;
 				// Kept heroes are skipped, so their gems stay socketed and their equipment is not
 				// copied into storage.
-				if (heroPreservedList.Contains(heroDatum)) {
+				if (heroPreservedList.Contains(hero)) {
 					continue;
 				}
 				// The skill gem is turned into its own item before the gemstones are stripped.
 				// RemoveGemstone puts gems straight into StorageScript, and that storage is
 				// replaced later, so whether those gems survive depends on that call.
-				if (heroDatum.weapon != null && heroDatum.weapon.AttachedSkillGem != string.Empty) {
-					Item skillGemItem = new Item("Active Skill Gem", string.Empty, heroDatum.weapon.AttachedSkillGem, Color.white, 1000, 0, 1.0);
+				if (hero.weapon != null && hero.weapon.AttachedSkillGem != string.Empty) {
+					Item skillGemItem = new Item("Active Skill Gem", string.Empty, hero.weapon.AttachedSkillGem, Color.white, 1000, 0, 1.0);
 					storedItems.Add(skillGemItem);
-					heroDatum.weapon.AttachedSkillGem = string.Empty;
+					hero.weapon.AttachedSkillGem = string.Empty;
 				}
-				using (List<Item>.Enumerator enumerator2 = heroDatum.AllEquipment().GetEnumerator()) {
+				using (List<Item>.Enumerator enumerator2 = hero.AllEquipment().GetEnumerator()) {
 					while (enumerator2.MoveNext()) {
-						Item item2 = enumerator2.Current;
-						RemoveGemstone(item2);
+						Item item = enumerator2.Current;
+						RemoveGemstone(item);
 					}
 				}
 				// Equipment is read again after the gems have been removed, so an eternal piece is
 				// carried over without its gemstone.
-				using (List<Item>.Enumerator enumerator3 = heroDatum.AllEquipment().GetEnumerator()) {
+				using (List<Item>.Enumerator enumerator3 = hero.AllEquipment().GetEnumerator()) {
 					while (enumerator3.MoveNext()) {
-						Item item3 = enumerator3.Current;
-						if (!item3.isEternal()) {
+						Item item = enumerator3.Current;
+						if (!item.isEternal()) {
 							continue;
 						}
-						storedItems.Add(item3);
+						storedItems.Add(item);
 					}
 				}
 			}
 		}
 		for (int i = 0; i < InventoryScript.inventory.Count; i++) {
 			if (InventoryScript.inventory[i].AttachedSkillGem != string.Empty) {
-				Item item4 = new Item("Active Skill Gem", string.Empty, InventoryScript.inventory[i].AttachedSkillGem, Color.white, 1000, 0, 1.0);
-				storedItems.Add(item4);
+				Item skillGemItem = new Item("Active Skill Gem", string.Empty, InventoryScript.inventory[i].AttachedSkillGem, Color.white, 1000, 0, 1.0);
+				storedItems.Add(skillGemItem);
 				InventoryScript.inventory[i].AttachedSkillGem = string.Empty;
 			}
 			if (InventoryScript.inventory[i].gemstone != null && InventoryScript.inventory[i].type != Item.GEMSTONE) {
-				Item item5 = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, InventoryScript.inventory[i].gemstone.Family, InventoryScript.inventory[i].gemstone.Quality);
-				storedItems.Add(item5);
+				Item gemItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, InventoryScript.inventory[i].gemstone.Family, InventoryScript.inventory[i].gemstone.Quality);
+				storedItems.Add(gemItem);
 				InventoryScript.inventory[i].gemstone = null;
 			}
 		}
 		for (int i = 0; i < StorageScript.inventory.Count; i++) {
 			if (StorageScript.inventory[i].AttachedSkillGem != string.Empty) {
-				Item item4 = new Item("Active Skill Gem", string.Empty, StorageScript.inventory[i].AttachedSkillGem, Color.white, 1000, 0, 1.0);
-				storedItems.Add(item4);
+				Item skillGemItem = new Item("Active Skill Gem", string.Empty, StorageScript.inventory[i].AttachedSkillGem, Color.white, 1000, 0, 1.0);
+				storedItems.Add(skillGemItem);
 				StorageScript.inventory[i].AttachedSkillGem = string.Empty;
 			}
 			if (StorageScript.inventory[i].gemstone != null && StorageScript.inventory[i].type != Item.GEMSTONE) {
-				Item item5 = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, StorageScript.inventory[i].gemstone.Family, StorageScript.inventory[i].gemstone.Quality);
-				storedItems.Add(item5);
+				Item gemItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, StorageScript.inventory[i].gemstone.Family, StorageScript.inventory[i].gemstone.Quality);
+				storedItems.Add(gemItem);
 				StorageScript.inventory[i].gemstone = null;
 			}
 		}
@@ -149,34 +149,34 @@ public class RebirthScript : MonoBehaviour {
 		// inventory rather than to storage.
 		using (List<Item>.Enumerator enumerator4 = InventoryScript.inventory.GetEnumerator()) {
 			while (enumerator4.MoveNext()) {
-				Item item6 = enumerator4.Current;
-				if (!item6.isEternal()) {
+				Item item = enumerator4.Current;
+				if (!item.isEternal()) {
 					continue;
 				}
-				storedItems.Add(item6);
-				eternalItems.Add(item6);
+				storedItems.Add(item);
+				eternalItems.Add(item);
 			}
 		}
 		using (List<Item>.Enumerator enumerator5 = StorageScript.inventory.GetEnumerator()) {
 			while (enumerator5.MoveNext()) {
-				Item item7 = enumerator5.Current;
-				if (!item7.isEternal()) {
+				Item item = enumerator5.Current;
+				if (!item.isEternal()) {
 					continue;
 				}
-				storedItems.Add(item7);
+				storedItems.Add(item);
 			}
 		}
 		// Every kept item is marked with location 2. Only items whose prefix is "Eternal" and
 		// suffix is "Time" gain one bonus level per rebirth.
 		using (List<Item>.Enumerator enumerator6 = storedItems.GetEnumerator()) {
 			while (enumerator6.MoveNext()) {
-				Item item8 = enumerator6.Current;
-				item8.location = 2;
-				if (item8._prefix != "Eternal" || item8._suffix != "Time") {
+				Item item = enumerator6.Current;
+				item.location = 2;
+				if (item._prefix != "Eternal" || item._suffix != "Time") {
 					continue;
 				}
-				item8.bonusLevel++;
-				item8.SetEquipmentValues();
+				item.bonusLevel++;
+				item.SetEquipmentValues();
 			}
 		}
 		RecruitmentBuildingScript.TavernHeroes = new List<HeroData>();
@@ -282,47 +282,47 @@ public class RebirthScript : MonoBehaviour {
 		int heroNumber = 0;
 		using (List<HeroData>.Enumerator enumerator7 = heroPreservedList.GetEnumerator()) {
 			while (enumerator7.MoveNext()) {
-				HeroData heroDatum1 = enumerator7.Current;
-				if (heroDatum1 == null) {
+				HeroData keptHero = enumerator7.Current;
+				if (keptHero == null) {
 					continue;
 				}
-				if (HeroData.ClassType(heroDatum1.classNum) == HeroData.HUMAN) {
+				if (HeroData.ClassType(keptHero.classNum) == HeroData.HUMAN) {
 					// Raises the bed level when a kept hero would go over capacity. It is only
 					// raised once, so capacity is assumed to grow by at least one per level.
 					if ((RecruitmentBuildingScript.TavernHeroes.Count + 1) > RecruitmentBuildingScript.MaxBeds(1)) {
 						RecruitmentBuildingScript.TavernBedQuantityLevel++;
 					}
-					RecruitmentBuildingScript.TavernHeroes.Add(heroDatum1);
-				} else if (HeroData.ClassType(heroDatum1.classNum) == HeroData.NATURE) {
+					RecruitmentBuildingScript.TavernHeroes.Add(keptHero);
+				} else if (HeroData.ClassType(keptHero.classNum) == HeroData.NATURE) {
 					if ((RecruitmentBuildingScript.ForestHeroes.Count + 1) > RecruitmentBuildingScript.MaxBeds(2)) {
 						RecruitmentBuildingScript.ForestBedQuantityLevel++;
 					}
-					RecruitmentBuildingScript.ForestHeroes.Add(heroDatum1);
-				} else if (HeroData.ClassType(heroDatum1.classNum) == HeroData.UNDEAD) {
+					RecruitmentBuildingScript.ForestHeroes.Add(keptHero);
+				} else if (HeroData.ClassType(keptHero.classNum) == HeroData.UNDEAD) {
 					if ((RecruitmentBuildingScript.GraveyardHeroes.Count + 1) > RecruitmentBuildingScript.MaxBeds(3)) {
 						RecruitmentBuildingScript.GraveyardBedQuantityLevel++;
 					}
-					RecruitmentBuildingScript.GraveyardHeroes.Add(heroDatum1);
-				} else if (HeroData.ClassType(heroDatum1.classNum) == HeroData.MACHINE) {
+					RecruitmentBuildingScript.GraveyardHeroes.Add(keptHero);
+				} else if (HeroData.ClassType(keptHero.classNum) == HeroData.MACHINE) {
 					if ((RecruitmentBuildingScript.FactoryHeroes.Count + 1) > RecruitmentBuildingScript.MaxBeds(4)) {
 						RecruitmentBuildingScript.FactoryBedQuantityLevel++;
 					}
-					RecruitmentBuildingScript.FactoryHeroes.Add(heroDatum1);
-				} else if (HeroData.ClassType(heroDatum1.classNum) == HeroData.DRAGON) {
+					RecruitmentBuildingScript.FactoryHeroes.Add(keptHero);
+				} else if (HeroData.ClassType(keptHero.classNum) == HeroData.DRAGON) {
 					if ((RecruitmentBuildingScript.NestHeroes.Count + 1) > RecruitmentBuildingScript.MaxBeds(5)) {
 						RecruitmentBuildingScript.NestBedQuantityLevel++;
 					}
-					RecruitmentBuildingScript.NestHeroes.Add(heroDatum1);
-				} else if (HeroData.ClassType(heroDatum1.classNum) == HeroData.MAGIC) {
+					RecruitmentBuildingScript.NestHeroes.Add(keptHero);
+				} else if (HeroData.ClassType(keptHero.classNum) == HeroData.MAGIC) {
 					if ((RecruitmentBuildingScript.MagicHeroes.Count + 1) > RecruitmentBuildingScript.MaxBeds(6)) {
 						RecruitmentBuildingScript.MagicBedQuantityLevel++;
 					}
-					RecruitmentBuildingScript.MagicHeroes.Add(heroDatum1);
+					RecruitmentBuildingScript.MagicHeroes.Add(keptHero);
 				}
 				// Heroes whose class type falls outside 1 to 6 are still placed in the party even
 				// though no building list takes them.
 				heroNumber++;
-				TownScript.SetHero(heroDatum1, heroNumber);
+				TownScript.SetHero(keptHero, heroNumber);
 			}
 		}
 		(new SaveData()).Save();
