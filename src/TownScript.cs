@@ -114,69 +114,69 @@ public class TownScript : MonoBehaviour
                 TextScript.RemoveTutorialTarget();
             }
         }
-        string text = prefabName;
+        string prefabToLoad = prefabName;
         // Timeline gates come before the objectClicked lock, so a refused building shows its label
         // without locking other clicks.
-        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY) && (text == "TavernPrefab" || text == "ForestPrefab" || text == "GraveyardPrefab" || text == "FactoryPrefab" || text == "NestPrefab" || text == "MagicPrefab"))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY) && (prefabToLoad == "TavernPrefab" || prefabToLoad == "ForestPrefab" || prefabToLoad == "GraveyardPrefab" || prefabToLoad == "FactoryPrefab" || prefabToLoad == "NestPrefab" || prefabToLoad == "MagicPrefab"))
         {
             TextScript.ShowTempLabel("Your Heroes of Destiny have been determined.  You have no need for such buildings.", 2f);
             return;
         }
-        if (text == "ForestPrefab" && !RecruitmentBuildingScript.ForestUnlocked)
+        if (prefabToLoad == "ForestPrefab" && !RecruitmentBuildingScript.ForestUnlocked)
         {
             return;
         }
-        if (text == "GraveyardPrefab" && !RecruitmentBuildingScript.GraveyardUnlocked)
+        if (prefabToLoad == "GraveyardPrefab" && !RecruitmentBuildingScript.GraveyardUnlocked)
         {
             return;
         }
         // The Temple stays closed only while no Time Mana has ever been held, pending, spent or
         // rebirthed with. Any one of these opens it.
-        if (text == "RebirthPrefab" && PrimaryData.timesRebirthed == 0.0 && PrimaryData._timeManaWaiting.toDouble() < 1.0 && PrimaryData._timeMana.toDouble() < 1.0 && Stats.totalTimeManaSpent < 1.0)
+        if (prefabToLoad == "RebirthPrefab" && PrimaryData.timesRebirthed == 0.0 && PrimaryData._timeManaWaiting.toDouble() < 1.0 && PrimaryData._timeMana.toDouble() < 1.0 && Stats.totalTimeManaSpent < 1.0)
         {
             TextScript.ShowTempLabel("You have not yet gained the Time Mana needed to access the Temple...", 2f);
             return;
         }
-        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON) && (text == "BlacksmithPrefab" || text == "WeaponShop" || text == "ArmorShop" || text == "PotionShop" || text == "AccessoryShop" || text == "EnchanterPrefab" || text == "AlchemistPrefab" || text == "ManasmithPrefab" || text == "JewelerPrefab"))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON) && (prefabToLoad == "BlacksmithPrefab" || prefabToLoad == "WeaponShop" || prefabToLoad == "ArmorShop" || prefabToLoad == "PotionShop" || prefabToLoad == "AccessoryShop" || prefabToLoad == "EnchanterPrefab" || prefabToLoad == "AlchemistPrefab" || prefabToLoad == "ManasmithPrefab" || prefabToLoad == "JewelerPrefab"))
         {
             TextScript.ShowTempLabel("Shop is closed.", 1.5f);
             return;
         }
-        if (text == "BlacksmithPrefab" && BuilderScript.BlacksmithLevel < 1)
+        if (prefabToLoad == "BlacksmithPrefab" && BuilderScript.BlacksmithLevel < 1)
         {
             return;
         }
-        if (text == "NestPrefab" && (!RecruitmentBuildingScript.NestUnlocked || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM)))
+        if (prefabToLoad == "NestPrefab" && (!RecruitmentBuildingScript.NestUnlocked || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM)))
         {
             TextScript.ShowTempLabel("Dragons have abandoned this realm.", 1f);
             return;
         }
-        if (text == "MagicPrefab" && (!RecruitmentBuildingScript.MagicUnlocked || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM)))
+        if (prefabToLoad == "MagicPrefab" && (!RecruitmentBuildingScript.MagicUnlocked || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM)))
         {
             TextScript.ShowTempLabel("Magical creatures have abandoned this realm.", 1f);
             return;
         }
-        if (text == "TavernPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
+        if (prefabToLoad == "TavernPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
         {
             TextScript.ShowTempLabel("Humans have abandoned this realm.", 1f);
             return;
         }
-        if (text == "GraveyardPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
+        if (prefabToLoad == "GraveyardPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
         {
             TextScript.ShowTempLabel("Undead have abandoned this realm.", 1f);
             return;
         }
-        if (text == "FactoryPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
+        if (prefabToLoad == "FactoryPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_ANIMAL_KINGDOM))
         {
             TextScript.ShowTempLabel("Machines have abandoned this realm.", 1f);
             return;
         }
-        if (text == "TrainingGroundsPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER))
+        if (prefabToLoad == "TrainingGroundsPrefab" && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER))
         {
             TextScript.ShowTempLabel("The Training Grounds are currently closed.", 1.5f);
             return;
         }
-        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_DRAGONS) && (text == "TavernPrefab" || text == "MagicPrefab" || text == "GraveyardPrefab" || text == "FactoryPrefab" || text == "ForestPrefab"))
+        if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_DRAGONS) && (prefabToLoad == "TavernPrefab" || prefabToLoad == "MagicPrefab" || prefabToLoad == "GraveyardPrefab" || prefabToLoad == "FactoryPrefab" || prefabToLoad == "ForestPrefab"))
         {
             TextScript.ShowTempLabel("Only dragons exist live this realm.", 1.5f);
             return;
@@ -188,7 +188,7 @@ public class TownScript : MonoBehaviour
         // Set before the prefab is created, so a repeated tap in the same frame cannot open a
         // second copy.
         objectClicked = true;
-        if (text == "Storage")
+        if (prefabToLoad == "Storage")
         {
             objectClicked = false;
             ClickInventory(true);
@@ -198,25 +198,25 @@ public class TownScript : MonoBehaviour
         // based on the original prefabName.
         if (prefabName == "WeaponShop" || prefabName == "ArmorShop" || prefabName == "PotionShop" || prefabName == "AccessoryShop")
         {
-            text = "ShopPrefab";
+            prefabToLoad = "ShopPrefab";
         }
         // The seasonal shop button loads a different prefab per seasonal timeline. Without 1001 or
         // 1002, "SeasonalShop" itself is loaded.
         if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER) && prefabName == "SeasonalShop")
         {
-            text = "WinterShop";
+            prefabToLoad = "WinterShop";
         }
         else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER) && prefabName == "SeasonalShop")
         {
-            text = "EasterShop";
+            prefabToLoad = "EasterShop";
         }
         // All six recruitment buildings use the TavernPrefab panel. SetData 1 to 6 chooses tavern,
         // forest, graveyard, factory, nest or magic.
-        if (text == "TavernPrefab" || text == "ForestPrefab" || text == "GraveyardPrefab" || text == "FactoryPrefab" || text == "NestPrefab" || text == "MagicPrefab")
+        if (prefabToLoad == "TavernPrefab" || prefabToLoad == "ForestPrefab" || prefabToLoad == "GraveyardPrefab" || prefabToLoad == "FactoryPrefab" || prefabToLoad == "NestPrefab" || prefabToLoad == "MagicPrefab")
         {
             GameObject gameObject = (GameObject)Instantiate(Resources.Load("TavernPrefab"));
             gameObject.transform.SetParent(GameObject.Find("Canvas").transform, false);
-            switch (text)
+            switch (prefabToLoad)
             {
                 case "TavernPrefab":
                     gameObject.GetComponent<RecruitmentBuildingScript>().SetData(1);
@@ -242,7 +242,7 @@ public class TownScript : MonoBehaviour
         }
         else
         {
-            GameObject gameObject2 = (GameObject)Instantiate(Resources.Load(text));
+            GameObject gameObject2 = (GameObject)Instantiate(Resources.Load(prefabToLoad));
             gameObject2.transform.SetParent(GameObject.Find("Canvas").transform, false);
             if (prefabName == "WeaponShop")
             {
@@ -735,40 +735,40 @@ public class TownScript : MonoBehaviour
         {
             GameObject.Find("Canvas").transform.Find("XPPotion").gameObject.SetActive(false);
         }
-        Text component = GameObject.Find("Gold").transform.Find("Text").transform.GetComponent<Text>();
-        Text component2 = GameObject.Find("Gems").transform.Find("Text").transform.GetComponent<Text>();
-        Text component3 = GameObject.Find("TimeMana").transform.Find("Text").transform.GetComponent<Text>();
+        Text goldText = GameObject.Find("Gold").transform.Find("Text").transform.GetComponent<Text>();
+        Text gemsText = GameObject.Find("Gems").transform.Find("Text").transform.GetComponent<Text>();
+        Text timeManaText = GameObject.Find("TimeMana").transform.Find("Text").transform.GetComponent<Text>();
         if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN) || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER) || AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
         {
-            Text component4 = GameObject.Find("Pumpkins").transform.Find("Text").transform.GetComponent<Text>();
-            component4.text = PrimaryData.seasonalCurrency.StringVersionC();
+            Text seasonalText = GameObject.Find("Pumpkins").transform.Find("Text").transform.GetComponent<Text>();
+            seasonalText.text = PrimaryData.seasonalCurrency.StringVersionC();
             if (!PrimaryData.seasonalCurrency.IsGreaterThanOrEqualTo(1.0))
             {
-                component4.text = "0";
+                seasonalText.text = "0";
             }
         }
-        component.text = PrimaryData._gold.StringVersionC();
-        component2.text = PrimaryData._gems.StringVersionC();
-        string text = PrimaryData._timeMana.StringVersionC();
-        string text2 = PrimaryData._timeManaWaiting.StringVersionC();
+        goldText.text = PrimaryData._gold.StringVersionC();
+        gemsText.text = PrimaryData._gems.StringVersionC();
+        string timeMana = PrimaryData._timeMana.StringVersionC();
+        string pendingTimeMana = PrimaryData._timeManaWaiting.StringVersionC();
         if (!PrimaryData._gold.IsGreaterThanOrEqualTo(1.0))
         {
-            component.text = "0";
+            goldText.text = "0";
         }
         if (!PrimaryData._gems.IsGreaterThanOrEqualTo(1.0))
         {
-            component2.text = "0";
+            gemsText.text = "0";
         }
         if (!PrimaryData._timeMana.IsGreaterThanOrEqualTo(1.0))
         {
-            text = "0";
+            timeMana = "0";
         }
         if (!PrimaryData._timeManaWaiting.IsGreaterThanOrEqualTo(1.0))
         {
-            text2 = "0";
+            pendingTimeMana = "0";
         }
         // Shown as "claimed (pending)". Pending Time Mana is kept apart until it is claimed.
-        component3.text = text + " (" + text2 + ")";
+        timeManaText.text = timeMana + " (" + pendingTimeMana + ")";
         // Ascension tokens are hidden only when both held and pending tokens are zero or below.
         // Find only finds active objects, so once the widget is hidden it stays hidden until it is
         // reactivated through the Canvas path.
@@ -782,8 +782,8 @@ public class TownScript : MonoBehaviour
         else
         {
             GameObject.Find("Canvas").transform.Find("AscensionTokens").gameObject.SetActive(true);
-            Text component5 = GameObject.Find("Canvas").transform.Find("AscensionTokens").transform.Find("Text").transform.GetComponent<Text>();
-            component5.text = string.Concat(new object[]
+            Text tokensText = GameObject.Find("Canvas").transform.Find("AscensionTokens").transform.Find("Text").transform.GetComponent<Text>();
+            tokensText.text = string.Concat(new object[]
             {
                 PrimaryData._ascensionTokens,
                 " (",
@@ -1046,32 +1046,32 @@ public class TownScript : MonoBehaviour
             TextScript.ShowText("Time Mana", "This is where your power as a Time Wizard comes in!  You've earned your first Time Mana, but it is still pending (as indicated by the parenthesis).  The Temple of Time is now open, to the South.  Once you defeat your first Area Boss, you may Time Warp, claim your Time Mana, and grow in power, permanently.  Defeat Area Bosses and Time Bosses to earn more!  ");
             StoryScript.RebirthStoryShown = true;
         }
-        // num counts how many of the six boss stories have been seen. The final-boss message needs
+        // bossStoriesSeen counts how many of the six boss stories have been seen. The final-boss message needs
         // all six.
-        int num = 0;
+        int bossStoriesSeen = 0;
         if (StoryScript.Boss1StoryShown)
         {
-            num++;
+            bossStoriesSeen++;
         }
         if (StoryScript.Boss2StoryShown)
         {
-            num++;
+            bossStoriesSeen++;
         }
         if (StoryScript.Boss3StoryShown)
         {
-            num++;
+            bossStoriesSeen++;
         }
         if (StoryScript.Boss4StoryShown)
         {
-            num++;
+            bossStoriesSeen++;
         }
         if (StoryScript.Boss5StoryShown)
         {
-            num++;
+            bossStoriesSeen++;
         }
         if (StoryScript.Boss6StoryShown)
         {
-            num++;
+            bossStoriesSeen++;
         }
         // Only one story or message is shown per load. Earlier branches win: the intro, then the
         // final-boss message, then boss stories, rebirth, warp, dragon, resting veterans, and last
@@ -1082,7 +1082,7 @@ public class TownScript : MonoBehaviour
             gameObject2.transform.SetParent(GameObject.Find("Canvas").transform, false);
             gameObject2.transform.GetComponent<StoryScript>().InitText(0);
         }
-        else if (BossNumBeaten > 0 && !StoryScript.FinalBossReadyShown && num == 6)
+        else if (BossNumBeaten > 0 && !StoryScript.FinalBossReadyShown && bossStoriesSeen == 6)
         {
             GameObject gameObject3 = (GameObject)Instantiate(Resources.Load("StoryPrefab"));
             gameObject3.transform.SetParent(GameObject.Find("Canvas").transform, false);
@@ -1306,18 +1306,18 @@ public class TownScript : MonoBehaviour
         // The random generator is seeded from a new GUID hash, so each town load gets a different
         // sequence.
         PrimaryData.Rand = new System.Random(Guid.NewGuid().GetHashCode());
-        bool flag = false;
-        // firstLoad is static, so this branch runs once per app process. flag marks that away time
+        bool processAwayTime = false;
+        // firstLoad is static, so this branch runs once per app process. processAwayTime marks that away time
         // must be processed after PostStart. It is cleared when the save was made mid-battle.
         if (firstLoad)
         {
-            flag = true;
+            processAwayTime = true;
             firstLoad = false;
             StoryScript.InitTutorials();
             new SaveData().LoadData(null, 1);
             if (PrimaryData.loadedInBattle)
             {
-                flag = false;
+                processAwayTime = false;
             }
             RecruitmentBuildingScript.SetTavernLevels();
         }
@@ -1365,9 +1365,9 @@ public class TownScript : MonoBehaviour
         }
         // Runs after PostStart so resources and heroes are set before away-time rewards are
         // applied to them.
-        if (flag)
+        if (processAwayTime)
         {
-            flag = false;
+            processAwayTime = false;
             IdleTime.SetTime();
             if (IdleTime.TimeSet())
             {
@@ -1418,7 +1418,7 @@ public class TownScript : MonoBehaviour
     /// </summary>
     public void SetTimelineData()
     {
-        string text = AlternateTimeline.TimelineComboDescription();
+        string timelineText = AlternateTimeline.TimelineComboDescription();
         if (AlternateTimeline.timelineA != null)
         {
             base.transform.Find("TimelineOverlay").transform.GetComponent<Image>().color = AlternateTimeline.timelineA.TownOverlayColor();
@@ -1462,7 +1462,7 @@ public class TownScript : MonoBehaviour
         }
         // The button is hidden first. The next two checks turn it back on if there is a dimension
         // or timeline to show.
-        if ((text == string.Empty && PrimaryData.timesDimensionWarped <= 0.0) || PrimaryData.highestDimension < 1.0)
+        if ((timelineText == string.Empty && PrimaryData.timesDimensionWarped <= 0.0) || PrimaryData.highestDimension < 1.0)
         {
             base.transform.Find("TimelineButton").gameObject.SetActive(false);
         }
@@ -1472,11 +1472,11 @@ public class TownScript : MonoBehaviour
             base.transform.Find("TimelineButton/TextDimension").gameObject.SetActive(true);
             base.transform.Find("TimelineButton/TextDimension").transform.GetComponent<Text>().text = "~ Dimension " + (PrimaryData.timesDimensionWarped + 1.0) + " ~";
         }
-        if (text != string.Empty)
+        if (timelineText != string.Empty)
         {
             base.transform.Find("TimelineButton").gameObject.SetActive(true);
             base.transform.Find("TimelineButton/TextTimelines").gameObject.SetActive(true);
-            base.transform.Find("TimelineButton/TextTimelines").transform.GetComponent<Text>().text = text;
+            base.transform.Find("TimelineButton/TextTimelines").transform.GetComponent<Text>().text = timelineText;
         }
         else
         {
