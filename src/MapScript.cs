@@ -42,8 +42,7 @@ public class MapScript : MonoBehaviour {
 	}
 
 	public void ClickAreaArea() {
-		var area_area_selector = this.areaSelectorArea;
-		switch (area_area_selector) {
+		switch (this.areaSelectorArea) {
 		case "Forest":
 			this.TravelToArea(this.areaSelectorArea, "Traveling to the Forests");
 			break;
@@ -66,8 +65,7 @@ public class MapScript : MonoBehaviour {
 	}
 
 	public void ClickAreaGem() {
-		var area_area_selector = this.areaSelectorArea;
-		switch (area_area_selector) {
+		switch (this.areaSelectorArea) {
 		case "Forest":
 			this.TravelToArea("ForestSubboss", "Traveling to Face the Beast");
 			break;
@@ -90,8 +88,7 @@ public class MapScript : MonoBehaviour {
 	}
 
 	public void ClickAreaTM() {
-		var area_area_selector = this.areaSelectorArea;
-		switch (area_area_selector) {
+		switch (this.areaSelectorArea) {
 		case "Forest":
 			this.TravelToArea("ForestSubboss2", "Traveling to Face the Beast");
 			break;
@@ -243,8 +240,7 @@ public class MapScript : MonoBehaviour {
 			}
 		}
 
-		var requestedArea = area;
-		switch (requestedArea) {
+		switch (area) {
 		// The Castle needs all six region bosses beaten (1, 4, 7, 10, 13, 18). Start uses the same
 		// six checks to turn the castle button yellow, so the two lists must stay in sync.
 		case "Castle":
@@ -313,18 +309,17 @@ public class MapScript : MonoBehaviour {
 		// with the chosen sub-boss or area.
 		MapScript.target = area;
 
-		var selectedArea = area;
-		bool isxBeat;
-		switch (selectedArea) {
+		bool subBossFightPending;
+		switch (area) {
 		case "Forest":
 			// The selector opens only when at least one sub-boss fight is pending. For example, at
 			// highest forest level 8 with the first sub-boss beaten and the second not, the
 			// TimeButton shows. Once both are beaten, clicking travels straight to the area.
-			isxBeat =
+			subBossFightPending =
 				PrimaryData.highestForestLevel >= 4 && !PrimaryData.forestSubBossBeaten ||
 				PrimaryData.highestForestLevel >= 7 && !PrimaryData.forestSubBossBeaten2;
 
-			if (isxBeat) {
+			if (subBossFightPending) {
 				this.SetAreaSelector("Forest");
 			}
 			else {
@@ -333,10 +328,10 @@ public class MapScript : MonoBehaviour {
 
 			break;
 		case "Graveyard":
-			isxBeat = PrimaryData.highestGraveyardLevel >= 4 && !PrimaryData.graveyardSubBossBeaten ||
+			subBossFightPending = PrimaryData.highestGraveyardLevel >= 4 && !PrimaryData.graveyardSubBossBeaten ||
 			          PrimaryData.highestGraveyardLevel >= 7 && !PrimaryData.graveyardSubBossBeaten2;
 
-			if (isxBeat) {
+			if (subBossFightPending) {
 				this.SetAreaSelector("Graveyard");
 			}
 			else {
@@ -347,10 +342,10 @@ public class MapScript : MonoBehaviour {
 		case "Factory":
 			// The Factory thresholds are 5 and 8, while Mushroom, Volcano and Lake use 7 and 11.
 			// They must match the ones in SetAreaSelector and Start.
-			isxBeat = PrimaryData.highestFactoryLevel >= 5 && !PrimaryData.factorySubBossBeaten ||
+			subBossFightPending = PrimaryData.highestFactoryLevel >= 5 && !PrimaryData.factorySubBossBeaten ||
 			          PrimaryData.highestFactoryLevel >= 8 && !PrimaryData.factorySubBossBeaten2;
 
-			if (isxBeat) {
+			if (subBossFightPending) {
 				this.SetAreaSelector("Factory");
 			}
 			else {
@@ -359,10 +354,10 @@ public class MapScript : MonoBehaviour {
 
 			break;
 		case "Mushroom":
-			isxBeat = PrimaryData.highestMushroomLevel >= 7 && !PrimaryData.mushroomSubBossBeaten ||
+			subBossFightPending = PrimaryData.highestMushroomLevel >= 7 && !PrimaryData.mushroomSubBossBeaten ||
 			          PrimaryData.highestMushroomLevel >= 11 && !PrimaryData.mushroomSubBossBeaten2;
 
-			if (isxBeat) {
+			if (subBossFightPending) {
 				this.SetAreaSelector("Mushroom");
 			}
 			else {
@@ -371,10 +366,10 @@ public class MapScript : MonoBehaviour {
 
 			break;
 		case "Volcano":
-			isxBeat = PrimaryData.highestVolcanoLevel >= 7 && !PrimaryData.volcanoSubBossBeaten ||
+			subBossFightPending = PrimaryData.highestVolcanoLevel >= 7 && !PrimaryData.volcanoSubBossBeaten ||
 			          PrimaryData.highestVolcanoLevel >= 11 && !PrimaryData.volcanoSubBossBeaten2;
 
-			if (isxBeat) {
+			if (subBossFightPending) {
 				this.SetAreaSelector("Volcano");
 			}
 			else {
@@ -383,10 +378,10 @@ public class MapScript : MonoBehaviour {
 
 			break;
 		case "Lake":
-			isxBeat = PrimaryData.highestLakeLevel >= 7 && !PrimaryData.lakeSubBossBeaten ||
+			subBossFightPending = PrimaryData.highestLakeLevel >= 7 && !PrimaryData.lakeSubBossBeaten ||
 			          PrimaryData.highestLakeLevel >= 11 && !PrimaryData.lakeSubBossBeaten2;
 
-			if (isxBeat) {
+			if (subBossFightPending) {
 				this.SetAreaSelector("Lake");
 			}
 			else {

@@ -76,11 +76,11 @@ public class StoryScript : MonoBehaviour {
 	}
 
 	public void SetSeasonalTimeline(int number) {
-		AlternateTimeline atlseasonala = new AlternateTimeline(number);
+		AlternateTimeline seasonalTimeline = new AlternateTimeline(number);
 		string timelineText = "Seasonal Timeline\n\n";
-		timelineText += "* " + atlseasonala.TimelineDescription() + "\n";
+		timelineText += "* " + seasonalTimeline.TimelineDescription() + "\n";
 		timelineText += "Time Remaining: " + IdleNumber.FormatTimeB(IdleTime.SeasonalTimeRemaining(number).TotalSeconds);
-		float timeModsA = atlseasonala.TMModifier();
+		float timeModsA = seasonalTimeline.TMModifier();
 		timelineText += "\nRewards: " + timeModsA + "x TM, Unique Equipment and/or Modifiers";
 		transform.Find("ButtonAlternateOption2").transform.Find("Text").transform.GetComponent<Text>().text = timelineText;
 	}
