@@ -700,8 +700,8 @@ public partial class HeroData {
 			
             // The percent bonuses are summed into addFlat rather than compounded. For example,
             // preCalc 200 with a 10% prefix and a 5% suffix adds 20 + 10 = 30.
-            addFlat += (preCalc / 100.0) * (double)item.PrefixBonusDamage().toDouble();
-            addFlat += (preCalc / 100.0) * (double)item.SuffixBonusDamage().toDouble();
+            addFlat += (preCalc / 100.0) * item.PrefixBonusDamage().toDouble();
+            addFlat += (preCalc / 100.0) * item.SuffixBonusDamage().toDouble();
 	        // A gem adds its percent only on type 1 items, and it is added a second time when the
 	        // item is gem equipment.
 	        if (item.gemstone != null && item.type == 1) {

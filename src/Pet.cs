@@ -273,7 +273,7 @@ public class Pet{
 			// This is a flag rather than a scaled value. It is 1 whenever the pet has the trait,
 			// whatever its level or aptitude.
 			case("Breed Selector"):
-				return (float)1f;
+				return 1f;
 		}
 		// Unknown trait names give 0.
 		return 0;

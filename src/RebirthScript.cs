@@ -328,7 +328,7 @@ public class RebirthScript : MonoBehaviour {
 		(new SaveData()).Save();
 		// Advances the stored load time by the time spent in this scene, so idle time is not
 		// counted twice after the reload.
-		PrimaryData.dateTimeAtSceneLoad = PrimaryData.dateTimeAtSceneLoad.AddSeconds((double)Time.timeSinceLevelLoad);
+		PrimaryData.dateTimeAtSceneLoad = PrimaryData.dateTimeAtSceneLoad.AddSeconds(Time.timeSinceLevelLoad);
 		SceneManager.LoadScene(1);
 	}
 

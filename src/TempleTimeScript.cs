@@ -109,15 +109,15 @@ public void ClickLeft()
 double RebirthsToNextTier()
 {
 	if (Tier == 1)
-		return 3 - ((double)PrimaryData.timesRebirthed);
+		return 3 - PrimaryData.timesRebirthed;
 	if (Tier == 2)
-		return 10 - ((double)PrimaryData.timesRebirthed);
+		return 10 - PrimaryData.timesRebirthed;
 	if (Tier == 3)
-		return 25 - ((double)PrimaryData.timesRebirthed);
+		return 25 - PrimaryData.timesRebirthed;
 	if (Tier == 4)
-		return 100 - ((double)PrimaryData.timesRebirthed);
+		return 100 - PrimaryData.timesRebirthed;
 	if (Tier == 5)
-		return 500 - ((double)PrimaryData.timesRebirthed);
+		return 500 - PrimaryData.timesRebirthed;
 	return 0;
 }
 
