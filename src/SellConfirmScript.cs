@@ -48,7 +48,7 @@ public class SellConfirmScript : MonoBehaviour {
                         InventoryScript.inventory.Remove(multiItems[i]);
                     }
                     // The multi-sell path checks the inventory window exists; the single-item path
-                    // at 573 assumes it does.
+                    // below assumes it does.
                     if(GameObject.Find("InventoryPrefab(Clone)") != null) {
                         GameObject.Find("InventoryPrefab(Clone)").transform.GetComponent<InventoryScript>().ForceClose();
                     }
@@ -88,7 +88,7 @@ public class SellConfirmScript : MonoBehaviour {
                     }
                 } else {
                     // Storage closes before the sale here but after the sale in the multi path;
-                    // both run before the reopen at 606.
+                    // both run before the reopen below.
                     GameObject.Find("StoragePrefab(Clone)").transform.GetComponent<StorageScript>().ForceClose();
                     PrimaryData._gold.AddNumber(item.Value().GetDividedBy(2));
                     if (item.Imbued || item.type == Item.SKILL_GEM)
