@@ -196,11 +196,11 @@ public class BuilderScript : MonoBehaviour
 
         if (!Settings.SkipBuild)
         {
-            GameObject thing = (GameObject)Instantiate(Resources.Load("BuildingAnimationPrefab"));
+            GameObject buildAnimation = (GameObject)Instantiate(Resources.Load("BuildingAnimationPrefab"));
 
-            thing.transform.SetParent(GameObject.Find("Canvas").transform, false);
-            thing.transform.Find("Building").transform.GetComponent<Image>().sprite = buildingImage(name);
-            Destroy(thing, 17f);
+            buildAnimation.transform.SetParent(GameObject.Find("Canvas").transform, false);
+            buildAnimation.transform.Find("Building").transform.GetComponent<Image>().sprite = buildingImage(name);
+            Destroy(buildAnimation, 17f);
             secondsuntilanimationdestroy = 17f;
             currentlyBuilding = name;
 

@@ -146,8 +146,8 @@ public void Close() {
     if (PrimaryData._timeManaWaiting.IsGreaterThanOrEqualTo(50) || PrimaryData.highestForestLevel > 10)
     { 
         Close();
-        GameObject MyButton = ((GameObject)GameObject.Instantiate(Resources.Load("RebirthConfirmPrefab")))as GameObject;
-        MyButton.transform.SetParent(GameObject.Find("Canvas").transform, false);
+        GameObject confirm = ((GameObject)GameObject.Instantiate(Resources.Load("RebirthConfirmPrefab")))as GameObject;
+        confirm.transform.SetParent(GameObject.Find("Canvas").transform, false);
         
     }
     else
@@ -264,18 +264,18 @@ public void Close() {
 	{
 		if (oldFormula)
 		{
-			double something = 1;
+			double factor = 1;
 			if (name == "StartingGoldStatue")
-				something = 0.66;
+				factor = 0.66;
 			if (name == "DefenseStatue")
-				something = 0.66;
+				factor = 0.66;
 			if (name == "StatueConstruction")
-				something = System.Math.Pow(10, 1 + lvl / 10d);
+				factor = System.Math.Pow(10, 1 + lvl / 10d);
 			if (name == "StatueGPM")
-				something = 1.5 + System.Math.Pow(3, 1 + lvl / 10d);
+				factor = 1.5 + System.Math.Pow(3, 1 + lvl / 10d);
 			
 			// Old pricing example: a default statue at level 3 costs 4^1.4 × 50 ≈ 349.
-			return System.Math.Pow(lvl + 1, 1.4) * 50 * something;
+			return System.Math.Pow(lvl + 1, 1.4) * 50 * factor;
 		}
 		
 		// Current pricing doubles with every level. Example at level 3: the default costs 50 × 8 =
