@@ -11,7 +11,7 @@ using UnityEngine;
 public class Battle
 {
     // State
-    public static int CurrentState = 2;
+    public static int CurrentState = WAITING_FOR_CHOICE;
     /// <summary>
     /// The state values are not consecutive (10 and 11 follow 6 to 8); always compare against the
     /// named constants.

@@ -40,7 +40,7 @@ public class ConsumableItemScript : MonoBehaviour
             Battle.consumableItem = item;
             // Battle finishes the use once a target is picked; the item waits in
             // Battle.consumableItem until then.
-            Battle.CurrentState = 10;
+            Battle.CurrentState = Battle.WAITING_FOR_CONSUMABLE_TARGET;
         }
         else
         {

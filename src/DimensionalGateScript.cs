@@ -350,7 +350,7 @@ public class DimensionalGateScript : MonoBehaviour
         {
             GameObject go = Instantiate(Resources.Load("NewStoryPrefab")) as GameObject;
             go.transform.SetParent(GameObject.Find("Canvas").transform, false);
-            go.transform.GetComponent<StoryScript>().InitText(13);
+            go.transform.GetComponent<StoryScript>().InitText(StoryScript.DIMENSION_WIZARD_BOSS);
             return;
         }
 

@@ -84,10 +84,10 @@ public partial class Item
 		// Otherwise state 4 hands over to the next actor after a 1.66 s delay.
 		if (itemOwner.heroData.HasPassive ("Quick Hands") && PrimaryData.Rand.NextDouble () < 0.33) {
 			TextScript.ShowExclamText ("Quick Hands!", Color.yellow, this.itemOwner.transform.Find ("StatusImage").transform, this.itemOwner);
-			Battle.CurrentState = 5;
+			Battle.CurrentState = Battle.HERO_ACTING;
 			itemOwner.StartTurn (2);
 		} else {
-			Battle.CurrentState = 4;
+			Battle.CurrentState = Battle.WAITING_FOR_NEXT_TURN;
 			Battle.delayToNextAction = 1.66f;
 		}
 	}
@@ -189,7 +189,7 @@ public partial class Item
 				TextScript.ShowTempLabel ("Already well fed!", 1.5f);
 				// State 5 and re-shown buttons let the hero choose another action, because this
 				// return skips removal and turn handling.
-				Battle.CurrentState = 5;
+				Battle.CurrentState = Battle.HERO_ACTING;
 				itemOwner.ShowButtons ();
 				return;
 			}
@@ -267,12 +267,12 @@ public partial class Item
         if (itemOwner.heroData.HasPassive("Quick Hands") && PrimaryData.Rand.NextDouble() < 0.33)
         {
             TextScript.ShowExclamText("Quick Hands!", Color.yellow, this.itemOwner.transform.Find("StatusImage").transform, this.itemOwner);
-            Battle.CurrentState = 5;
+            Battle.CurrentState = Battle.HERO_ACTING;
             itemOwner.StartTurn(2);
         }
         else
         {
-            Battle.CurrentState = 4;
+            Battle.CurrentState = Battle.WAITING_FOR_NEXT_TURN;
             Battle.delayToNextAction = 1.66f;
         }
         itemOwner.transform.GetComponent<Animator>().SetTrigger("Spell1");
@@ -294,10 +294,10 @@ public partial class Item
 		}
 		if (itemOwner.heroData.HasPassive ("Quick Hands") && PrimaryData.Rand.NextDouble () < 0.33) {
 			TextScript.ShowExclamText ("Quick Hands!", Color.yellow, this.itemOwner.transform.Find ("StatusImage").transform, this.itemOwner);
-			Battle.CurrentState = 5;
+			Battle.CurrentState = Battle.HERO_ACTING;
 			itemOwner.StartTurn (2);
 		} else {
-			Battle.CurrentState = 4;
+			Battle.CurrentState = Battle.WAITING_FOR_NEXT_TURN;
 			Battle.delayToNextAction = 1.66f;
 		}
 		itemOwner.transform.GetComponent<Animator> ().SetTrigger ("Spell1");

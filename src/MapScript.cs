@@ -720,10 +720,10 @@ public class MapScript : MonoBehaviour {
 			this.transform.Find("MushroomButton").GetComponent<RectTransform>().sizeDelta = new Vector2(129f, 103f);
 		}
 
-		// The first-visit tutorial shows once per TutorialsShown[3] and points at the forest
+		// The first-visit tutorial shows once per TutorialsShown[StoryScript.MAP_TUTORIAL] and points at the forest
 		// button. clickBlocked records that the tutorial target must be cleared when the map
 		// closes.
-		if (!StoryScript.TutorialsShown[3]) {
+		if (!StoryScript.TutorialsShown[StoryScript.MAP_TUTORIAL]) {
 			var gameObject = (GameObject) Object.Instantiate(Resources.Load("SpeakerTextPrefab"));
 			gameObject.transform.SetParent(GameObject.Find("Canvas").transform, false);
 			gameObject.transform.GetComponent<TextScript>().SetTutorialText(
@@ -731,7 +731,7 @@ public class MapScript : MonoBehaviour {
 				this.transform.Find("ForestButton").gameObject);
 			gameObject.transform.GetComponent<RectTransform>().anchoredPosition = new Vector2(-200f, 100f);
 			this.clickBlocked = true;
-			StoryScript.TutorialsShown[3] = true;
+			StoryScript.TutorialsShown[StoryScript.MAP_TUTORIAL] = true;
 		}
 	}
 

@@ -1027,14 +1027,14 @@ public class TownScript : MonoBehaviour
         AchievementsScript.SetMultipliers();
         // The first tutorial blocks every building except the tavern until it is opened. The else
         // branch marks the opening tutorials as done for existing saves.
-        if (!StoryScript.TutorialsShown[0])
+        if (!StoryScript.TutorialsShown[StoryScript.FIRST_TUTORIAL])
         {
             GameObject gameObject = (GameObject)Instantiate(Resources.Load("SpeakerTextPrefab"));
             gameObject.transform.SetParent(GameObject.Find("Canvas").transform, false);
             gameObject.transform.GetComponent<TextScript>().SetTutorialText("This is Figaro's Tavern.  Tap here to find some Heroes to get you started.", GameObject.Find("Canvas").transform.Find("ScrollRect").transform.Find("Background").transform.Find("TavernButton").gameObject);
             clickBlocked = true;
             clickBlockBuilding = "TavernPrefab";
-            StoryScript.TutorialsShown[0] = true;
+            StoryScript.TutorialsShown[StoryScript.FIRST_TUTORIAL] = true;
         }
         else
         {
@@ -1080,67 +1080,67 @@ public class TownScript : MonoBehaviour
         {
             GameObject gameObject2 = (GameObject)Instantiate(Resources.Load("NewStoryPrefab"));
             gameObject2.transform.SetParent(GameObject.Find("Canvas").transform, false);
-            gameObject2.transform.GetComponent<StoryScript>().InitText(0);
+            gameObject2.transform.GetComponent<StoryScript>().InitText(StoryScript.INTRO_STORY);
         }
         else if (BossNumBeaten > 0 && !StoryScript.FinalBossReadyShown && bossStoriesSeen == 6)
         {
             GameObject gameObject3 = (GameObject)Instantiate(Resources.Load("StoryPrefab"));
             gameObject3.transform.SetParent(GameObject.Find("Canvas").transform, false);
-            gameObject3.transform.GetComponent<StoryScript>().InitText(10);
+            gameObject3.transform.GetComponent<StoryScript>().InitText(StoryScript.BOSS_STORY_CASTLE_READY);
         }
         else if (BossNumBeaten == 1 && !StoryScript.Boss1StoryShown && PrimaryData.timesDimensionWarped < 2.0)
         {
             GameObject gameObject4 = (GameObject)Instantiate(Resources.Load("NewStoryPrefab"));
             gameObject4.transform.SetParent(GameObject.Find("Canvas").transform, false);
-            gameObject4.transform.GetComponent<StoryScript>().InitText(1);
+            gameObject4.transform.GetComponent<StoryScript>().InitText(StoryScript.FOREST_BOSS);
         }
         else if (BossNumBeaten == 2 && !StoryScript.Boss2StoryShown && PrimaryData.timesDimensionWarped < 2.0)
         {
             GameObject gameObject5 = (GameObject)Instantiate(Resources.Load("NewStoryPrefab"));
             gameObject5.transform.SetParent(GameObject.Find("Canvas").transform, false);
-            gameObject5.transform.GetComponent<StoryScript>().InitText(3);
+            gameObject5.transform.GetComponent<StoryScript>().InitText(StoryScript.GRAVEYARD_BOSS);
         }
         else if (BossNumBeaten == 3 && !StoryScript.Boss3StoryShown && PrimaryData.timesDimensionWarped < 2.0)
         {
             GameObject gameObject6 = (GameObject)Instantiate(Resources.Load("StoryPrefab"));
             gameObject6.transform.SetParent(GameObject.Find("Canvas").transform, false);
-            gameObject6.transform.GetComponent<StoryScript>().InitText(4);
+            gameObject6.transform.GetComponent<StoryScript>().InitText(StoryScript.CAVE_BOSS);
         }
         else if (BossNumBeaten == 4 && !StoryScript.Boss4StoryShown && PrimaryData.timesDimensionWarped < 2.0)
         {
             GameObject gameObject7 = (GameObject)Instantiate(Resources.Load("NewStoryPrefab"));
             gameObject7.transform.SetParent(GameObject.Find("Canvas").transform, false);
-            gameObject7.transform.GetComponent<StoryScript>().InitText(5);
+            gameObject7.transform.GetComponent<StoryScript>().InitText(StoryScript.MUSHROOM_BOSS);
         }
         else if (BossNumBeaten == 5 && !StoryScript.Boss5StoryShown && PrimaryData.timesDimensionWarped < 2.0)
         {
             GameObject gameObject8 = (GameObject)Instantiate(Resources.Load("NewStoryPrefab"));
             gameObject8.transform.SetParent(GameObject.Find("Canvas").transform, false);
-            gameObject8.transform.GetComponent<StoryScript>().InitText(7);
+            gameObject8.transform.GetComponent<StoryScript>().InitText(StoryScript.VOLCANO_BOSS);
         }
         else if (BossNumBeaten == 6 && !StoryScript.Boss6StoryShown && PrimaryData.timesDimensionWarped < 2.0)
         {
             GameObject gameObject9 = (GameObject)Instantiate(Resources.Load("NewStoryPrefab"));
             gameObject9.transform.SetParent(GameObject.Find("Canvas").transform, false);
-            gameObject9.transform.GetComponent<StoryScript>().InitText(6);
+            gameObject9.transform.GetComponent<StoryScript>().InitText(StoryScript.LAKE_BOSS);
         }
         else if (BossNumBeaten == 7 && !StoryScript.Boss7StoryShown && PrimaryData.timesDimensionWarped < 2.0)
         {
             GameObject gameObject10 = (GameObject)Instantiate(Resources.Load("StoryPrefab"));
             gameObject10.transform.SetParent(GameObject.Find("Canvas").transform, false);
-            gameObject10.transform.GetComponent<StoryScript>().InitText(11);
+            gameObject10.transform.GetComponent<StoryScript>().InitText(StoryScript.BOSS_STORY_CASTLE_BEATEN);
         }
         else if (justRebirthed)
         {
             GameObject gameObject11 = (GameObject)Instantiate(Resources.Load("StoryPrefab"));
             gameObject11.transform.SetParent(GameObject.Find("Canvas").transform, false);
-            gameObject11.transform.GetComponent<StoryScript>().InitText(12);
+            gameObject11.transform.GetComponent<StoryScript>().InitText(StoryScript.RANDOM_REBIRTH);
         }
         else if (justDimensionWarped)
         {
             GameObject gameObject12 = (GameObject)Instantiate(Resources.Load("StoryPrefab"));
             gameObject12.transform.SetParent(GameObject.Find("Canvas").transform, false);
-            gameObject12.transform.GetComponent<StoryScript>().InitText(8);
+            gameObject12.transform.GetComponent<StoryScript>().InitText(StoryScript.RANDOM_DIMENSION);
         }
         else if (justUnlockedDragon)
         {
@@ -1323,13 +1323,13 @@ public class TownScript : MonoBehaviour
         }
         else
         {
-            if (!StoryScript.TutorialsShown[4])
+            if (!StoryScript.TutorialsShown[StoryScript.POST_RUN_TUTORIAL])
             {
-                // The first-run message grants 10 gems once. TutorialsShown[4] is what stops the
+                // The first-run message grants 10 gems once. TutorialsShown[StoryScript.POST_RUN_TUTORIAL] is what stops the
                 // grant from repeating.
                 TextScript.ShowText("Congrats On Your First Run!", "Well done, Time Wizard!  As you adventure, you'll earn more resources.  Spend them as you wish for Buildings, new Heroes and Upgrades. Later, you'll earn Time Mana and the ability to Time Warp!\nThis realm counts on you!  Good luck!");
                 PrimaryData._gems.AddNumber(10);
-                StoryScript.TutorialsShown[4] = true;
+                StoryScript.TutorialsShown[StoryScript.POST_RUN_TUTORIAL] = true;
             }
             else if (!Stats.RatingClicked && Stats.TotalSecondsPlayed > 3600.0 && !ratingShownThisSession)
             {
