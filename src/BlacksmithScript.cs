@@ -146,7 +146,7 @@ public class BlacksmithScript : MonoBehaviour
 			ListItemPrefab.Find("Text").transform.GetComponent<TextMeshProUGUI>().text = i.Name() + " ~ " + intervalCost(i, interval).StringVersionC();
 		ListItemPrefab.Find ("Image").transform.GetComponent<Image> ().sprite = i.Image();
 		ListItemPrefab.Find ("Image").transform.GetComponent<Image> ().color = i.SpriteColor();
-		ListItemPrefab.GetComponent<ListItemScript> ().SetItem (i, 3);
+		ListItemPrefab.GetComponent<ListItemScript> ().SetItem (i, (int)ListItemScript.Status.BLACKSMITH);
 	}
 	public static double maxUpgradeNumber(Item item)
 	{
@@ -205,7 +205,7 @@ public class BlacksmithScript : MonoBehaviour
 			go.transform.Find("Text").transform.GetComponent<TextMeshProUGUI>().text = i.Name() + " ~ " + intervalCost(i, interval).StringVersionC();
 		go.transform.Find ("Image").transform.GetComponent<Image> ().sprite = i.Image();
 		go.transform.Find ("Image").transform.GetComponent<Image> ().color = i.SpriteColor();
-		go.transform.GetComponent<ListItemScript> ().SetItem (i, 3);
+		go.transform.GetComponent<ListItemScript> ().SetItem (i, (int)ListItemScript.Status.BLACKSMITH);
 		go.transform.SetParent (grid, false);
 	}
 	void Start()

@@ -213,7 +213,7 @@ public class CompleteRunScript : MonoBehaviour
                 {
                     gear.Add(i);
                 }
-                items.SetInventory(gear, 0, null);
+                items.SetInventory(gear, (int)ListItemScript.Status.CHEST, null);
             }
 
             if (PrimaryData.currentRunRare != null && PrimaryData.currentRunRare.Count > 0)
@@ -226,7 +226,7 @@ public class CompleteRunScript : MonoBehaviour
                 {
                     gear.Add(i);
                 }
-                items.SetInventory(gear, 0, null);
+                items.SetInventory(gear, (int)ListItemScript.Status.CHEST, null);
             }
 
             if (PrimaryData.CurrentRunLegendary != null && PrimaryData.CurrentRunLegendary.Count > 0)
@@ -239,7 +239,7 @@ public class CompleteRunScript : MonoBehaviour
                 {
                     gear.Add(i);
                 }
-                items.SetInventory(gear, 0, null);
+                items.SetInventory(gear, (int)ListItemScript.Status.CHEST, null);
             }
 
             if (PrimaryData.CurrentRunEpic != null && PrimaryData.CurrentRunEpic.Count > 0)
@@ -252,7 +252,7 @@ public class CompleteRunScript : MonoBehaviour
                 {
                     gear.Add(i);
                 }
-                items.SetInventory(gear, 0, null);
+                items.SetInventory(gear, (int)ListItemScript.Status.CHEST, null);
             }
 
             transform.GetComponent<Animator>().SetTrigger("Screen2");

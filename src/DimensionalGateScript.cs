@@ -310,7 +310,7 @@ public class DimensionalGateScript : MonoBehaviour
 
                 GameObject obj = Instantiate(ItemListScript.ListItemObject()) as GameObject;
                 obj.transform.SetParent(content, false);
-                obj.transform.GetComponent<ListItemScript>().SetItem(i, 7);
+                obj.transform.GetComponent<ListItemScript>().SetItem(i, (int)ListItemScript.Status.IMBUE);
 
                 obj.transform.Find("Text").transform.GetComponent<TextMeshProUGUI>().text = i.ListFormattedName();
                 obj.transform.Find("Image").transform.GetComponent<Image>().sprite = i.Image();

@@ -206,7 +206,7 @@ public class HatcheryScript : MonoBehaviour {
 		invList.AddRange(StorageScript.inventory.Where(x => x.type == Item.EGG).ToList());
 		ItemListScript sc = transform.Find("ItemListPrefab").transform.GetComponent<ItemListScript>();
 		sc.numItemsPerPage = 7;
-		sc.SetInventory(invList, 12, null);
+		sc.SetInventory(invList, (int)ListItemScript.Status.HATCHERY, null);
 		transform.Find("ItemListPrefab").gameObject.SetActive(true);
 	}
 

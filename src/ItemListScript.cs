@@ -46,7 +46,7 @@ public class ItemListScript : MonoBehaviour {
         equipTarget = eqTarget;
         // Unpaged storage shows everything on one page by using 1000 rows per page. The value then
         // stays at 1000 for later SetInventory calls on this list.
-        if(location == 5 &&Settings.PagedStorage == false)
+        if(location == (int)ListItemScript.Status.STORAGE &&Settings.PagedStorage == false)
         {
             numItemsPerPage = 1000;
         }
@@ -65,7 +65,7 @@ public class ItemListScript : MonoBehaviour {
         }
         // Stacking happens for location 11, or for location 5 when the first item is type 600, a
         // tablet, a gemstone or a skill gem. The first item alone decides this for the whole list.
-        if (inventory.Count>0 && (Location == 5 && (inventory[0].type == Item.CONSUMABLE || inventory[0].type == Item.TABLET || inventory[0].type == Item.GEMSTONE || inventory[0].type == Item.SKILL_GEM) || Location == 11))
+        if (inventory.Count>0 && (Location == (int)ListItemScript.Status.STORAGE && (inventory[0].type == Item.CONSUMABLE || inventory[0].type == Item.TABLET || inventory[0].type == Item.GEMSTONE || inventory[0].type == Item.SKILL_GEM) || Location == (int)ListItemScript.Status.ALCHEMIST))
         {
             //Items merged to list
 		    //Names list
@@ -138,7 +138,7 @@ public class ItemListScript : MonoBehaviour {
 
 			newListItem.transform.GetComponent<ListItemScript>().SetItem(inventory[i], Location);
             newListItem.transform.GetComponent<ListItemScript>().equipTarget = equipTarget;
-            if (Location == 8)
+            if (Location == (int)ListItemScript.Status.EQUIP)
             {
                 newListItem.transform.Find("InfoButton").gameObject.SetActive(true);
 

@@ -138,7 +138,7 @@ public class JewelerScript : MonoBehaviour {public static int interval = 1;
 							GetComponent<Image>().sprite = item.Image();
 						obj.transform.Find("Image").transform.
 							GetComponent<Image>().color = item.SpriteColor();
-						obj.transform.GetComponent<ListItemScript>().SetItem(item, 6);
+						obj.transform.GetComponent<ListItemScript>().SetItem(item, (int)ListItemScript.Status.JEWELER);
 						if(it % 2 == 0){
 							obj.transform.SetParent(par, false);					
 						}else{
@@ -162,7 +162,7 @@ public class JewelerScript : MonoBehaviour {public static int interval = 1;
 						GetComponent<Image>().sprite = item.Image();
 					obj.transform.Find("Image").transform.
 						GetComponent<Image>().color = item.SpriteColor();
-					obj.transform.GetComponent<ListItemScript>().SetItem(item, 6);
+					obj.transform.GetComponent<ListItemScript>().SetItem(item, (int)ListItemScript.Status.JEWELER);
 					if(it % 2 == 0){
 						obj.transform.SetParent(par, false);					
 					}else{

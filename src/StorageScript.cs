@@ -302,15 +302,15 @@ public class StorageScript : MonoBehaviour {
         // An empty search restores every category unfiltered. Note that this path uses storage
         // order, not the current sort applied in Start.
         if (SearchString == string.Empty) {
-            itemList1.SetInventory(inventory.Where(x => x.type == ItemType.WEAPON).ToList(), 5);
-            itemList2.SetInventory(inventory.Where(x => x.type == ItemType.SHIELD).ToList(), 5);
-            itemList3.SetInventory(inventory.Where(x => x.type == ItemType.HEAD).ToList(), 5);
-            itemList4.SetInventory(inventory.Where(x => x.type == ItemType.BODY).ToList(), 5);
-            itemList5.SetInventory(inventory.Where(x => x.type == ItemType.HANDS).ToList(), 5);
-            itemList6.SetInventory(inventory.Where(x => x.type == ItemType.BOOTS).ToList(), 5);
-            itemList7.SetInventory(inventory.Where(x => x.type == ItemType.POTION || x.type == ItemType.SCROLL).ToList(), 5);
-            itemList8.SetInventory(inventory.Where(x => x.type == ItemType.JUNK || x.type == ItemType.TALISMAN).ToList(), 5);
-            itemList9.SetInventory(inventory.Where(x => x.type == ItemType.EGG).ToList(), 5);
+            itemList1.SetInventory(inventory.Where(x => x.type == ItemType.WEAPON).ToList(), (int)ListItemScript.Status.STORAGE);
+            itemList2.SetInventory(inventory.Where(x => x.type == ItemType.SHIELD).ToList(), (int)ListItemScript.Status.STORAGE);
+            itemList3.SetInventory(inventory.Where(x => x.type == ItemType.HEAD).ToList(), (int)ListItemScript.Status.STORAGE);
+            itemList4.SetInventory(inventory.Where(x => x.type == ItemType.BODY).ToList(), (int)ListItemScript.Status.STORAGE);
+            itemList5.SetInventory(inventory.Where(x => x.type == ItemType.HANDS).ToList(), (int)ListItemScript.Status.STORAGE);
+            itemList6.SetInventory(inventory.Where(x => x.type == ItemType.BOOTS).ToList(), (int)ListItemScript.Status.STORAGE);
+            itemList7.SetInventory(inventory.Where(x => x.type == ItemType.POTION || x.type == ItemType.SCROLL).ToList(), (int)ListItemScript.Status.STORAGE);
+            itemList8.SetInventory(inventory.Where(x => x.type == ItemType.JUNK || x.type == ItemType.TALISMAN).ToList(), (int)ListItemScript.Status.STORAGE);
+            itemList9.SetInventory(inventory.Where(x => x.type == ItemType.EGG).ToList(), (int)ListItemScript.Status.STORAGE);
 
             return;
         }
@@ -586,31 +586,31 @@ public class StorageScript : MonoBehaviour {
         }
         itemList1.SetInventory(sortInventory
             .Where(x => x.type == ItemType.WEAPON)
-            .ToList(), 5);
+            .ToList(), (int)ListItemScript.Status.STORAGE);
 
         itemList2.SetInventory(sortInventory
             .Where(x => x.type == ItemType.SHIELD)
-            .ToList(), 5);
+            .ToList(), (int)ListItemScript.Status.STORAGE);
 
         itemList3.SetInventory(sortInventory
             .Where(x => x.type == ItemType.HEAD)
-            .ToList(), 5);
+            .ToList(), (int)ListItemScript.Status.STORAGE);
 
         itemList4.SetInventory(sortInventory
             .Where(x => x.type == ItemType.BODY)
-            .ToList(), 5);
+            .ToList(), (int)ListItemScript.Status.STORAGE);
 
         itemList5.SetInventory(sortInventory
             .Where(x => x.type == ItemType.HANDS)
-            .ToList(), 5);
+            .ToList(), (int)ListItemScript.Status.STORAGE);
 
         itemList6.SetInventory(sortInventory
             .Where(x => x.type == ItemType.BOOTS)
-            .ToList(), 5);
+            .ToList(), (int)ListItemScript.Status.STORAGE);
 
         itemList7.SetInventory(sortInventory
             .Where(x => x.type == ItemType.POTION || x.type == ItemType.SCROLL)
-            .ToList(), 5);
+            .ToList(), (int)ListItemScript.Status.STORAGE);
 
         itemList8.SetInventory(sortInventory
             .Where(x => (x.type == ItemType.JUNK || x.type == ItemType.TALISMAN))
@@ -648,7 +648,7 @@ public class StorageScript : MonoBehaviour {
         newItem.transform.Find("Text").transform.GetComponent<TextMeshProUGUI>().text = item.Name();
         newItem.transform.Find("Image").transform.GetComponent<Image>().sprite = item.Image();
         newItem.transform.Find("Image").transform.GetComponent<Image>().color = item.SpriteColor();
-        newItem.transform.GetComponent<ListItemScript>().SetItem(item, 5);
+        newItem.transform.GetComponent<ListItemScript>().SetItem(item, (int)ListItemScript.Status.STORAGE);
         newItem.transform.GetComponent<ListItemScript>().count = 1;
         newItem.transform.SetParent(grid7Transform, false);
     }
