@@ -349,7 +349,7 @@ public class AlchemistScript : MonoBehaviour
 			{
 				currentRecipe = TABLET_UPGRADE;
 				return new Item(i1._name, string.Empty, string.Empty,
-				                Color.white, 601, i1.bonusLevel, i1.quality) { tier = i1.tier + 1 };
+				                Color.white, Item.TABLET, i1.bonusLevel, i1.quality) { tier = i1.tier + 1 };
 			}
 			else if (i2._name == "Ascension Ingot" && i3.type == Item.SKILL_GEM)
 			{
@@ -363,7 +363,7 @@ public class AlchemistScript : MonoBehaviour
 				// The new tablet stores the hero class number in its bonusLevel argument.
 				currentRecipe = TABLET_TRANSFER;
 				return new Item("Class Tablet", string.Empty, string.Empty, Color.white,
-				           601, SkillScript.BaseHeroClassNum(i3._suffix), 1);
+				           Item.TABLET, SkillScript.BaseHeroClassNum(i3._suffix), 1);
 			}
 		}
 		if (i1.Name() == i2.Name() && i1.Name() == i3.Name())
@@ -372,7 +372,7 @@ public class AlchemistScript : MonoBehaviour
 			{
 				currentRecipe = BOOST_JEWEL_UPGRADE;
 				return new Item("Sustained Boost Jewel", string.Empty, string.Empty, 
-				                Color.white, 600, 0, 1);
+				                Color.white, Item.CONSUMABLE, 0, 1);
 			}
 			else if ( i1.type == Item.GEMSTONE)
 			{
@@ -383,7 +383,7 @@ public class AlchemistScript : MonoBehaviour
 					//Upgrade Gemstone.
 					currentRecipe = GEMSTONE_UPGRADE;
 					return new Item("Gem Stone", string.Empty, string.Empty, Color.white,
-					                1001, i1.bonusLevel, (int)(i1.quality + 1));
+					                Item.GEMSTONE, i1.bonusLevel, (int)(i1.quality + 1));
 				}
 			}
 		}
@@ -401,22 +401,22 @@ public class AlchemistScript : MonoBehaviour
 				{
 				case "Iron Ore":
 					return new Item("Iron Ingot", string.Empty, string.Empty, Color.white,
-					           600, 0, 1);
+					           Item.CONSUMABLE, 0, 1);
 				case "Iron Ingot":
 					return new Item("Steel Ingot", string.Empty, string.Empty, Color.white,
-					           600, 0, 1);
+					           Item.CONSUMABLE, 0, 1);
 				case "Steel Ingot":
 					return new Item("Orichalcum Ingot", string.Empty, string.Empty, Color.white,
-					           600, 0, 1);
+					           Item.CONSUMABLE, 0, 1);
 				case "Orichalcum Ingot":
 					return new Item("Mithril Ingot", string.Empty, string.Empty, Color.white,
-					           600, 0, 1);
+					           Item.CONSUMABLE, 0, 1);
 				case "Ascension Ingot":
 					return new Item("Tablet of Ascension", string.Empty, string.Empty, Color.white,
-					           601, 0, 1);
+					           Item.TABLET, 0, 1);
 				case "Ascension Ore":
 					return new Item("Ascension Ingot", string.Empty, string.Empty, Color.white,
-					           600, 0, 1);
+					           Item.CONSUMABLE, 0, 1);
 				default:
 					currentRecipe = -1;
 					return null;

@@ -474,7 +474,7 @@ public class DimensionalGateScript : MonoBehaviour
             {
                 if (hero.weapon != null && hero.weapon.AttachedSkillGem != string.Empty)
                 {
-                    Item tempItem = new Item("Active Skill Gem", string.Empty, hero.weapon.AttachedSkillGem, Color.white, 1000, 0, 1);
+                    Item tempItem = new Item("Active Skill Gem", string.Empty, hero.weapon.AttachedSkillGem, Color.white, Item.SKILL_GEM, 0, 1);
                     SavedItems.Add(tempItem);
                     hero.weapon.AttachedSkillGem = string.Empty;
                 }
@@ -505,13 +505,13 @@ public class DimensionalGateScript : MonoBehaviour
             // again.
             if (InventoryScript.inventory[i].AttachedSkillGem != string.Empty)
             {
-                Item tempItem = new Item("Active Skill Gem", string.Empty, InventoryScript.inventory[i].AttachedSkillGem, Color.white, 1000, 0, 1);
+                Item tempItem = new Item("Active Skill Gem", string.Empty, InventoryScript.inventory[i].AttachedSkillGem, Color.white, Item.SKILL_GEM, 0, 1);
                 SavedItems.Add(tempItem);
                 InventoryScript.inventory[i].AttachedSkillGem = string.Empty;
             }
             else if (InventoryScript.inventory[i].gemstone != null && InventoryScript.inventory[i].type != Item.GEMSTONE)
             {
-                Item tempItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, InventoryScript.inventory[i].gemstone.Family, InventoryScript.inventory[i].gemstone.Quality);
+                Item tempItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, InventoryScript.inventory[i].gemstone.Family, InventoryScript.inventory[i].gemstone.Quality);
                 SavedItems.Add(tempItem);
                 InventoryScript.inventory[i].gemstone = null;
             }
@@ -521,13 +521,13 @@ public class DimensionalGateScript : MonoBehaviour
         {
             if (StorageScript.inventory[i].AttachedSkillGem != string.Empty)
             {
-                Item tempItem = new Item("Active Skill Gem", string.Empty, StorageScript.inventory[i].AttachedSkillGem, Color.white, 1000, 0, 1);
+                Item tempItem = new Item("Active Skill Gem", string.Empty, StorageScript.inventory[i].AttachedSkillGem, Color.white, Item.SKILL_GEM, 0, 1);
                 SavedItems.Add(tempItem);
                 StorageScript.inventory[i].AttachedSkillGem = string.Empty;
             }
             else if (StorageScript.inventory[i].gemstone != null && StorageScript.inventory[i].type != Item.GEMSTONE)
             {
-                Item tempItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, StorageScript.inventory[i].gemstone.Family, StorageScript.inventory[i].gemstone.Quality);
+                Item tempItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, StorageScript.inventory[i].gemstone.Family, StorageScript.inventory[i].gemstone.Quality);
                 SavedItems.Add(tempItem);
                 StorageScript.inventory[i].gemstone = null;
             }

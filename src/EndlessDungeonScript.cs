@@ -470,19 +470,19 @@ public class EndlessDungeonScript : MonoBehaviour
 			string nameForText = name;
 			if (name == "Mega-Boost Jewel")
 			{
-				items.Add(new Item("Mega-Boost Jewel", string.Empty, string.Empty, Color.white, 600, 0, 1));
+				items.Add(new Item("Mega-Boost Jewel", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1));
 			}
 			else if (name.Contains("Class Tablet"))
 			{
 				// Tablet entries are stored as "Class Tablet N". The third space-separated token
 				// is the bonus level.
-				Item classTablet = new Item("Class Tablet", string.Empty, string.Empty, Color.white, 601, int.Parse(name.Split(' ')[2]), 1);
+				Item classTablet = new Item("Class Tablet", string.Empty, string.Empty, Color.white, Item.TABLET, int.Parse(name.Split(' ')[2]), 1);
 				items.Add(classTablet);
 				nameForText = classTablet.Name();
 			}
 			else
 			{
-				items.Add(new Item(name, string.Empty, string.Empty, Color.white, 601, 0, 1));
+				items.Add(new Item(name, string.Empty, string.Empty, Color.white, Item.TABLET, 0, 1));
 			}
 			if (i != 0)
 			{

@@ -1161,12 +1161,12 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
             {
                 if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_OMNI)) //Omnistone
                 {
-                    lootItem = new Item("Omnistone Omega", string.Empty, string.Empty, Color.white, 600, 0, 1);
+                    lootItem = new Item("Omnistone Omega", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1);
                     return;
                 }
                 if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_PRISMATIC)) //Crystal Dust
                 {
-                    lootItem = new Item("Jeweler's Dust", string.Empty, string.Empty, Color.white, 600, 0, 1f);
+                    lootItem = new Item("Jeweler's Dust", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1f);
                     return;
                 }
 
@@ -1179,74 +1179,74 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                     //Passive Loot
                     if (PrimaryData.timesDimensionWarped == 59)
                     {
-                        lootItem = new Item("Passive Skill Gem", string.Empty, "Fiery Breath II", Color.white, 1000, 0, 1);
+                        lootItem = new Item("Passive Skill Gem", string.Empty, "Fiery Breath II", Color.white, Item.SKILL_GEM, 0, 1);
                         return;
                     }
                     if (PrimaryData.timesDimensionWarped == 19)
                     {
-                        lootItem = new Item("Passive Skill Gem", string.Empty, "Fortification II", Color.white, 1000, 0, 1);
+                        lootItem = new Item("Passive Skill Gem", string.Empty, "Fortification II", Color.white, Item.SKILL_GEM, 0, 1);
                         return;
                     }
                     if (PrimaryData.timesDimensionWarped == 49)
                     {
-                        lootItem = new Item("Passive Skill Gem", string.Empty, "Spiritual Resonance II", Color.white, 1000, 0, 1);
+                        lootItem = new Item("Passive Skill Gem", string.Empty, "Spiritual Resonance II", Color.white, Item.SKILL_GEM, 0, 1);
                         return;
                     }
                     if (PrimaryData.timesDimensionWarped == 39)
                     {
-                        lootItem = new Item("Passive Skill Gem", string.Empty, "Eyes on the Prize II", Color.white, 1000, 0, 1);
+                        lootItem = new Item("Passive Skill Gem", string.Empty, "Eyes on the Prize II", Color.white, Item.SKILL_GEM, 0, 1);
                         return;
                     }
                     if (PrimaryData.timesDimensionWarped == 29)
                     {
-                        lootItem = new Item("Passive Skill Gem", string.Empty, "Pump Up II", Color.white, 1000, 0, 1);
+                        lootItem = new Item("Passive Skill Gem", string.Empty, "Pump Up II", Color.white, Item.SKILL_GEM, 0, 1);
                         return;
                     }
                     if (PrimaryData.timesDimensionWarped == 69)
                     {
-                        lootItem = new Item("Passive Skill Gem", string.Empty, "Galloping II", Color.white, 1000, 0, 1);
+                        lootItem = new Item("Passive Skill Gem", string.Empty, "Galloping II", Color.white, Item.SKILL_GEM, 0, 1);
                         return;
                     }
                     if (PrimaryData.timesDimensionWarped == 9)
                     {
-                        lootItem = new Item("Passive Skill Gem", string.Empty, "Willpower II", Color.white, 1000, 0, 1);
+                        lootItem = new Item("Passive Skill Gem", string.Empty, "Willpower II", Color.white, Item.SKILL_GEM, 0, 1);
                         return;
                     }
                     if (PrimaryData.timesDimensionWarped == 99)
                     {
-                        lootItem = new Item("Passive Skill Gem", string.Empty, "Dimensional Manipulation II", Color.white, 1000, 0, 1);
+                        lootItem = new Item("Passive Skill Gem", string.Empty, "Dimensional Manipulation II", Color.white, Item.SKILL_GEM, 0, 1);
                         return;
                     }
                     if (PrimaryData.timesDimensionWarped == 89)
                     {
-                        lootItem = new Item("Passive Skill Gem", string.Empty, "Fiery Breath III", Color.white, 1000, 0, 1);
+                        lootItem = new Item("Passive Skill Gem", string.Empty, "Fiery Breath III", Color.white, Item.SKILL_GEM, 0, 1);
                         return;
                     }
                     if (PrimaryData.timesDimensionWarped == 199)
                     {
-                        lootItem = new Item("Passive Skill Gem", string.Empty, "Dimensional Manipulation III", Color.white, 1000, 0, 1);
+                        lootItem = new Item("Passive Skill Gem", string.Empty, "Dimensional Manipulation III", Color.white, Item.SKILL_GEM, 0, 1);
                         return;
                     }
 
                     //Legendary Weapon Free Loot
                     if (PrimaryData.timesDimensionWarped == 24)
                     {
-                        lootItem = new Item("Excalibur II", string.Empty, string.Empty, Color.white, 1, 0, 1 + PrimaryData.Rand.NextDouble());
+                        lootItem = new Item("Excalibur II", string.Empty, string.Empty, Color.white, Item.WEAPON, 0, 1 + PrimaryData.Rand.NextDouble());
                         return;
                     }
                     if (PrimaryData.timesDimensionWarped == 44)
                     {
-                        lootItem = new Item("Dragon Claw", string.Empty, string.Empty, Color.white, 1, 0, 1 + PrimaryData.Rand.NextDouble());
+                        lootItem = new Item("Dragon Claw", string.Empty, string.Empty, Color.white, Item.WEAPON, 0, 1 + PrimaryData.Rand.NextDouble());
                         return;
                     }
                     if (PrimaryData.timesDimensionWarped == 64)
                     {
-                        lootItem = new Item("Merlin's Wand", string.Empty, string.Empty, Color.white, 1, 0, 1 + PrimaryData.Rand.NextDouble());
+                        lootItem = new Item("Merlin's Wand", string.Empty, string.Empty, Color.white, Item.WEAPON, 0, 1 + PrimaryData.Rand.NextDouble());
                         return;
                     }
                     if (PrimaryData.timesDimensionWarped == 84)
                     {
-                        lootItem = new Item("Thor's Breastplate", string.Empty, string.Empty, Color.white, 2, 0, 1 + PrimaryData.Rand.NextDouble());
+                        lootItem = new Item("Thor's Breastplate", string.Empty, string.Empty, Color.white, Item.ARMOUR, 0, 1 + PrimaryData.Rand.NextDouble());
                         return;
                     }
 
@@ -1256,19 +1256,19 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                     {
                         if (PrimaryData.timesDimensionWarped < 5)
                         {
-                            lootItem = new Item("Iron Ingot", string.Empty, string.Empty, Color.white, 600, 0, 1+PrimaryData.Rand.NextDouble());
+                            lootItem = new Item("Iron Ingot", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1+PrimaryData.Rand.NextDouble());
                         }
                         else if (PrimaryData.timesDimensionWarped < 15)
                         {
-                            lootItem = new Item("Steel Ingot", string.Empty, string.Empty, Color.white, 600, 0, 1 + PrimaryData.Rand.NextDouble());
+                            lootItem = new Item("Steel Ingot", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1 + PrimaryData.Rand.NextDouble());
                         }
                         else if (PrimaryData.timesDimensionWarped < 25)
                         {
-                            lootItem = new Item("Orichalcum Ingot", string.Empty, string.Empty, Color.white, 600, 0, 1 + PrimaryData.Rand.NextDouble());
+                            lootItem = new Item("Orichalcum Ingot", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1 + PrimaryData.Rand.NextDouble());
                         }
                         else
                         {
-                            lootItem = new Item("Mithril Ingot", string.Empty, string.Empty, Color.white, 600, 0, 1 + PrimaryData.Rand.NextDouble());
+                            lootItem = new Item("Mithril Ingot", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1 + PrimaryData.Rand.NextDouble());
                         }
                         return;
                     }
@@ -1281,28 +1281,28 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                         int tTier = Math.Max(1, Math.Min(6, 1 + (int)(PrimaryData.timesDimensionWarped - 40) / 20));
                         if (PrimaryData.timesDimensionWarped < 10)
                         {
-                            lootItem = new Item("Tablet of Brawn", string.Empty, string.Empty, Color.white, 601, 0, 1 + PrimaryData.Rand.NextDouble())
+                            lootItem = new Item("Tablet of Brawn", string.Empty, string.Empty, Color.white, Item.TABLET, 0, 1 + PrimaryData.Rand.NextDouble())
                             {
                                 tier = tTier
                             };
                         }
                         else if (PrimaryData.timesDimensionWarped < 20)
                         {
-                            lootItem = new Item("Tablet of Luster", string.Empty, string.Empty, Color.white, 601, 0, 1 + PrimaryData.Rand.NextDouble())
+                            lootItem = new Item("Tablet of Luster", string.Empty, string.Empty, Color.white, Item.TABLET, 0, 1 + PrimaryData.Rand.NextDouble())
                             {
                                 tier = tTier
                             };
                         }
                         else if (PrimaryData.timesDimensionWarped < 30)
                         {
-                            lootItem = new Item("Ancient Tablet", string.Empty, string.Empty, Color.white, 601, 0, 1 + PrimaryData.Rand.NextDouble())
+                            lootItem = new Item("Ancient Tablet", string.Empty, string.Empty, Color.white, Item.TABLET, 0, 1 + PrimaryData.Rand.NextDouble())
                             {
                                 tier = tTier
                             };
                         }
                         else
                         {
-                            lootItem = new Item("Tablet of Ascension", string.Empty, string.Empty, Color.white, 601, 0, 1 + PrimaryData.Rand.NextDouble())
+                            lootItem = new Item("Tablet of Ascension", string.Empty, string.Empty, Color.white, Item.TABLET, 0, 1 + PrimaryData.Rand.NextDouble())
                             {
                                 tier = tTier
                             };
@@ -1313,19 +1313,19 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                     {
                         if (PrimaryData.timesDimensionWarped < 5)
                         {
-                            lootItem = new Item("Iron Ingot", string.Empty, string.Empty, Color.white, 600, 0, 1 + PrimaryData.Rand.NextDouble());
+                            lootItem = new Item("Iron Ingot", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1 + PrimaryData.Rand.NextDouble());
                         }
                         else if (PrimaryData.timesDimensionWarped < 15)
                         {
-                            lootItem = new Item("Steel Ingot", string.Empty, string.Empty, Color.white, 600, 0, 1 + PrimaryData.Rand.NextDouble());
+                            lootItem = new Item("Steel Ingot", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1 + PrimaryData.Rand.NextDouble());
                         }
                         else if (PrimaryData.timesDimensionWarped < 25)
                         {
-                            lootItem = new Item("Orichalcum Ingot", string.Empty, string.Empty, Color.white, 600, 0, 1 + PrimaryData.Rand.NextDouble());
+                            lootItem = new Item("Orichalcum Ingot", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1 + PrimaryData.Rand.NextDouble());
                         }
                         else
                         {
-                            lootItem = new Item("Mithril Ingot", string.Empty, string.Empty, Color.white, 600, 0, 1 + PrimaryData.Rand.NextDouble());
+                            lootItem = new Item("Mithril Ingot", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1 + PrimaryData.Rand.NextDouble());
                         }
                         return;
                     }
@@ -1335,19 +1335,19 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                         {
                             if (PrimaryData.timesDimensionWarped < 5)
                             {
-                                lootItem = new Item("Iron Ingot", string.Empty, string.Empty, Color.white, 600, 0, 1 + PrimaryData.Rand.NextDouble());
+                                lootItem = new Item("Iron Ingot", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1 + PrimaryData.Rand.NextDouble());
                             }
                             else if (PrimaryData.timesDimensionWarped < 15)
                             {
-                                lootItem = new Item("Steel Ingot", string.Empty, string.Empty, Color.white, 600, 0, 1 + PrimaryData.Rand.NextDouble());
+                                lootItem = new Item("Steel Ingot", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1 + PrimaryData.Rand.NextDouble());
                             }
                             else if (PrimaryData.timesDimensionWarped < 25)
                             {
-                                lootItem = new Item("Orichalcum Ingot", string.Empty, string.Empty, Color.white, 600, 0, 1 + PrimaryData.Rand.NextDouble());
+                                lootItem = new Item("Orichalcum Ingot", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1 + PrimaryData.Rand.NextDouble());
                             }
                             else
                             {
-                                lootItem = new Item("Mithril Ingot", string.Empty, string.Empty, Color.white, 600, 0, 1 + PrimaryData.Rand.NextDouble());
+                                lootItem = new Item("Mithril Ingot", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1 + PrimaryData.Rand.NextDouble());
                             }
                             return;
                         }
@@ -1359,28 +1359,28 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                         int tTier = Math.Max(1, Math.Min(6, 1 + (int)(PrimaryData.timesDimensionWarped - 40) / 20));
                         if (PrimaryData.timesDimensionWarped < 10)
                         {
-                            lootItem = new Item("Tablet of the Magi", string.Empty, string.Empty, Color.white, 601, 0, 1 + PrimaryData.Rand.NextDouble())
+                            lootItem = new Item("Tablet of the Magi", string.Empty, string.Empty, Color.white, Item.TABLET, 0, 1 + PrimaryData.Rand.NextDouble())
                             {
                                 tier = tTier
                             };
                         }
                         else if (PrimaryData.timesDimensionWarped < 20)
                         {
-                            lootItem = new Item("Tablet of Luster", string.Empty, string.Empty, Color.white, 601, 0, 1 + PrimaryData.Rand.NextDouble())
+                            lootItem = new Item("Tablet of Luster", string.Empty, string.Empty, Color.white, Item.TABLET, 0, 1 + PrimaryData.Rand.NextDouble())
                             {
                                 tier = tTier
                             };
                         }
                         else if (PrimaryData.timesDimensionWarped < 30)
                         {
-                            lootItem = new Item("Ancient Tablet", string.Empty, string.Empty, Color.white, 601, 0, 1 + PrimaryData.Rand.NextDouble())
+                            lootItem = new Item("Ancient Tablet", string.Empty, string.Empty, Color.white, Item.TABLET, 0, 1 + PrimaryData.Rand.NextDouble())
                             {
                                 tier = tTier
                             };
                         }
                         else
                         {
-                            lootItem = new Item("Tablet of Ascension", string.Empty, string.Empty, Color.white, 601, 0, 1 + PrimaryData.Rand.NextDouble())
+                            lootItem = new Item("Tablet of Ascension", string.Empty, string.Empty, Color.white, Item.TABLET, 0, 1 + PrimaryData.Rand.NextDouble())
                             {
                                 tier = tTier
                             };
@@ -1439,14 +1439,14 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                 if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_OMNI))
                 {
                     //Omnistone spawns in place of item.
-                    lootItem = new Item("Omnistone Alpha", string.Empty, string.Empty, Color.white, 600, 0, 1);
+                    lootItem = new Item("Omnistone Alpha", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1);
                     return;
 
 
                 }
                 if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_PRISMATIC))
                 {
-                    lootItem = new Item("Jeweler's Orb", string.Empty, string.Empty, Color.white, 600, 0, 1f);
+                    lootItem = new Item("Jeweler's Orb", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1f);
 
                     return;
                 }
@@ -1461,7 +1461,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
             {
                 if(PrimaryData.Rand.NextDouble() < 0.05)
                 {
-                    lootItem = new Item("Dragonlord's Amulet", string.Empty, string.Empty, Color.green, 500, 0, 1 + PrimaryData.Rand.NextDouble());
+                    lootItem = new Item("Dragonlord's Amulet", string.Empty, string.Empty, Color.green, Item.ACCESSORY, 0, 1 + PrimaryData.Rand.NextDouble());
                     return;
                 }
 
@@ -1469,28 +1469,28 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                 switch (PrimaryData.Rand.Next(7))
                 {
                     case 0:
-                        lootItem = new Item("Hydra's Amulet", string.Empty, string.Empty, Color.green, 500, 0, 1 + PrimaryData.Rand.NextDouble());
+                        lootItem = new Item("Hydra's Amulet", string.Empty, string.Empty, Color.green, Item.ACCESSORY, 0, 1 + PrimaryData.Rand.NextDouble());
                         break;
                     case 1:
-                        lootItem = new Item("Red Dragon's Amulet", string.Empty, string.Empty, Color.red, 500, 0, 1 + PrimaryData.Rand.NextDouble());
+                        lootItem = new Item("Red Dragon's Amulet", string.Empty, string.Empty, Color.red, Item.ACCESSORY, 0, 1 + PrimaryData.Rand.NextDouble());
                         break;
                     case 2:
-                        lootItem = new Item("Green Dragon's Amulet", string.Empty, string.Empty, Color.green, 500, 0, 1 + PrimaryData.Rand.NextDouble());
+                        lootItem = new Item("Green Dragon's Amulet", string.Empty, string.Empty, Color.green, Item.ACCESSORY, 0, 1 + PrimaryData.Rand.NextDouble());
                         break;
                     case 3:
-                        lootItem = new Item("Ethereal Dragon's Amulet", string.Empty, string.Empty, new Color(1, 1, 1, 0.4f), 500, 0, 1 + PrimaryData.Rand.NextDouble());
+                        lootItem = new Item("Ethereal Dragon's Amulet", string.Empty, string.Empty, new Color(1, 1, 1, 0.4f), Item.ACCESSORY, 0, 1 + PrimaryData.Rand.NextDouble());
                         break;
                     case 4:
-                        lootItem = new Item("Metal Dragon's Amulet", string.Empty, string.Empty, Color.gray, 500, 0, 1 + PrimaryData.Rand.NextDouble());
+                        lootItem = new Item("Metal Dragon's Amulet", string.Empty, string.Empty, Color.gray, Item.ACCESSORY, 0, 1 + PrimaryData.Rand.NextDouble());
                         break;
                     case 5:
-                        lootItem = new Item("Light Dragon's Amulet", string.Empty, string.Empty, Color.cyan, 500, 0, 1 + PrimaryData.Rand.NextDouble());
+                        lootItem = new Item("Light Dragon's Amulet", string.Empty, string.Empty, Color.cyan, Item.ACCESSORY, 0, 1 + PrimaryData.Rand.NextDouble());
                         break;
                     case 6:
-                        lootItem = new Item("Dark Dragon's Amulet", string.Empty, string.Empty, new Color(0.25f, 0.25f, 0.25f), 500, 0, 1 + PrimaryData.Rand.NextDouble());
+                        lootItem = new Item("Dark Dragon's Amulet", string.Empty, string.Empty, new Color(0.25f, 0.25f, 0.25f), Item.ACCESSORY, 0, 1 + PrimaryData.Rand.NextDouble());
                         break;
                     case 7:
-                        lootItem = new Item("Barbed Drake's Amulet", string.Empty, string.Empty, Color.yellow, 500, 0, 1 + PrimaryData.Rand.NextDouble());
+                        lootItem = new Item("Barbed Drake's Amulet", string.Empty, string.Empty, Color.yellow, Item.ACCESSORY, 0, 1 + PrimaryData.Rand.NextDouble());
                         break;
                 }
                 return;
@@ -1583,17 +1583,17 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
             }
             else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_RETRIBUTION))
             {
-                lootItem = new Item("Mephisto's Shroud", string.Empty, string.Empty, Color.white, 2, 0, 1 + PrimaryData.Rand.NextDouble());
+                lootItem = new Item("Mephisto's Shroud", string.Empty, string.Empty, Color.white, Item.ARMOUR, 0, 1 + PrimaryData.Rand.NextDouble());
                 return;
             }
             else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_CHICKEN))
             {
-                lootItem = new Item("Gizzard Girdle", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
+                lootItem = new Item("Gizzard Girdle", string.Empty, string.Empty, Color.white, Item.ACCESSORY, 0, 1 + PrimaryData.Rand.NextDouble());
                 return;
             }
             else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON))
             {
-                lootItem = new Item("Crucifix", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
+                lootItem = new Item("Crucifix", string.Empty, string.Empty, Color.white, Item.ACCESSORY, 0, 1 + PrimaryData.Rand.NextDouble());
                 return;
             }
             else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_STAGNATION))
@@ -1632,7 +1632,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                         factor = 1.5;
                     }
 
-                    lootItem = new Item("Goblin Boots", string.Empty, string.Empty, Color.white, 9, 0, factor);
+                    lootItem = new Item("Goblin Boots", string.Empty, string.Empty, Color.white, Item.BOOTS, 0, factor);
                     return;
                 }
             }
@@ -1643,7 +1643,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                 {
                     sockets = 1;
                 }
-                Item nec = new Item("Bee Jacket", string.Empty, string.Empty, Color.white, 2, 0, 1 + PrimaryData.Rand.NextDouble())
+                Item nec = new Item("Bee Jacket", string.Empty, string.Empty, Color.white, Item.ARMOUR, 0, 1 + PrimaryData.Rand.NextDouble())
                 {
                     numSockets = sockets
                 };
@@ -1654,17 +1654,17 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
             }
             else if (name.Contains("Goblin King") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_BUTTERFLY))
             {
-                lootItem = new Item("Butterfly Wings", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
+                lootItem = new Item("Butterfly Wings", string.Empty, string.Empty, Color.white, Item.ACCESSORY, 0, 1 + PrimaryData.Rand.NextDouble());
                 return;
             }
             else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HEROES_DESTINY))
             {
-                lootItem = new Item("Ring of Destiny", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
+                lootItem = new Item("Ring of Destiny", string.Empty, string.Empty, Color.white, Item.ACCESSORY, 0, 1 + PrimaryData.Rand.NextDouble());
                 return;
             }
             else if (name.Contains("Malus") && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_TRAINING) && AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FASTER_STRONGER))
             {
-                lootItem = new Item("Mana Master's Ring", string.Empty, string.Empty, Color.white, 500, 0, 1 + PrimaryData.Rand.NextDouble());
+                lootItem = new Item("Mana Master's Ring", string.Empty, string.Empty, Color.white, Item.ACCESSORY, 0, 1 + PrimaryData.Rand.NextDouble());
                 return;
             }
             
@@ -1720,58 +1720,58 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                 switch (Level.level)
                 {
                     case 1:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 2, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 2, 3);
                         break;
                     case 2:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 2, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 2, 3);
                         break;
                     case 3:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 2, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 2, 3);
                         break;
                     case 4:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 5, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 5, 3);
                         break;
                     case 5:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 5, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 5, 3);
                         break;
                     case 6:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 5, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 5, 3);
                         break;
                     case 7:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 1, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 1, 3);
                         break;
                     case 8:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 1, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 1, 3);
                         break;
                     case 9:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 1, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 1, 3);
                         break;
                     case 10:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 7, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 7, 3);
                         break;
                     case 11:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 7, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 7, 3);
                         break;
                     case 12:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 7, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 7, 3);
                         break;
                     case 13:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 4, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 4, 3);
                         break;
                     case 14:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 4, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 4, 3);
                         break;
                     case 15:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 4, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 4, 3);
                         break;
                     case 16:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 6, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 6, 3);
                         break;
                     case 19:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 8, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 8, 3);
                         break;
                     case 20:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 3, 3);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 3, 3);
                         break;
                 }
             }
@@ -1780,64 +1780,64 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                 switch (Level.level)
                 {
                     case 1:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 2, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 2, 1);
                         break;
                     case 2:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 2, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 2, 1);
                         break;
                     case 3:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 2, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 2, 1);
                         break;
                     case 4:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 5, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 5, 1);
                         break;
                     case 5:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 5, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 5, 1);
                         break;
                     case 6:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 5, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 5, 1);
                         break;
                     case 7:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 1, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 1, 1);
                         break;
                     case 8:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 1, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 1, 1);
                         break;
                     case 9:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 1, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 1, 1);
                         break;
                     case 10:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 7, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 7, 1);
                         break;
                     case 11:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 7, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 7, 1);
                         break;
                     case 12:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 7, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 7, 1);
                         break;
                     case 13:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 4, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 4, 1);
                         break;
                     case 14:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 4, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 4, 1);
                         break;
                     case 15:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 4, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 4, 1);
                         break;
                     case 16:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 6, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 6, 1);
                         break;
                     case 19:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 8, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 8, 1);
                         break;
                     case 20:
-                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, 3, 1);
+                        lootItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, 3, 1);
                         break;
                 }
             }
             else if (CollectionData.Rank(1, name) > 2 && PrimaryData.Rand.NextDouble() > 0.995)
             {
-                    lootItem = new Item("Monster Egg", Pet.RandomPet(name, enemyLevel).GetDataString(), string.Empty, Color.white, 1002, 0, 2);
+                    lootItem = new Item("Monster Egg", Pet.RandomPet(name, enemyLevel).GetDataString(), string.Empty, Color.white, Item.EGG, 0, 2);
             }
             else
             {

@@ -92,7 +92,7 @@ public partial class Item {
     public static Item RandomItem(double MaxLevel, int rarity) {
         // Placeholder so item is never unassigned. Every value Rand.Next(n) can return is handled
         // by a case, so it is always replaced.
-        Item item = new Item("Broadsword", string.Empty, string.Empty, Color.white, 1, 0, 1);
+        Item item = new Item("Broadsword", string.Empty, string.Empty, Color.white, WEAPON, 0, 1);
         int n = 7;
         // Chance to allow Iron Ore scales with treasure find. For example, TreasureFind 0.5 gives
         // 0.035 * 1.5 = 5.25%.

@@ -415,7 +415,7 @@ public partial class Item
 			typeArray.Add ("Wyrmhide Boots");
 		}
 		string type = typeArray[PrimaryData.Rand.Next (typeArray.Count)];
-		return new Item (type, prefix, suffix, Color.white, 9, level, RandomItemQuality (type)) { rarity = rar, numSockets = sockets };
+		return new Item (type, prefix, suffix, Color.white, BOOTS, level, RandomItemQuality (type)) { rarity = rar, numSockets = sockets };
 	}
 	public static Item RandomShield(double MaxLevel,int rar){
 		if (rar == 2) {
@@ -459,7 +459,7 @@ public partial class Item
             typeArray.Add("Targe");
         }
 		string type = typeArray [PrimaryData.Rand.Next (typeArray.Count)];
-		return new Item (type, prefix, suffix, Color.white,  4, level, RandomItemQuality (type)) { rarity = rar, numSockets = sockets };
+		return new Item (type, prefix, suffix, Color.white,  SHIELD, level, RandomItemQuality (type)) { rarity = rar, numSockets = sockets };
 	}
 	public static Item RandomAccessory(double MaxLevel, int rar){
 		if (rar == 2) {

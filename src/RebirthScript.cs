@@ -98,7 +98,7 @@ public class RebirthScript : MonoBehaviour {
 				// RemoveGemstone puts gems straight into StorageScript, and that storage is
 				// replaced later, so whether those gems survive depends on that call.
 				if (hero.weapon != null && hero.weapon.AttachedSkillGem != string.Empty) {
-					Item skillGemItem = new Item("Active Skill Gem", string.Empty, hero.weapon.AttachedSkillGem, Color.white, 1000, 0, 1.0);
+					Item skillGemItem = new Item("Active Skill Gem", string.Empty, hero.weapon.AttachedSkillGem, Color.white, Item.SKILL_GEM, 0, 1.0);
 					storedItems.Add(skillGemItem);
 					hero.weapon.AttachedSkillGem = string.Empty;
 				}
@@ -123,24 +123,24 @@ public class RebirthScript : MonoBehaviour {
 		}
 		for (int i = 0; i < InventoryScript.inventory.Count; i++) {
 			if (InventoryScript.inventory[i].AttachedSkillGem != string.Empty) {
-				Item skillGemItem = new Item("Active Skill Gem", string.Empty, InventoryScript.inventory[i].AttachedSkillGem, Color.white, 1000, 0, 1.0);
+				Item skillGemItem = new Item("Active Skill Gem", string.Empty, InventoryScript.inventory[i].AttachedSkillGem, Color.white, Item.SKILL_GEM, 0, 1.0);
 				storedItems.Add(skillGemItem);
 				InventoryScript.inventory[i].AttachedSkillGem = string.Empty;
 			}
 			if (InventoryScript.inventory[i].gemstone != null && InventoryScript.inventory[i].type != Item.GEMSTONE) {
-				Item gemItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, InventoryScript.inventory[i].gemstone.Family, InventoryScript.inventory[i].gemstone.Quality);
+				Item gemItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, InventoryScript.inventory[i].gemstone.Family, InventoryScript.inventory[i].gemstone.Quality);
 				storedItems.Add(gemItem);
 				InventoryScript.inventory[i].gemstone = null;
 			}
 		}
 		for (int i = 0; i < StorageScript.inventory.Count; i++) {
 			if (StorageScript.inventory[i].AttachedSkillGem != string.Empty) {
-				Item skillGemItem = new Item("Active Skill Gem", string.Empty, StorageScript.inventory[i].AttachedSkillGem, Color.white, 1000, 0, 1.0);
+				Item skillGemItem = new Item("Active Skill Gem", string.Empty, StorageScript.inventory[i].AttachedSkillGem, Color.white, Item.SKILL_GEM, 0, 1.0);
 				storedItems.Add(skillGemItem);
 				StorageScript.inventory[i].AttachedSkillGem = string.Empty;
 			}
 			if (StorageScript.inventory[i].gemstone != null && StorageScript.inventory[i].type != Item.GEMSTONE) {
-				Item gemItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, StorageScript.inventory[i].gemstone.Family, StorageScript.inventory[i].gemstone.Quality);
+				Item gemItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, StorageScript.inventory[i].gemstone.Family, StorageScript.inventory[i].gemstone.Quality);
 				storedItems.Add(gemItem);
 				StorageScript.inventory[i].gemstone = null;
 			}
@@ -338,7 +338,7 @@ public class RebirthScript : MonoBehaviour {
 	/// </summary>
 	public static void RemoveGemstone(Item i) {
 		if (i != null && i.gemstone != null) {
-			Item gemItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, 1001, i.gemstone.Family, i.gemstone.Quality);
+			Item gemItem = new Item("Gem Stone", string.Empty, string.Empty, Color.white, Item.GEMSTONE, i.gemstone.Family, i.gemstone.Quality);
 			StorageScript.AddItem(gemItem);
 			i.gemstone = null;
 		}

@@ -62,7 +62,7 @@ public class SeasonalShopScript : MonoBehaviour
                 {
                     // The last constructor argument is a roll in the range 1.0 to 2.0, so two
                     // copies of the same item can differ.
-                    Item item = new Item("Pumpkin Helm", string.Empty, string.Empty, Color.white, 3, 0, PrimaryData.Rand.NextDouble() + 1.0)
+                    Item item = new Item("Pumpkin Helm", string.Empty, string.Empty, Color.white, Item.HELMET, 0, PrimaryData.Rand.NextDouble() + 1.0)
                     {
                         numSockets = num
                     };
@@ -72,7 +72,7 @@ public class SeasonalShopScript : MonoBehaviour
                 }
                 if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
                 {
-                    Item item2 = new Item("Elven Greaves", string.Empty, string.Empty, Color.white, 9, 0, PrimaryData.Rand.NextDouble() + 1.0)
+                    Item item2 = new Item("Elven Greaves", string.Empty, string.Empty, Color.white, Item.BOOTS, 0, PrimaryData.Rand.NextDouble() + 1.0)
                     {
                         numSockets = num
                     };
@@ -82,7 +82,7 @@ public class SeasonalShopScript : MonoBehaviour
                 }
                 if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                 {
-                    Item item3 = new Item("Shell Sandals", string.Empty, string.Empty, Color.white, 9, 0, PrimaryData.Rand.NextDouble() + 1.0)
+                    Item item3 = new Item("Shell Sandals", string.Empty, string.Empty, Color.white, Item.BOOTS, 0, PrimaryData.Rand.NextDouble() + 1.0)
                     {
                         numSockets = num
                     };
@@ -127,7 +127,7 @@ public class SeasonalShopScript : MonoBehaviour
                     }
                     if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
                     {
-                        Item item4 = new Item("Pumpkin Shield", string.Empty, string.Empty, Color.white, 4, 0, PrimaryData.Rand.NextDouble() + 1.0)
+                        Item item4 = new Item("Pumpkin Shield", string.Empty, string.Empty, Color.white, Item.SHIELD, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
                             numSockets = num
                         };
@@ -137,7 +137,7 @@ public class SeasonalShopScript : MonoBehaviour
                     }
                     if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
                     {
-                        Item item5 = new Item("Elven Helm", string.Empty, string.Empty, Color.white, 3, 0, PrimaryData.Rand.NextDouble() + 1.0)
+                        Item item5 = new Item("Elven Helm", string.Empty, string.Empty, Color.white, Item.HELMET, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
                             numSockets = num
                         };
@@ -147,7 +147,7 @@ public class SeasonalShopScript : MonoBehaviour
                     }
                     if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                     {
-                        Item item6 = new Item("Yolken Shield", string.Empty, string.Empty, Color.white, 4, 0, PrimaryData.Rand.NextDouble() + 1.0)
+                        Item item6 = new Item("Yolken Shield", string.Empty, string.Empty, Color.white, Item.SHIELD, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
                             numSockets = num
                         };
@@ -192,7 +192,7 @@ public class SeasonalShopScript : MonoBehaviour
                     }
                     if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
                     {
-                        Item item7 = new Item("Pumpkin Boots", string.Empty, string.Empty, Color.white, 9, 0, PrimaryData.Rand.NextDouble() + 1.0)
+                        Item item7 = new Item("Pumpkin Boots", string.Empty, string.Empty, Color.white, Item.BOOTS, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
                             numSockets = num
                         };
@@ -201,7 +201,7 @@ public class SeasonalShopScript : MonoBehaviour
                     }
                     else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
                     {
-                        Item item8 = new Item("Elven Chestplate", string.Empty, string.Empty, Color.white, 2, 0, PrimaryData.Rand.NextDouble() + 1.0)
+                        Item item8 = new Item("Elven Chestplate", string.Empty, string.Empty, Color.white, Item.ARMOUR, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
                             numSockets = num
                         };
@@ -210,7 +210,7 @@ public class SeasonalShopScript : MonoBehaviour
                     }
                     else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                     {
-                        Item item9 = new Item("Egg Head", string.Empty, string.Empty, Color.white, 3, 0, PrimaryData.Rand.NextDouble() + 1.0)
+                        Item item9 = new Item("Egg Head", string.Empty, string.Empty, Color.white, Item.HELMET, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
                             numSockets = num
                         };
@@ -252,7 +252,7 @@ public class SeasonalShopScript : MonoBehaviour
                     }
                     if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_HALLOWEEN))
                     {
-                        Item item11 = new Item("Pumpkin Armor", string.Empty, string.Empty, Color.white, 2, 0, PrimaryData.Rand.NextDouble() + 1.0)
+                        Item item11 = new Item("Pumpkin Armor", string.Empty, string.Empty, Color.white, Item.ARMOUR, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
                             numSockets = num
                         };
@@ -261,7 +261,7 @@ public class SeasonalShopScript : MonoBehaviour
                     }
                     else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_WINTER))
                     {
-                        Item item12 = new Item("Candy Cane", string.Empty, string.Empty, Color.white, 1, 0, PrimaryData.Rand.NextDouble() + 1.0)
+                        Item item12 = new Item("Candy Cane", string.Empty, string.Empty, Color.white, Item.WEAPON, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
                             numSockets = num
                         };
@@ -270,7 +270,7 @@ public class SeasonalShopScript : MonoBehaviour
                     }
                     else if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_EASTER))
                     {
-                        Item item13 = new Item("Egg Armor", string.Empty, string.Empty, Color.white, 2, 0, PrimaryData.Rand.NextDouble() + 1.0)
+                        Item item13 = new Item("Egg Armor", string.Empty, string.Empty, Color.white, Item.ARMOUR, 0, PrimaryData.Rand.NextDouble() + 1.0)
                         {
                             numSockets = num
                         };
@@ -293,7 +293,7 @@ public class SeasonalShopScript : MonoBehaviour
                     // Type 1002 and the fixed 2.0 roll mark this as the egg item, and the pet's
                     // data string is carried in the description slot. It skips the socket roll and
                     // the collection entry.
-                    Item item10 = new Item("Monster Egg", Pet.RandomPet("Shellvira", 1).GetDataString(), string.Empty, Color.white, 1002, 0, 2.0);
+                    Item item10 = new Item("Monster Egg", Pet.RandomPet("Shellvira", 1).GetDataString(), string.Empty, Color.white, Item.EGG, 0, 2.0);
                     InventoryScript.AddItem(item10, false);
                     break;
                 }
