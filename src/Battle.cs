@@ -138,7 +138,7 @@ public class Battle
             if (ambushed) hero.heroData.initiative = 1;
             else hero.heroData.SetRandomInitiative();
 
-            if (hero.heroData.IsAlive() && hero.heroData.classNum == 11)
+            if (hero.heroData.IsAlive() && hero.heroData.classNum == HeroData.CLASS_JESTER)
             {//Jester's gives a random buff or debuff at start
                 // Only the first "Jester's" item counts, so wearing several still gives just one
                 // random effect.

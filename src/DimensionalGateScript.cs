@@ -183,7 +183,7 @@ public class DimensionalGateScript : MonoBehaviour
         PrimaryData._ascensionTokens -= 10;
 
         HeroData hd = new HeroData();
-        hd.SetClass(18, false);
+        hd.SetClass(HeroData.CLASS_DIMENSION_WIZARD, false);
         hd.CalculateStats();
 
         // The class and its level list are appended together, so the two lists must keep the same

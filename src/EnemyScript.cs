@@ -2071,7 +2071,7 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
                 {
                     if (hero.heroData.HasPassive("Consuming"))
                     {
-                        if (hero.heroData.classNum == 610)
+                        if (hero.heroData.classNum == HeroData.CLASS_SLIME)
                         {
                             hero.heroData.SlimeMult += (float)(enemyLevel / 200);
                         }

@@ -330,11 +330,11 @@ public partial class HeroData
     public bool isBeast()
     {
         // Class type 5 counts as both a beast and a dragon.
-        return classNum == 100 || classNum == 102 || classNum == 101 || classNum == 103 || classNum == 111 || classNum == 110 || classNum == 109 || classNum == 112 || classNum == 107 || classNum == 104 || classNum == 105 || ClassType(classNum) == DRAGON;
+        return classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_BOAR || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_GIANT_SPIDER || classNum == CLASS_COCKATRICE || classNum == CLASS_UNICORN || classNum == CLASS_COBRA || classNum == CLASS_MUSHROOM || classNum == CLASS_BEAR || classNum == CLASS_LION || classNum == CLASS_TOAD || ClassType(classNum) == DRAGON;
     }
 
     public bool isDragon()
     {
-        return classNum == 603 || classNum == 503 || classNum == 501 || classNum == 506 || classNum == 500 || classNum == 502 || classNum == 505 || classNum == 504 || ClassType(classNum) == DRAGON;
+        return classNum == CLASS_DRAGOON || classNum == CLASS_GHOST_DRAGON || classNum == CLASS_GREEN_DRAGON || classNum == CLASS_LIGHT_DRAGON || classNum == CLASS_RED_DRAGON || classNum == CLASS_HYDRA || classNum == CLASS_DARK_DRAGON || classNum == CLASS_METAL_DRAGON || ClassType(classNum) == DRAGON;
     }
 }

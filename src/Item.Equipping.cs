@@ -297,18 +297,18 @@ public bool NoDodge(){
 	public bool HeroCanEquip(HeroData hero){
         if(_name == "Dragonlord's Amulet" && !hero.isDragon()) return false;
         if (hero.HasPassive("Consuming") && type != ACCESSORY && type != SKILL_GEM) return false;
-        if (_name == "Slime Coin" && hero.classNum != 610) return false;
+        if (_name == "Slime Coin" && hero.classNum != HeroData.CLASS_SLIME) return false;
         if (hero.OneTimeHire) return false;
         if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_KUNG_FU) && type == 1) return false;
         // Skill gems are accepted here, before the class 106 rule below, so that class can still
         // take skill gems as well as Butterfly Wings.
-        if (type == Item.SKILL_GEM && hero.classNum != 1000) return true;
-		if(hero.classNum==106&&_name!="Butterfly Wings")return false;
+        if (type == Item.SKILL_GEM && hero.classNum != HeroData.CLASS_CHICKEN) return true;
+		if(hero.classNum==HeroData.CLASS_BUTTERFLY&&_name!="Butterfly Wings")return false;
 		if (_prefix == "Adaptable") return true;
-		if(Name().Contains("Gauntlet"))if(hero.isBeast()||hero.classNum==206)return false;
+		if(Name().Contains("Gauntlet"))if(hero.isBeast()||hero.classNum==HeroData.CLASS_BEHOLDER)return false;
         // Collars are decided entirely here: only beasts and classes 206 and 108 may wear them,
         // whatever the family.
-        if (Name().Contains("Collar")) { if (hero.isBeast() || hero.classNum == 206 || hero.classNum == 108) { return true; } return false; }
+        if (Name().Contains("Collar")) { if (hero.isBeast() || hero.classNum == HeroData.CLASS_BEHOLDER || hero.classNum == HeroData.CLASS_WEREWOLF) { return true; } return false; }
         if(_suffix=="Plumage" && hero.classNum==HeroData.CLASS_CHICKEN)return true;
 		switch(equipmentFamily){
 				case 7:
@@ -362,7 +362,7 @@ public bool NoDodge(){
 				case 20:
 					// Talons bypass the light-boots permission for beasts other than class 109.
 					// All other heroes still need canEquipLightBoots.
-					if (_name.Contains("Talons")) if (hero.isBeast()&&hero.classNum!=109) return true;
+					if (_name.Contains("Talons")) if (hero.isBeast()&&hero.classNum!=HeroData.CLASS_COBRA) return true;
 					if (hero.canEquipLightBoots == false) return false;
 					break;
 				case 21:

@@ -406,7 +406,7 @@ public class SeasonalShopScript : MonoBehaviour
                 }
                 PrimaryData.seasonalCurrency.SubtractNumber(10000.0);
                 HeroData heroData = new HeroData();
-                heroData.SetClass(2000, false);
+                heroData.SetClass(HeroData.CLASS_JACKOLANTERN, false);
                 heroData.CalculateStats();
                 // unlockedHeroClasses and unlockedHeroLevels are appended together, so the two
                 // lists presumably stay aligned index for index.
@@ -436,7 +436,7 @@ public class SeasonalShopScript : MonoBehaviour
                 }
                 PrimaryData.seasonalCurrency.SubtractNumber(10000.0);
                 HeroData heroData2 = new HeroData();
-                heroData2.SetClass(2002, false);
+                heroData2.SetClass(HeroData.CLASS_TEDDY, false);
                 heroData2.CalculateStats();
                 PrimaryData.unlockedHeroClasses.Add(2002);
                 PrimaryData.unlockedHeroLevels.Add(1);
@@ -473,7 +473,7 @@ public class SeasonalShopScript : MonoBehaviour
                 }
                 PrimaryData.seasonalCurrency.SubtractNumber(50000.0);
                 HeroData heroData3 = new HeroData();
-                heroData3.SetClass(2001, false);
+                heroData3.SetClass(HeroData.CLASS_PUMPKINHEAD, false);
                 heroData3.CalculateStats();
                 PrimaryData.unlockedHeroClasses.Add(2001);
                 PrimaryData.unlockedHeroLevels.Add(1);
@@ -500,7 +500,7 @@ public class SeasonalShopScript : MonoBehaviour
                 }
                 PrimaryData.seasonalCurrency.SubtractNumber(50000.0);
                 HeroData heroData4 = new HeroData();
-                heroData4.SetClass(2003, false);
+                heroData4.SetClass(HeroData.CLASS_SANTA, false);
                 heroData4.CalculateStats();
                 PrimaryData.unlockedHeroClasses.Add(2003);
                 PrimaryData.unlockedHeroLevels.Add(1);
@@ -528,7 +528,7 @@ public class SeasonalShopScript : MonoBehaviour
                 }
                 PrimaryData.seasonalCurrency.SubtractNumber(250000.0);
                 HeroData heroData5 = new HeroData();
-                heroData5.SetClass(2004, false);
+                heroData5.SetClass(HeroData.CLASS_BUNNY, false);
                 heroData5.CalculateStats();
                 PrimaryData.unlockedHeroClasses.Add(2004);
                 PrimaryData.unlockedHeroLevels.Add(1);

@@ -1518,13 +1518,13 @@ public class TownScript : MonoBehaviour
         {
             foreach (HeroData heroData2 in PrimaryData.AllHeroesList())
             {
-                if (heroData2.classNum != 1000)
+                if (heroData2.classNum != HeroData.CLASS_CHICKEN)
                 {
                     foreach (Item item in heroData2.AllEquipment())
                     {
                         EquipPopupScript.RemoveEquipment(heroData2, item.type, false);
                     }
-                    heroData2.SetClass(1000, false);
+                    heroData2.SetClass(HeroData.CLASS_CHICKEN, false);
                     heroData2.LevelToLevel((int)heroData2.Level);
                 }
             }
@@ -1534,13 +1534,13 @@ public class TownScript : MonoBehaviour
         {
             foreach (HeroData heroData3 in PrimaryData.AllHeroesList())
             {
-                if (heroData3.classNum != 106)
+                if (heroData3.classNum != HeroData.CLASS_BUTTERFLY)
                 {
                     foreach (Item item2 in heroData3.AllEquipment())
                     {
                         EquipPopupScript.RemoveEquipment(heroData3, item2.type, false);
                     }
-                    heroData3.SetClass(106, false);
+                    heroData3.SetClass(HeroData.CLASS_BUTTERFLY, false);
                     heroData3.LevelToLevel((int)heroData3.Level);
                 }
             }
