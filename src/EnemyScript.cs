@@ -355,7 +355,6 @@ public class EnemyScript : MonoBehaviour, IPointerDownHandler
       
     public void SetESize(UnityEngine.Vector2 eSize)
     {
-        eSize = new Vector2(eSize.x, eSize.y);
         transform.gameObject.transform.GetComponent<RectTransform>().sizeDelta = eSize;
     }
 

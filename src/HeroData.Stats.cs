@@ -61,45 +61,45 @@ public partial class HeroData
         // Effect 4 adds a third per copy, so two copies add about 0.667. This multiplier is a
         // float, so it keeps only about seven significant digits and becomes infinity past about
         // 3.4e38, even though the final product is a double.
-        float tinyBonusSoStatsDontGetStuck = 1 + statusEffects.Where(x => x.effectNumber == 4).Count() / 3f + (float)(equipmentStats / 100) + SlimeMult;
+        float multiplierBonus = 1 + statusEffects.Where(x => x.effectNumber == 4).Count() / 3f + (float)(equipmentStats / 100) + SlimeMult;
 
         // Copies of effect 15 are counted, so two copies multiply by 3. With none, the factor
         // would be 1, so the guard changes nothing.
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 1;
+            multiplierBonus *= statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 1;
         }
 
         // Effect 16 multiplies by 1.5.
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.TREASURE_FRENZY).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= 1.5f;
+            multiplierBonus *= 1.5f;
         }
 
         // Effect 18 gives a flat 1.5 however many copies are present.
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.BARRIER).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= 1.5f;
+            multiplierBonus *= 1.5f;
         }
 
-        tinyBonusSoStatsDontGetStuck *= TPBonusMultiplier();
+        multiplierBonus *= TPBonusMultiplier();
 
         // Global Passives
-        foreach (var hotdog in PrimaryData.HeroList()) {
+        foreach (var hero in PrimaryData.HeroList()) {
             // Heroes other than this one that have Nimble Training each multiply by 1.2. Two such
             // heroes give 1.44. A hero holding the passive does not boost itself. Unnatural Haste
             // has no such check, so its holder is boosted too.
-            if (hotdog != this && hotdog.HasPassive("Nimble Training")) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.2f;
+            if (hero != this && hero.HasPassive("Nimble Training")) {
+                multiplierBonus = multiplierBonus * 1.2f;
             }
 
-            if (hotdog.HasPassive("Unnatural Haste")) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.15f;
+            if (hero.HasPassive("Unnatural Haste")) {
+                multiplierBonus = multiplierBonus * 1.15f;
             }
         }
 
         // Every hero in the list that has the passive applies its 1.2 once, this hero included.
         if (ClassType(classNum) == UNDEAD) {
-            foreach (var hotdog in PrimaryData.HeroList()) {
-                if(hotdog.HasPassive("Undead, Halloween Spirit")) {
-                    tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.2f;
+            foreach (var hero in PrimaryData.HeroList()) {
+                if(hero.HasPassive("Undead, Halloween Spirit")) {
+                    multiplierBonus = multiplierBonus * 1.2f;
                 }
             }
         }
@@ -107,9 +107,9 @@ public partial class HeroData
         // The class-name match and the werewolf class constant both qualify, so a hero that meets
         // both still enters only once.
         if (characterClass.Contains("Wolf") || classNum == CLASS_WEREWOLF) {
-            foreach (var hotdog in PrimaryData.HeroList()) {
-                if (hotdog != this && hotdog.HasPassive("Pack Animal")) {
-                    tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.15f;
+            foreach (var hero in PrimaryData.HeroList()) {
+                if (hero != this && hero.HasPassive("Pack Animal")) {
+                    multiplierBonus = multiplierBonus * 1.15f;
                 }
             }
         }
@@ -118,27 +118,27 @@ public partial class HeroData
         // an else-if chain, a hero that qualifies here never gets the bat 2.5 or the Robotic Armor
         // bonus.
         if (ClassType(classNum) == MACHINE || GemSkillName().Contains("Machine")) {
-            foreach (var hotdog in PrimaryData.HeroList()) {
-                if (hotdog.classNum == CLASS_GADGETEER) {
-                    tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.1f;
+            foreach (var hero in PrimaryData.HeroList()) {
+                if (hero.classNum == CLASS_GADGETEER) {
+                    multiplierBonus = multiplierBonus * 1.1f;
                 }
             }
         }
         else if (characterClass.Contains("Vampire") && spriteSheetName == "bat") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 2.5f;
+            multiplierBonus = multiplierBonus * 2.5f;
         }
         else if (SkillB != null) {
             if (SkillB.skillname.Contains("Robotic Armor") || GemSkillName().Contains("Robotic Armor")) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.1f;
+                multiplierBonus = multiplierBonus * 1.1f;
             }
         }
 
         // Molecular Runes and the werewolf 1.3 are mutually exclusive. The rune check wins when
         // both apply.
         if (SkillB != null && (SkillB.skillname.Contains("Molecular Runes") || GemSkillName().Contains("Molecular Runes"))) {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.1f;
+            multiplierBonus = multiplierBonus * 1.1f;
         } else if(Skill != null && spriteSheetName == "Werewolf") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.3f;
+            multiplierBonus = multiplierBonus * 1.3f;
         }
 
         // Night Vision also needs a second skill slot filled. Night Mastery below does not.
@@ -146,19 +146,19 @@ public partial class HeroData
             // Area levels 7 to 9 count as night areas, and 1 to 3 count as forest areas, for these
             // passives.
             if (PrimaryData.AreaLevel() == 7 || PrimaryData.AreaLevel() == 8 || PrimaryData.AreaLevel() == 9) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 2;
+                multiplierBonus = multiplierBonus * 2;
             }
         }
 
         if (HasPassive("Night Mastery")) {
             if (PrimaryData.AreaLevel () == 7 || PrimaryData.AreaLevel () == 8 || PrimaryData.AreaLevel () == 9) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.5f;
+                multiplierBonus = multiplierBonus * 1.5f;
             }
         }
 
         if (HasPassive ("Friend of the Forest")) {
             if (PrimaryData.AreaLevel() == 1 || PrimaryData.AreaLevel () == 2 || PrimaryData.AreaLevel () == 3) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.5f;
+                multiplierBonus = multiplierBonus * 1.5f;
             }
         }
 
@@ -166,13 +166,13 @@ public partial class HeroData
         // values are fractions, so 0.25 means ×1.25. Ranks naming the same stat stack
         // multiplicatively.
         if(HighLevel() >= 10 && Rank1Stat == "Agility") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (1 + Rank1Bonus);
+            multiplierBonus = multiplierBonus * (1 + Rank1Bonus);
         }
         if (HighLevel() >= 25 && Rank2Stat == "Agility") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (1 + Rank2Bonus);
+            multiplierBonus = multiplierBonus * (1 + Rank2Bonus);
         }
         if (HighLevel() >= 50 && Rank3Stat == "Agility") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (1 + Rank3Bonus);
+            multiplierBonus = multiplierBonus * (1 + Rank3Bonus);
         }
 
         // With no inventory the tablet factor is skipped, which is the same as ×1.
@@ -196,32 +196,32 @@ public partial class HeroData
                 }
             }
 
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * tabletBonusStats;
+            multiplierBonus = multiplierBonus * tabletBonusStats;
         }
 
         if (WizardPower.PowerIsActive(8)) {
             // PowerPercent is a fraction added to 1, so 0.3 gives ×1.3.
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (float)(WizardPower.PowerPercent(8) + 1);
+            multiplierBonus = multiplierBonus * (float)(WizardPower.PowerPercent(8) + 1);
         }
 
         if(AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_SLOTHS) == true) {
             // Timeline 4 cuts agility to a tenth. Only agility reads it.
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * .1f;
+            multiplierBonus = multiplierBonus * .1f;
         }
 
         if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON) == true) {
             // The same class set gets the ×2 in all five stats.
             if (ClassType(classNum) == UNDEAD || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 2;
+                multiplierBonus = multiplierBonus * 2;
             }
         }
 
-        tinyBonusSoStatsDontGetStuck *= AdScript.AgilityMultiplier();
+        multiplierBonus *= AdScript.AgilityMultiplier();
         // Pet trait benefits are fractions added to 1. A return of 0 leaves the stat unchanged.
         // Omni-Stat and Nest Egg are applied to every stat.
-        tinyBonusSoStatsDontGetStuck *= 1 + Pet.TraitBenefitFromActivePet("Agility Up");
-		tinyBonusSoStatsDontGetStuck *= 1 + Pet.TraitBenefitFromActivePet("Omni-Stat");
-        tinyBonusSoStatsDontGetStuck *= 1 + Pet.TraitBenefitFromAllInactivePets("Nest Egg");
+        multiplierBonus *= 1 + Pet.TraitBenefitFromActivePet("Agility Up");
+		multiplierBonus *= 1 + Pet.TraitBenefitFromActivePet("Omni-Stat");
+        multiplierBonus *= 1 + Pet.TraitBenefitFromAllInactivePets("Nest Egg");
 
 
         // The stored base is read as a double and scaled here. baseAgility itself is never
@@ -237,14 +237,14 @@ public partial class HeroData
         // When the product tested here is below 1, the stat is set to exactly 1. Otherwise the
         // full product is used. This is why agility never comes back below 1. The other four stats
         // have no such floor.
-        if ((agilityReturn.toDouble() + equipmentStats) * tinyBonusSoStatsDontGetStuck * AchievementsScript.AgilityMultiplier < 1)
+        if ((agilityReturn.toDouble() + equipmentStats) * multiplierBonus * AchievementsScript.AgilityMultiplier < 1)
         {
             agilityReturn = new IdleNumber(1);
         }
         else {
             // Statue and achievement multipliers come last. Multiplying is order-free apart from
             // float rounding, so moving steps only changes low digits.
-            agilityReturn = new IdleNumber((agilityReturn.toDouble() + equipmentStats) * tinyBonusSoStatsDontGetStuck * gemstoneBonus * AchievementsScript.AgilityMultiplier * TempleTimeScript.StatueAgilityMultiplier(PrimaryData.StatueLevelAgility));
+            agilityReturn = new IdleNumber((agilityReturn.toDouble() + equipmentStats) * multiplierBonus * gemstoneBonus * AchievementsScript.AgilityMultiplier * TempleTimeScript.StatueAgilityMultiplier(PrimaryData.StatueLevelAgility));
         }
 
         return agilityReturn;
@@ -299,48 +299,48 @@ public partial class HeroData
 
         // Unlike agility, charm has no effect-4 term and no floor of 1, so zero or negative inputs
         // come through unchanged.
-        float tinyBonusSoStatsDontGetStuck = 1 + (float)(equipmentStats / 100) + SlimeMult;
+        float multiplierBonus = 1 + (float)(equipmentStats / 100) + SlimeMult;
 
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 1;
+            multiplierBonus *= statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 1;
         }
 
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.TREASURE_FRENZY).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= 1.5f;
+            multiplierBonus *= 1.5f;
         }
 
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.BARRIER).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= 1.5f;
+            multiplierBonus *= 1.5f;
         }
 
-        tinyBonusSoStatsDontGetStuck *= TPBonusMultiplier();
+        multiplierBonus *= TPBonusMultiplier();
 
         if (HighLevel() >= 10 && Rank1Stat == "Charm") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (1 + Rank1Bonus);
+            multiplierBonus = multiplierBonus * (1 + Rank1Bonus);
         }
         if (HighLevel() >= 25 && Rank2Stat == "Charm") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (1 + Rank2Bonus);
+            multiplierBonus = multiplierBonus * (1 + Rank2Bonus);
         }
         if (HighLevel() >= 50 && Rank3Stat == "Charm") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (1 + Rank3Bonus);
+            multiplierBonus = multiplierBonus * (1 + Rank3Bonus);
         }
 
         if (HasPassive("Night Mastery")) {
             if (PrimaryData.AreaLevel() == 7 || PrimaryData.AreaLevel() == 8 || PrimaryData.AreaLevel() == 9) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.5f;
+                multiplierBonus = multiplierBonus * 1.5f;
             }
         }
 
         if (HasPassive("Friend of the Forest")) {
             if (PrimaryData.AreaLevel() == 1 || PrimaryData.AreaLevel() == 2 || PrimaryData.AreaLevel() == 3) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.5f;
+                multiplierBonus = multiplierBonus * 1.5f;
             }
         }
 
         if (ClassType(classNum) == MACHINE || GemSkillName().Contains("Machine")) {
-            foreach (var hotdog in PrimaryData.HeroList()) {
-                if (hotdog.classNum == CLASS_GADGETEER) {
-                    tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.1f;
+            foreach (var hero in PrimaryData.HeroList()) {
+                if (hero.classNum == CLASS_GADGETEER) {
+                    multiplierBonus = multiplierBonus * 1.1f;
                 }
             }
         }
@@ -348,14 +348,14 @@ public partial class HeroData
         // Spirit of the Season is only counted for charm inside this class check. Vitality and
         // spirit apply it to every hero.
         if (ClassType(classNum) == UNDEAD) {
-            foreach (var hotdog in PrimaryData.HeroList()) {
-                if (hotdog.HasPassive("Undead, Halloween Spirit")) {
-                    tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.2f;
+            foreach (var hero in PrimaryData.HeroList()) {
+                if (hero.HasPassive("Undead, Halloween Spirit")) {
+                    multiplierBonus = multiplierBonus * 1.2f;
                 }
 
                 // Each hero in the list that has the passive adds its own ×1.15.
-                if (hotdog.HasPassive("Spirit of the Season")) {
-                    tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.15f;
+                if (hero.HasPassive("Spirit of the Season")) {
+                    multiplierBonus = multiplierBonus * 1.15f;
                 }
             }
         }
@@ -376,23 +376,23 @@ public partial class HeroData
                 }
             }
 
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * tabletBonusStats;
+            multiplierBonus = multiplierBonus * tabletBonusStats;
         }
 
         if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON) == true) {
             if (ClassType(classNum) == UNDEAD || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 2;
+                multiplierBonus = multiplierBonus * 2;
             }
         }
 
         if (WizardPower.PowerIsActive(8)) {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (float)(WizardPower.PowerPercent(8) + 1);
+            multiplierBonus = multiplierBonus * (float)(WizardPower.PowerPercent(8) + 1);
         }
 
-        tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * AdScript.CharmMultiplier();
-        tinyBonusSoStatsDontGetStuck *= 1 + Pet.TraitBenefitFromActivePet("Charm Up");
-		tinyBonusSoStatsDontGetStuck *= 1 + Pet.TraitBenefitFromActivePet("Omni-Stat");
-        tinyBonusSoStatsDontGetStuck *= 1 + Pet.TraitBenefitFromAllInactivePets("Nest Egg");
+        multiplierBonus = multiplierBonus * AdScript.CharmMultiplier();
+        multiplierBonus *= 1 + Pet.TraitBenefitFromActivePet("Charm Up");
+		multiplierBonus *= 1 + Pet.TraitBenefitFromActivePet("Omni-Stat");
+        multiplierBonus *= 1 + Pet.TraitBenefitFromAllInactivePets("Nest Egg");
 
         double baseCharmCopy = baseCharm.toDouble();
         if (PrestigeTier > 1) {
@@ -400,7 +400,7 @@ public partial class HeroData
         }
 
         // There is no lower clamp, so a base of 0 with no equipment gives 0.
-        IdleNumber charmReturn = new IdleNumber((baseCharmCopy + equipmentStats) * tinyBonusSoStatsDontGetStuck * gemstoneBonus * AchievementsScript.CharmMultiplier * TempleTimeScript.StatueCharmMultiplier(PrimaryData.StatueLevelCharm));
+        IdleNumber charmReturn = new IdleNumber((baseCharmCopy + equipmentStats) * multiplierBonus * gemstoneBonus * AchievementsScript.CharmMultiplier * TempleTimeScript.StatueCharmMultiplier(PrimaryData.StatueLevelCharm));
 
         return charmReturn;
     }
@@ -439,83 +439,83 @@ public partial class HeroData
             }
         }
 
-        float tinyBonusSoStatsDontGetStuck = 1 + (float)(equipmentStats / 100) + SlimeMult;
+        float multiplierBonus = 1 + (float)(equipmentStats / 100) + SlimeMult;
 
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 1;
+            multiplierBonus *= statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 1;
         }
 
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.TREASURE_FRENZY).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= 1.5f;
+            multiplierBonus *= 1.5f;
         }
 
-        tinyBonusSoStatsDontGetStuck *= TPBonusMultiplier();
+        multiplierBonus *= TPBonusMultiplier();
 
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.BARRIER).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= 1.5f;
+            multiplierBonus *= 1.5f;
         }
 
         // The ×5 needs the butterfly class and the accessory named exactly Butterfly Wings. The
         // name compare is case-sensitive.
         if (classNum == CLASS_BUTTERFLY && accessory != null && accessory._name == "Butterfly Wings") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 5;
+            multiplierBonus = multiplierBonus * 5;
         }
 
         if (HighLevel() >= 10 && Rank1Stat == "Vitality") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (1 + Rank1Bonus);
+            multiplierBonus = multiplierBonus * (1 + Rank1Bonus);
         }
         if (HighLevel() >= 25 && Rank2Stat == "Vitality") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (1 + Rank2Bonus);
+            multiplierBonus = multiplierBonus * (1 + Rank2Bonus);
         }
         if (HighLevel() >= 50 && Rank3Stat == "Vitality") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (1 + Rank3Bonus);
+            multiplierBonus = multiplierBonus * (1 + Rank3Bonus);
         }
 
         if (HasPassive("Night Mastery")) {
             if (PrimaryData.AreaLevel() == 7 || PrimaryData.AreaLevel() == 8 || PrimaryData.AreaLevel() == 9) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.5f;
+                multiplierBonus = multiplierBonus * 1.5f;
             }
         }
 
         if (HasPassive("Friend of the Forest")) {
             if (PrimaryData.AreaLevel() == 1 || PrimaryData.AreaLevel() == 2 || PrimaryData.AreaLevel() == 3) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.5f;
+                multiplierBonus = multiplierBonus * 1.5f;
             }
         }
 
         // The werewolf 1.3 for vitality also needs a skill name containing Lycanthropy.
         if (Skill != null && Skill.skillname.Contains("Lycanthropy") && spriteSheetName == "Werewolf") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.3f;
+            multiplierBonus = multiplierBonus * 1.3f;
         }
 
         // Pump Up and Pump Up II both count from any hero, this one included. One hero holding
         // both gives 1.15 * 1.3, about 1.5.
-        foreach (var hotdog in PrimaryData.HeroList()) {
-            if (hotdog.HasPassive("Pump Up")) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.15f;
+        foreach (var hero in PrimaryData.HeroList()) {
+            if (hero.HasPassive("Pump Up")) {
+                multiplierBonus = multiplierBonus * 1.15f;
             }
 
-            if (hotdog.HasPassive("Pump Up II")) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.30f;
+            if (hero.HasPassive("Pump Up II")) {
+                multiplierBonus = multiplierBonus * 1.30f;
             }
 
-            if (hotdog.HasPassive("Spirit of the Season")) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.15f;
+            if (hero.HasPassive("Spirit of the Season")) {
+                multiplierBonus = multiplierBonus * 1.15f;
             }
         }
 
         if (ClassType(classNum) == UNDEAD) {
-            foreach (var hotdog in PrimaryData.HeroList()) {
-                if (hotdog.HasPassive("Undead, Halloween Spirit")) {
-                    tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.2f;
+            foreach (var hero in PrimaryData.HeroList()) {
+                if (hero.HasPassive("Undead, Halloween Spirit")) {
+                    multiplierBonus = multiplierBonus * 1.2f;
                 }
             }
         }
 
         if (ClassType(classNum) == MACHINE || GemSkillName().Contains("Machine")) {
-            foreach (var hotdog in PrimaryData.HeroList()) {
-                if (hotdog.classNum == CLASS_GADGETEER) {
-                    tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.1f;
+            foreach (var hero in PrimaryData.HeroList()) {
+                if (hero.classNum == CLASS_GADGETEER) {
+                    multiplierBonus = multiplierBonus * 1.1f;
                 }
             }
         }
@@ -536,23 +536,23 @@ public partial class HeroData
                 }
             }
 
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * tabletBonusStats;
+            multiplierBonus = multiplierBonus * tabletBonusStats;
         }
 
         if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON) == true) {
             if (ClassType(classNum) == UNDEAD || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 2;
+                multiplierBonus = multiplierBonus * 2;
             }
         }
 
         if (WizardPower.PowerIsActive(8)) {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (float)(WizardPower.PowerPercent(8) + 1);
+            multiplierBonus = multiplierBonus * (float)(WizardPower.PowerPercent(8) + 1);
         }
 
-        tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * AdScript.VitalityMultiplier();
-        tinyBonusSoStatsDontGetStuck *= 1 + Pet.TraitBenefitFromActivePet("Vitality Up");
-		tinyBonusSoStatsDontGetStuck *= 1 + Pet.TraitBenefitFromActivePet("Omni-Stat");
-        tinyBonusSoStatsDontGetStuck *= 1 + Pet.TraitBenefitFromAllInactivePets("Nest Egg");
+        multiplierBonus = multiplierBonus * AdScript.VitalityMultiplier();
+        multiplierBonus *= 1 + Pet.TraitBenefitFromActivePet("Vitality Up");
+		multiplierBonus *= 1 + Pet.TraitBenefitFromActivePet("Omni-Stat");
+        multiplierBonus *= 1 + Pet.TraitBenefitFromAllInactivePets("Nest Egg");
 
 
         double baseVitalityCopy = baseVitality.toDouble();
@@ -560,7 +560,7 @@ public partial class HeroData
             baseVitalityCopy = baseVitalityCopy * PrestigeStatMultiplier();
         }
 
-        IdleNumber vitalityReturn = new IdleNumber((baseVitalityCopy + equipmentStats) * tinyBonusSoStatsDontGetStuck * gemstoneBonus * AchievementsScript.VitalityMultiplier * TempleTimeScript.StatueVitalityMultiplier(PrimaryData.StatueLevelVitality));
+        IdleNumber vitalityReturn = new IdleNumber((baseVitalityCopy + equipmentStats) * multiplierBonus * gemstoneBonus * AchievementsScript.VitalityMultiplier * TempleTimeScript.StatueVitalityMultiplier(PrimaryData.StatueLevelVitality));
 
         return vitalityReturn;
     }
@@ -599,58 +599,58 @@ public partial class HeroData
             }
         }
 
-        float tinyBonusSoStatsDontGetStuck = 1 + (float)(equipmentStats / 100) + SlimeMult;
+        float multiplierBonus = 1 + (float)(equipmentStats / 100) + SlimeMult;
 
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 1;
+            multiplierBonus *= statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 1;
         }
 
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.TREASURE_FRENZY).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= 1.5f;
+            multiplierBonus *= 1.5f;
         }
 
-        tinyBonusSoStatsDontGetStuck *= TPBonusMultiplier();
+        multiplierBonus *= TPBonusMultiplier();
 
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.BARRIER).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= 1.5f;
+            multiplierBonus *= 1.5f;
         }
 
         if (HasPassive("Night Mastery")) {
             if (PrimaryData.AreaLevel() == 7 || PrimaryData.AreaLevel() == 8 || PrimaryData.AreaLevel() == 9) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.5f;
+                multiplierBonus = multiplierBonus * 1.5f;
             }
         }
 
         if (HasPassive("Friend of the Forest")) {
             if (PrimaryData.AreaLevel() == 1 || PrimaryData.AreaLevel() == 2 || PrimaryData.AreaLevel() == 3) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.5f;
+                multiplierBonus = multiplierBonus * 1.5f;
             }
         }
 
         if (ClassType(classNum) == MACHINE || GemSkillName().Contains("Machine")) {
-            foreach (var hotdog in PrimaryData.HeroList()) {
-                if (hotdog.classNum == CLASS_GADGETEER) {
-                    tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.1f;
+            foreach (var hero in PrimaryData.HeroList()) {
+                if (hero.classNum == CLASS_GADGETEER) {
+                    multiplierBonus = multiplierBonus * 1.1f;
                 }
             }
         }
 
         if (ClassType(classNum) == UNDEAD) {
-            foreach (var hotdog in PrimaryData.HeroList()) {
-                if (hotdog.HasPassive("Undead, Halloween Spirit")) {
-                    tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.2f;
+            foreach (var hero in PrimaryData.HeroList()) {
+                if (hero.HasPassive("Undead, Halloween Spirit")) {
+                    multiplierBonus = multiplierBonus * 1.2f;
                 }
             }
         }
 
         if (HighLevel() >= 10 && Rank1Stat == "Luck") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (1 + Rank1Bonus);
+            multiplierBonus = multiplierBonus * (1 + Rank1Bonus);
         }
         if (HighLevel() >= 25 && Rank2Stat == "Luck") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (1 + Rank2Bonus);
+            multiplierBonus = multiplierBonus * (1 + Rank2Bonus);
         }
         if (HighLevel() >= 50 && Rank3Stat == "Luck") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (1 + Rank3Bonus);
+            multiplierBonus = multiplierBonus * (1 + Rank3Bonus);
         }
 
         if (InventoryScript.inventory != null)
@@ -669,30 +669,30 @@ public partial class HeroData
                 }
             }
 
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * tabletBonusStats;
+            multiplierBonus = multiplierBonus * tabletBonusStats;
         }
 
         if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON) == true) {
             if (ClassType(classNum) == UNDEAD || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 2;
+                multiplierBonus = multiplierBonus * 2;
             }
         }
 
         if (WizardPower.PowerIsActive(8)) {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (float)(WizardPower.PowerPercent(8) + 1);
+            multiplierBonus = multiplierBonus * (float)(WizardPower.PowerPercent(8) + 1);
         }
 
-        tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * AdScript.LuckMultiplier();
-        tinyBonusSoStatsDontGetStuck *= 1 + Pet.TraitBenefitFromActivePet("Luck Up");
-		tinyBonusSoStatsDontGetStuck *= 1 + Pet.TraitBenefitFromActivePet("Omni-Stat");
-        tinyBonusSoStatsDontGetStuck *= 1 + Pet.TraitBenefitFromAllInactivePets("Nest Egg");
+        multiplierBonus = multiplierBonus * AdScript.LuckMultiplier();
+        multiplierBonus *= 1 + Pet.TraitBenefitFromActivePet("Luck Up");
+		multiplierBonus *= 1 + Pet.TraitBenefitFromActivePet("Omni-Stat");
+        multiplierBonus *= 1 + Pet.TraitBenefitFromAllInactivePets("Nest Egg");
 
         double baseLuckCopy = baseLuck.toDouble();
         if (PrestigeTier > 1) {
             baseLuckCopy = baseLuckCopy * PrestigeStatMultiplier();
         }
 
-        IdleNumber luckReturn = new IdleNumber((baseLuckCopy + equipmentStats) * tinyBonusSoStatsDontGetStuck * gemstoneBonus * AchievementsScript.LuckMultiplier * TempleTimeScript.StatueLuckMultiplier(PrimaryData.StatueLevelLuck));
+        IdleNumber luckReturn = new IdleNumber((baseLuckCopy + equipmentStats) * multiplierBonus * gemstoneBonus * AchievementsScript.LuckMultiplier * TempleTimeScript.StatueLuckMultiplier(PrimaryData.StatueLevelLuck));
 
         return luckReturn;
     }
@@ -732,82 +732,82 @@ public partial class HeroData
             }
         }
 
-        float tinyBonusSoStatsDontGetStuck = 1 + (float)(equipmentStats / 100) + SlimeMult;
+        float multiplierBonus = 1 + (float)(equipmentStats / 100) + SlimeMult;
 
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 1;
+            multiplierBonus *= statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.FRENZY).Count() + 1;
         }
 
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.TREASURE_FRENZY).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= 1.5f;
+            multiplierBonus *= 1.5f;
         }
 
-        tinyBonusSoStatsDontGetStuck *= TPBonusMultiplier();
+        multiplierBonus *= TPBonusMultiplier();
 
         if (statusEffects.Where(x => x.effectNumber == (int)STATUS_EFFECTS.BARRIER).Count() > 0) {
-            tinyBonusSoStatsDontGetStuck *= 1.5f;
+            multiplierBonus *= 1.5f;
         }
 
         if (HasPassive("Night Mastery")) {
             if (PrimaryData.AreaLevel() == 7 || PrimaryData.AreaLevel() == 8 || PrimaryData.AreaLevel() == 9) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.5f;
+                multiplierBonus = multiplierBonus * 1.5f;
             }
         }
 
         if (HasPassive("Friend of the Forest")) {
             if (PrimaryData.AreaLevel() == 1 || PrimaryData.AreaLevel() == 2 || PrimaryData.AreaLevel() == 3) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.5f;
+                multiplierBonus = multiplierBonus * 1.5f;
             }
         }
 
-        foreach (var hotdog in PrimaryData.HeroList()) {
+        foreach (var hero in PrimaryData.HeroList()) {
             // Resonance only comes from other heroes. A hero with both ranks gives the rest 1.2 *
             // 1.4 = 1.68.
-            if (hotdog != this && hotdog.HasPassive("Spiritual Resonance")) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.2f;
+            if (hero != this && hero.HasPassive("Spiritual Resonance")) {
+                multiplierBonus = multiplierBonus * 1.2f;
             }
 
-            if (hotdog != this && hotdog.HasPassive("Spiritual Resonance II")) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.4f;
+            if (hero != this && hero.HasPassive("Spiritual Resonance II")) {
+                multiplierBonus = multiplierBonus * 1.4f;
             }
 
-            if (hotdog.HasPassive("Unnatural Haste")) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.15f;
+            if (hero.HasPassive("Unnatural Haste")) {
+                multiplierBonus = multiplierBonus * 1.15f;
             }
 
-            if (hotdog.HasPassive("Spirit of the Season")) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.15f;
+            if (hero.HasPassive("Spirit of the Season")) {
+                multiplierBonus = multiplierBonus * 1.15f;
             }
         }
 
         if (ClassType(classNum) == UNDEAD) {
-            foreach (var hotdog in PrimaryData.HeroList()) {
-                if (hotdog.HasPassive("Undead, Halloween Spirit")) {
-                    tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.2f;
+            foreach (var hero in PrimaryData.HeroList()) {
+                if (hero.HasPassive("Undead, Halloween Spirit")) {
+                    multiplierBonus = multiplierBonus * 1.2f;
                 }
             }
         }
 
         if (ClassType(classNum) == MACHINE || GemSkillName().Contains("Machine")) {
-            foreach (var hotdog in PrimaryData.HeroList()) {
-                if (hotdog.classNum == CLASS_GADGETEER) {
-                    tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.1f;
+            foreach (var hero in PrimaryData.HeroList()) {
+                if (hero.classNum == CLASS_GADGETEER) {
+                    multiplierBonus = multiplierBonus * 1.1f;
                 }
             }
         }
 
         if (HighLevel() >= 10 && Rank1Stat == "Spirit") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (1 + Rank1Bonus);
+            multiplierBonus = multiplierBonus * (1 + Rank1Bonus);
         }
         if (HighLevel() >= 25 && Rank2Stat == "Spirit") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (1 + Rank2Bonus);
+            multiplierBonus = multiplierBonus * (1 + Rank2Bonus);
         }
         if (HighLevel() >= 50 && Rank3Stat == "Spirit") {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (1 + Rank3Bonus);
+            multiplierBonus = multiplierBonus * (1 + Rank3Bonus);
         }
         else if (SkillB != null) {
             if (SkillB.skillname.Contains("Molecular Runes") || GemSkillName().Contains("Molecular Runes")) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 1.1f;
+                multiplierBonus = multiplierBonus * 1.1f;
             }
         }
 
@@ -833,28 +833,28 @@ public partial class HeroData
                 }
             }
 
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * tabletBonusStats;
+            multiplierBonus = multiplierBonus * tabletBonusStats;
         }
 
         if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_MAGI) == true) {
             // Timeline 9 multiplies spirit by 10.
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 10;
+            multiplierBonus = multiplierBonus * 10;
         }
 
         if (AlternateTimeline.HasTimeline(AlternateTimeline.TIMELINE_FULL_MOON) == true) {
             if (ClassType(classNum) == UNDEAD || classNum == CLASS_NATURE_WOLF || classNum == CLASS_NATURE_ARCTIC_WOLF || classNum == CLASS_WEREWOLF) {
-                tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * 2;
+                multiplierBonus = multiplierBonus * 2;
             }
         }
 
         if (WizardPower.PowerIsActive(8)) {
-            tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * (float)(WizardPower.PowerPercent(8) + 1);
+            multiplierBonus = multiplierBonus * (float)(WizardPower.PowerPercent(8) + 1);
         }
 
-        tinyBonusSoStatsDontGetStuck = tinyBonusSoStatsDontGetStuck * AdScript.SpiritMultiplier();
-        tinyBonusSoStatsDontGetStuck *= 1 + Pet.TraitBenefitFromActivePet("Spirit Up");
-		tinyBonusSoStatsDontGetStuck *= 1 + Pet.TraitBenefitFromActivePet("Omni-Stat");
-        tinyBonusSoStatsDontGetStuck *= 1 + Pet.TraitBenefitFromAllInactivePets("Nest Egg");
+        multiplierBonus = multiplierBonus * AdScript.SpiritMultiplier();
+        multiplierBonus *= 1 + Pet.TraitBenefitFromActivePet("Spirit Up");
+		multiplierBonus *= 1 + Pet.TraitBenefitFromActivePet("Omni-Stat");
+        multiplierBonus *= 1 + Pet.TraitBenefitFromAllInactivePets("Nest Egg");
 
         double baseSpiritCopy = baseSpirit.toDouble();
         if (PrestigeTier > 1) {
@@ -863,7 +863,7 @@ public partial class HeroData
 
         // Like charm, this has no floor. A negative equipment total larger than the base gives a
         // negative spirit.
-        IdleNumber spiritReturn = new IdleNumber((baseSpiritCopy + equipmentStats) * tinyBonusSoStatsDontGetStuck * gemstoneBonus * AchievementsScript.SpiritMultiplier * TempleTimeScript.StatueSpiritMultiplier(PrimaryData.StatueLevelSpirit));
+        IdleNumber spiritReturn = new IdleNumber((baseSpiritCopy + equipmentStats) * multiplierBonus * gemstoneBonus * AchievementsScript.SpiritMultiplier * TempleTimeScript.StatueSpiritMultiplier(PrimaryData.StatueLevelSpirit));
 
         return spiritReturn;
     }

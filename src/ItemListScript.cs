@@ -152,7 +152,7 @@ public class ItemListScript : MonoBehaviour {
 
         //Updates pageText
 
-        pageCount = pageCount= (inventory.Count + numItemsPerPage - 1) / numItemsPerPage;
+        pageCount = (inventory.Count + numItemsPerPage - 1) / numItemsPerPage;
         
         if (inventory.Count > 0)
         {
