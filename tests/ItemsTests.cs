@@ -153,17 +153,23 @@ public class ItemsTests
 		Assert.Equal(500 - Item.GemEnchantCost(sword._prefix) - Item.GemEnchantCost(sword._suffix), PrimaryData._gems.toDouble());
 	}
 
-	[Fact]
-	public void TheAlchemistMixesThreeOresIntoAnIngot()
+	// The Alchemist opened, each slot filled with the picker's first row.
+	static void AlchemistWithItsSlotsFilled()
 	{
-		Town(0, 10);
-		for (int i = 0; i < 3; i++) InventoryScript.AddItem(new Item("Iron Ore", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1));
 		Run("click Canvas ClickBuilding AlchemistPrefab");
 		for (int slot = 1; slot <= 3; slot++)
 		{
 			Run("click Canvas/AlchemistPrefab(Clone) ClickSetItem " + slot);
 			Run("click Canvas/AlchemistPrefab(Clone)/ItemListPrefab/List/Grid/ListItemPrefab(Clone) Click");
 		}
+	}
+
+	[Fact]
+	public void TheAlchemistMixesThreeOresIntoAnIngot()
+	{
+		Town(0, 10);
+		for (int i = 0; i < 3; i++) InventoryScript.AddItem(new Item("Iron Ore", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1));
+		AlchemistWithItsSlotsFilled();
 		Run("click Canvas/AlchemistPrefab(Clone) ClickMix");
 		Assert.Equal("Iron Ingot", Assert.Single(InventoryScript.inventory)._name);
 		Assert.Equal(9, PrimaryData._gems.toDouble());
@@ -174,12 +180,7 @@ public class ItemsTests
 	{
 		Town(0, 10);
 		for (int i = 0; i < 15; i++) InventoryScript.AddItem(new Item("Iron Ore", string.Empty, string.Empty, Color.white, Item.CONSUMABLE, 0, 1) { MarkedToKeep = i == 0 });
-		Run("click Canvas ClickBuilding AlchemistPrefab");
-		for (int slot = 1; slot <= 3; slot++)
-		{
-			Run("click Canvas/AlchemistPrefab(Clone) ClickSetItem " + slot);
-			Run("click Canvas/AlchemistPrefab(Clone)/ItemListPrefab/List/Grid/ListItemPrefab(Clone) Click");
-		}
+		AlchemistWithItsSlotsFilled();
 		Run("type Canvas/AlchemistPrefab(Clone)/Dropdown 1");
 		Run("click Canvas/AlchemistPrefab(Clone) SetMultiplier");
 		Run("click Canvas/AlchemistPrefab(Clone) ClickMix");

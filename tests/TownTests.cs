@@ -85,14 +85,20 @@ public class TownTests
 		Assert.NotNull(Host.Find("Canvas/BuilderPrefab(Clone)"));
 	}
 
+	// The Builder opened, with its skip-build box ticked as a player ticks it.
+	static void BuilderSkippingTheBuild()
+	{
+		Host.Run("click Canvas ClickBuilding BuilderPrefab");
+		Host.Run("type Canvas/BuilderPrefab(Clone)/SkipBuildToggle true");
+		Host.Run("click Canvas/BuilderPrefab(Clone) ToggleSkipBuild");
+	}
+
 	[Fact]
 	public void TheBuilderBuildsOneThenAll()
 	{
 		Town(1e9);
 		int training = BuilderScript.TrainingLevel;
-		Host.Run("click Canvas ClickBuilding BuilderPrefab");
-		Host.Run("type Canvas/BuilderPrefab(Clone)/SkipBuildToggle true");
-		Host.Run("click Canvas/BuilderPrefab(Clone) ToggleSkipBuild");
+		BuilderSkippingTheBuild();
 		Host.Run("click Canvas/BuilderPrefab(Clone) ClickBuild Training");
 		Assert.Equal(training + 1, BuilderScript.TrainingLevel);
 		Host.Run("click Canvas/BuilderPrefab(Clone) ClickBuildAll");
@@ -104,9 +110,7 @@ public class TownTests
 	public void BuildAllCostsTheGoldItsButtonShows()
 	{
 		Town(1e6);
-		Host.Run("click Canvas ClickBuilding BuilderPrefab");
-		Host.Run("type Canvas/BuilderPrefab(Clone)/SkipBuildToggle true");
-		Host.Run("click Canvas/BuilderPrefab(Clone) ToggleSkipBuild");
+		BuilderSkippingTheBuild();
 		string price = Host.Find("Canvas/BuilderPrefab(Clone)/SubFrame/BuildAllButton/Text").GetComponent<UnityEngine.UI.Text>().text;
 		Host.Run("click Canvas/BuilderPrefab(Clone) ClickBuildAll");
 		Assert.Equal(price, new IdleNumber(1e6 - PrimaryData._gold.toDouble()).StringVersionC() + " GP");
@@ -186,18 +190,23 @@ public class TownTests
 		Assert.Contains("Sap, Lv. 2 (ACTIVE)", Host.Run("show Canvas/WizardPowerPrefab(Clone)/Frame/InfoPanel/NameText"));
 	}
 
+	// A save in a seasonal timeline, holding this much of its currency, with its shop open.
+	static void SeasonalShop(int timeline, double currency)
+	{
+		Play.Town(null, () =>
+		{
+			AlternateTimeline.currentTimelineA = timeline;
+			AlternateTimeline.timelineA = new AlternateTimeline(timeline);
+		});
+		PrimaryData.seasonalCurrency = new IdleNumber(currency);
+		TownScript.clickBlocked = false;
+		Host.Run("click Canvas ClickBuilding SeasonalShop");
+	}
+
 	[Fact]
 	public void TheHalloweenShopSellsAPumpkinHelmForPumpkins()
 	{
-		// A save in the Halloween timeline, holding 600 pumpkins.
-		Play.Town(null, () =>
-		{
-			AlternateTimeline.currentTimelineA = AlternateTimeline.TIMELINE_HALLOWEEN;
-			AlternateTimeline.timelineA = new AlternateTimeline(AlternateTimeline.TIMELINE_HALLOWEEN);
-		});
-		PrimaryData.seasonalCurrency = new IdleNumber(600);
-		TownScript.clickBlocked = false;
-		Host.Run("click Canvas ClickBuilding SeasonalShop");
+		SeasonalShop(AlternateTimeline.TIMELINE_HALLOWEEN, 600);
 		Host.Run("click Canvas/SeasonalShop(Clone) ClickButton 1");
 		Assert.Equal(100, PrimaryData.seasonalCurrency.toDouble());
 		Assert.Contains(InventoryScript.inventory, i => i._name == "Pumpkin Helm");
@@ -208,14 +217,7 @@ public class TownTests
 	[Fact]
 	public void TheEasterShopRefusesAShieldItsEggsDoNotCover()
 	{
-		Play.Town(null, () =>
-		{
-			AlternateTimeline.currentTimelineA = AlternateTimeline.TIMELINE_EASTER;
-			AlternateTimeline.timelineA = new AlternateTimeline(AlternateTimeline.TIMELINE_EASTER);
-		});
-		PrimaryData.seasonalCurrency = new IdleNumber(1000);
-		TownScript.clickBlocked = false;
-		Host.Run("click Canvas ClickBuilding SeasonalShop");
+		SeasonalShop(AlternateTimeline.TIMELINE_EASTER, 1000);
 		Host.Run("click Canvas/EasterShop(Clone) ClickButton 4");
 		Assert.Equal(1000, PrimaryData.seasonalCurrency.toDouble());
 		Assert.DoesNotContain(InventoryScript.inventory, i => i._name == "Yolken Shield");
