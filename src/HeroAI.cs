@@ -99,6 +99,8 @@ public class HeroAI {
 			return 0.25f;
 		} else if (defendFrequency == 42) {
 			return 0.5f;
+		} else if (defendFrequency == 43) {
+			return 0.75f;
 		} else if (defendFrequency == 44) {
 			return 0f;
 		} else {

@@ -118,10 +118,9 @@ public class StoryScript : MonoBehaviour {
 		else {
 			AlternateTimeline.nextTimelineB3 = -1;
 		}
-		// The atla and atlb references passed in are cleared along with tl2 when a conflict is
-		// found. So if B3 is dropped here, the atlb built above is also set to null before the
-		// text below reads it.
-		IncompatibleTLCheck(ref AlternateTimeline.nextTimelineA3, ref AlternateTimeline.nextTimelineB3, ref atla, ref atlb);
+		// Slot 3 has no built timelines yet, so the check clears blank ones, not the current pair's.
+		AlternateTimeline atla3 = null, atlb3 = null;
+		IncompatibleTLCheck(ref AlternateTimeline.nextTimelineA3, ref AlternateTimeline.nextTimelineB3, ref atla3, ref atlb3);
 
 		string timelineText = "Alternate Timeline\n\n";
 		timelineText += "* " + atla.TimelineDescription() + "\n";

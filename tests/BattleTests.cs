@@ -163,6 +163,16 @@ public class BattleTests
 		Assert.Equal(0.75, new ElementalTrait((int)ELEMENTAL_TRAITS.NATURE).AttackModifierAgainst(new ElementalTrait(2)));
 	}
 
+	[Fact]
+	public void AHiredHerosDefendOptionsRiseInChanceUpToNever()
+	{
+		HeroAI ai = new HeroAI { isGuest = false };
+		float[] chances = new float[4];
+		for (int i = 0; i < 4; i++) { ai.defendFrequency = 41 + i; chances[i] = ai.DefendPercent(); }
+		Assert.True(chances[0] < chances[1] && chances[1] < chances[2]);
+		Assert.Equal(0f, chances[3]);
+	}
+
 	/// <summary>The forest's last level with the Statue of Preemption at 9 starts at its boss.</summary>
 	static void ToForestBoss(Action seed)
 	{

@@ -32,8 +32,17 @@ public class StoryTests
 		Host.Run("click Canvas/StoryPrefab(Clone) ClickAdRefresh");
 		Host.Run("wait 1");
 		Assert.Contains(AlternateTimeline.TimelineDescription(queued), Host.Run("show Canvas/StoryPrefab(Clone)/ButtonAlternateOption"));
+		// A new slot-3 roll whose two timelines clash (this seed) leaves the offered pair whole.
+		AlternateTimeline.nextTimelineA = queued = 1;
+		AlternateTimeline.nextTimelineB = 3;
+		PrimaryData.Rand = new System.Random(9);
+		Host.Run("click Canvas/StoryPrefab(Clone) ClickAdRefresh");
+		Host.Run("wait 1");
+		Assert.Equal(-1, AlternateTimeline.nextTimelineB3);
+		Assert.Contains(AlternateTimeline.TimelineDescription(3), Host.Run("show Canvas/StoryPrefab(Clone)/ButtonAlternateOption"));
 		Host.Run("click Canvas/StoryPrefab(Clone) ClickAlternateTimeline");
 		Assert.Equal(queued, AlternateTimeline.currentTimelineA);
+		Assert.Equal(3, AlternateTimeline.currentTimelineB);
 		Assert.Contains(AlternateTimeline.TimelineName(queued), Host.Run("show Canvas/TimelineButton"));
 	}
 
